@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class FinishedAudio : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Clears GameControl's end flags on start. An object named "GameControl" must be in the
+        // scene.
+        GameObject gameO = GameObject.Find("GameControl");
+        GameControl gC = gameO.GetComponent<GameControl>();
+
+        gC.ended = false;
+        gC.finishedGame = false;
+        gC.failedGame = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void win()
+    {
+        GameObject gameOBJ = GameObject.Find("GameControl");
+        GameControl gControl = gameOBJ.GetComponent<GameControl>();
+
+        // Only finishedGame is set. The other flags are left as they are.
+        gControl.finishedGame = true;
+    }
+}

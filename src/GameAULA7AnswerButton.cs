@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GameAula7AnswerButton : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SDND_Manager : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
