@@ -66,6 +66,7 @@ public class APIMenu : MonoBehaviour
     {
         ClassContents thisClass = new ClassContents();
         thisClass.idClass = idCurso;
+        thisClass.isHomework = LicaoDeCasa;
         bool useCache = false;
         
         for (int i = 0; i < classesStorage.Count; i++)

@@ -263,7 +263,7 @@ public class ApiClass : MonoBehaviour
                             var splittedAnswers = step.response[0].answersdb.Split(',');
                             updateStep.answersdb.Clear();
                             for (int i = 0; i < splittedAnswers.Length; i++) {
-                                updateStep.answersdb.Add(splittedAnswers[i]);
+                                updateStep.answersdb.Add(splittedAnswers[i].Trim());
                             }
                         }
 
@@ -345,7 +345,7 @@ public class ApiClass : MonoBehaviour
 
             yield return www.SendWebRequest();
 
-            if (www.isNetworkError && www.isHttpError)
+            if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
             }
@@ -649,7 +649,7 @@ public class ApiClass : MonoBehaviour
 
     public IEnumerator updateStepClass()
     {
-        if (ReadingFile.instance.userType > 0) { yield break; }
+        if (ReadingFile.instance.userType > 0) { general.doneLaunchingnotes = true; yield break; }
         string URI = route + "/api/classes/updateStepClass";
 
         var form = new WWWForm();

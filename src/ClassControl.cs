@@ -128,7 +128,7 @@ public class ClassControl : MonoBehaviour {
             create.sprites.Clear();
             for (int i = 0; i < howmuch; i++)
             {
-                string url = "http://203.0.113.10/images/sprt_" + thisClasInfo.infos[thisIndex].idclasses.ToString() + "_" + i + ".png";
+                string url = "http://" + ReadingFile.iploc + "/images/sprt_" + thisClasInfo.infos[thisIndex].idclasses.ToString() + "_" + i + ".png";
                 using (WWW www = new WWW(url))
                 {
                     yield return www;

@@ -1,4 +1,4 @@
-using TypesClass;
+using static TypesClass;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;

@@ -17,7 +17,7 @@ public class QuestionsController : MonoBehaviour
 	/// </summary>
 	public static int QAcertos;
 	public static int QTotal;
-	public Questions question = new Questions(); //Current question
+	public TypesClass.Questions question = new TypesClass.Questions(); //Current question
 	public Transform allignerNoImg;
 	public Transform allignerImg;
 	private QuestionFix betterArray = new QuestionFix();
@@ -93,7 +93,7 @@ public class QuestionsController : MonoBehaviour
 	/// <param name="thisquestion"></param>
 	/// <param name="index"></param>
 	/// <param name="isAnime"></param>
-	public void create(GeneralScript.GroupColors colors, Questions thisquestion, int index, bool isAnime = false)
+	public void create(GeneralScript.GroupColors colors, TypesClass.Questions thisquestion, int index, bool isAnime = false)
 	{
 
 		//get card clara for options

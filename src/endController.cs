@@ -1,4 +1,4 @@
-using TypesClass;
+using static TypesClass;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -38,7 +38,7 @@ public class endController : MonoBehaviour
 
 
 
-    public void ListQuestions(List<Questions> quests)
+    public void ListQuestions(List<TypesClass.Questions> quests)
     {
         // Pronuncia mode never shows the answer list.
         if (pronuncia)
@@ -49,7 +49,7 @@ public class endController : MonoBehaviour
         if (!showRightWrong)
         {
             Transform TransformParent = transform.Find("Scroll Questoes").Find("Viewport").Find("Content");
-            foreach (Questions quest in quests)
+            foreach (TypesClass.Questions quest in quests)
             {
                 Text optObj = Instantiate(objQuestion, TransformParent).GetComponent<Text>();
                 string val = "";
