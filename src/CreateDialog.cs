@@ -28,7 +28,7 @@ public class CreateDialog : MonoBehaviour
             using (WWW www = new WWW("http://" + ReadingFile.iploc + "/audios/listenrepeat_" + phrases[i].idzoelistenrepeatphrases + ".wav"))
             {
                 yield return www;
-                audios.Add(www.GetAudioClip(false, false));
+                audios.Add(www.GetAudioClip());
             }
             heard.Add(false);
             yield return new WaitForEndOfFrame();

@@ -78,7 +78,7 @@ public class GamesResourcesFinder : MonoBehaviour
                 using (WWW www = new WWW(UrlOf(archive.resource, ".wav")))
                 {
                     yield return www;
-                    AudioClip clip = www.GetAudioClip(false, false);
+                    AudioClip clip = www.GetAudioClip();
                     clip.name = archive.resource;
                     audios[archive.resource] = clip;
                 }

@@ -25,7 +25,7 @@ namespace Host
             {
                 Engine.Run(0.5f);
                 Console.WriteLine("Course: " + GameObject.Find("txtClass").GetComponent<Text>().text);
-                foreach (var card in Menu.Cards().Where(c => Menu.Name(c) != ""))
+                foreach (var card in Menu.Cards().Where(c => c.transform.GetSiblingIndex() < c.thisClasInfo.infos.Count))
                     Console.WriteLine("  " + (Menu.Locked(card) ? "[locked] " : "[open]   ") + Menu.Name(card) + " - " + Menu.Description(card));
                 controller.ChangeCourse(1);
             }

@@ -80,6 +80,7 @@ namespace UnityEngine
         /// <summary>Empties the world: no objects, scenes, prefabs, prefs or time.</summary>
         public static void Reset()
         {
+            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear();
             scenes.Clear(); pendingScene = null; Log.Clear(); Errors.Clear();
             Resources.registry.Clear(); PlayerPrefs.prefs.Clear(); Input.ResetAll();
@@ -104,6 +105,7 @@ namespace UnityEngine
                 op?.Complete();
             }
             Time.Advance();
+            FrameHooks?.Invoke();
             foreach (var b in Live().Where(b => !b.started).ToList())
             {
                 if (!b.isActiveAndEnabled || b.started) continue;

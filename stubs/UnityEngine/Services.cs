@@ -42,6 +42,7 @@ namespace UnityEngine
         public static void LogException(Exception ex) { Engine.Exception(ex); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void Break() { }
@@ -107,7 +108,7 @@ namespace UnityEngine
                 go.transform.SetParentRaw(null);
                 go.isAsset = true;
                 Engine.objects.Remove(go);
-                foreach (Transform child in go.transform.children) child.SetParentRaw(go.transform);
+                foreach (Transform child in go.transform.children.ToList()) child.SetParentRaw(go.transform);
                 go.activeSelfField = true;
             }
             registry[path] = asset;
@@ -191,6 +192,7 @@ namespace UnityEngine
         public static int sleepTimeout;
         public static ScreenOrientation orientation;
     }
+    public struct Cache { }
     public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight, AutoRotation }
     public static class SleepTimeout { public const int NeverSleep = -1; }
 }
@@ -224,6 +226,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(int index) { var op = new AsyncOperation(); Engine.pendingScene = (index, op); return op; }
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(IndexOf(name)); }
         public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) { return LoadSceneAsync(index); }
+        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) { return LoadSceneAsync(name); }
         public static AsyncOperation UnloadSceneAsync(int index) { var op = new AsyncOperation(); op.Complete(); return op; }
         public static AsyncOperation UnloadSceneAsync(string name) { return UnloadSceneAsync(0); }
 

@@ -42,7 +42,7 @@ namespace UnityEngine
             gameObject.isAsset = p != null && p.gameObject.isAsset;
             if (gameObject.isAsset) Engine.objects.Remove(gameObject);
             else if (!Engine.objects.Contains(gameObject)) Engine.objects.Add(gameObject);
-            foreach (var c in children) c.SetParentRaw(this);
+            foreach (var c in children.ToList()) c.SetParentRaw(this);
         }
         public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 

@@ -35,14 +35,13 @@ namespace UnityEngine.UI
     /// <summary>Inert when not interactable, or when a CanvasGroup above it is not.</summary>
     public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        bool interactableField = true;
+        public bool interactable = true;
         Image imageField;
 
-        public bool interactable { get { return interactableField; } set { interactableField = value; } }
         /// <summary>The target graphic; when none was set, the Image on the same object.</summary>
         public Image image { get { return imageField != null ? imageField : GetComponent<Image>(); } set { imageField = value; } }
 
-        internal bool IsInteractable() { return interactableField && Engine.Groups(gameObject).All(g => g.interactable); }
+        internal bool IsInteractable() { return interactable && EventRouting.Groups(gameObject).All(g => g.interactable); }
 
         void IPointerDownHandler.OnPointerDown(PointerEventData eventData) { }
         void IPointerUpHandler.OnPointerUp(PointerEventData eventData) { }

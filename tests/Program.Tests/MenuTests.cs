@@ -1,0 +1,94 @@
+using System.Linq;
+using Host;
+using Server;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Program.Tests
+{
+    public class MenuTests : World
+    {
+        static string Title() { return GameObject.Find("txtClass").GetComponent<Text>().text; }
+
+        [Fact]
+        public void StudentSeesCoursesClassesAndPadlocks()
+        {
+            OpenMenu();
+            Assert.False(string.IsNullOrEmpty(PlayerPrefs.GetString("token")));
+            Assert.Equal("Zoe Kids 1", Title());
+            Assert.False(Menu.Locked(Card("Meet Zoe")));
+            Assert.Equal("Every kind of step", Menu.Description(Card("Meet Zoe")));
+            Assert.True(Menu.Locked(Card("Colours")));
+            Assert.True(Menu.Locked(Card("Demo Lesson")));
+            Assert.True(new CacheController().HasFile("ClassLists.txt"));
+        }
+
+        [Fact]
+        public void ChangeCourseShowsTheOtherCourse()
+        {
+            OpenMenu();
+            var first = Menu.Cards().Select(Menu.Name).ToList();
+            MenuController.instance.ChangeCourse(1);
+            Engine.Run(0.5f);
+            Assert.Equal("Zoe Kids 2", Title());
+            Assert.NotEqual(first, Menu.Cards().Select(Menu.Name).ToList());
+            MenuController.instance.ChangeCourse(-1);
+            Engine.Run(0.5f);
+            Assert.Equal(first, Menu.Cards().Select(Menu.Name).ToList());
+        }
+
+        [Fact]
+        public void OpeningAClassLoadsTheClassSceneAndADisabledOneDoesNot()
+        {
+            OpenMenu();
+            Menu.Open(Card("Colours"));
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Menu.Open(Card("Meet Zoe"));
+            Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal("Meet Zoe", PlayerPrefs.GetString("NomeAula"));
+            Assert.Equal(11, PlayerPrefs.GetInt("idClass"));
+        }
+    
+        [Fact]
+        public void TeacherGetsEveryCourseWithEveryClassOpen()
+        {
+            Login("2001", "teach123", 1);
+            OpenMenu();
+            Assert.Contains("GET /api/courses/getRobotCourses", LessonsServer.Data.Requests);
+            MenuController.instance.ChangeCourse(1);
+            Engine.Run(0.5f);
+            Assert.False(Menu.Locked(Card("Food")));
+        }
+
+        [Fact]
+        public void DemoUserHasOnlyTheDemoClassOpen()
+        {
+            Login("190001", "demo", 2);
+            OpenMenu();
+            Assert.False(Menu.Locked(Card("Demo Lesson")));
+            Assert.True(Menu.Locked(Card("Meet Zoe")));
+        }
+
+        [Fact]
+        public void NextStartReusesTheCachedClassLists()
+        {
+            OpenMenu();
+            int asked = LessonsServer.Data.Requests.Count(r => r.Contains("getClassEnByCourse"));
+            Engine.LoadScene(0);
+            Engine.Run(0.1f);
+            OpenMenu();
+            Assert.Equal(asked, LessonsServer.Data.Requests.Count(r => r.Contains("getClassEnByCourse")));
+            Assert.Equal("Every kind of step", Menu.Description(Card("Meet Zoe")));
+        }
+
+        [Fact]
+        public void WrongPasswordLeavesNoToken()
+        {
+            Login("1001", "wrong", 0);
+            OpenMenu();
+            Assert.False(PlayerPrefs.HasKey("token"));
+        }
+    }
+}
