@@ -123,6 +123,11 @@ public class QuestionsController : MonoBehaviour
 		betterArray.answers.Add(question.answerid2);
 		betterArray.answers.Add(question.answerid3);
 		betterArray.answers.Add(question.answerid4);
+
+		betterArray.photos.Add(question.photoId1);
+		betterArray.photos.Add(question.photoId2);
+		betterArray.photos.Add(question.photoId3);
+		betterArray.photos.Add(question.photoId4);
 		#endregion
 
 		//Getting img from enunciado and removing html tags

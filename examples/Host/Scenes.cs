@@ -27,6 +27,7 @@ namespace Host
         {
             var reading = Root("ReadingFile");
             reading.AddComponent<ReadingFile>().filePath = LoginFile;
+            reading.SetActive(true);
             return reading;
         }
 
@@ -80,6 +81,147 @@ namespace Host
 
         public static void Class()
         {
+            if (ReadingFile.instance == null) Reading();
+            ClassPrefabs();
+            var cam = Root("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            Root("GameControl").AddComponent<GameControl>();
+            var goOut = Root("Canvas - GoOut");
+            goOut.AddComponent<Canvas>();
+
+            var canvas = Root("Canvas");
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<CanvasGroup>();
+            canvas.AddComponent<Animator>();
+            var general = Child(canvas, "GeneralScript");
+            general.AddComponent<Animator>();
+            var script = general.AddComponent<GeneralScript>();
+            var api = general.AddComponent<ApiClass>();
+            general.AddComponent<APICustomize>();
+            api.route = ReadingFile.route;
+            script.colorsGroups.Add(new GeneralScript.GroupColors { clara = Color.cyan, escura = Color.blue });
+            Child(general, "Load");
+            Child(general, "2");
+            Text(canvas, "NomeAula");
+            Text(canvas, "Descricao");
+            Add<Slider>(canvas, "SliderProgress");
+            Button(canvas, "Avancar", script.Avancar);
+            Button(canvas, "Sair", script.SairDaAula);
+            Add<RectTransform>(canvas, "RightRect");
+            Add<RectTransform>(canvas, "MiddleRect");
+            Add<RectTransform>(canvas, "LeftRect");
+            Add<CanvasGroup>(canvas, "WarningConnection").alpha = 0;
+            var sair = Child(canvas, "GoOutScreen");
+            Button(sair, "Yes", () => script.ConfirmSair(true));
+            Button(sair, "No", () => script.ConfirmSair(false));
+
+            var steps = Child(canvas, "StepsShow");
+            steps.AddComponent<Image>();
+            var show = steps.AddComponent<StepsShow_Control>();
+            Button(steps, "BtnSkipSteps", show.SkipStep);
+            Text(steps, "NomeAulaSteps");
+            Text(steps, "Description");
+            Child(steps, "ContentSteps");
+            var player = Child(steps, "Player");
+            player.AddComponent<Animator>();
+            var stepPlayer = player.AddComponent<Step_Player>();
+            Add<Image>(player, "Logo");
+            Text(player, "YouHere", "You are here");
+            Text(player, "Click", "Click to start");
+            Button(player, "Start", stepPlayer.StartClass);
+            show.objPlayer = player.GetComponent<RectTransform>();
+            show.standardType = new StepsShow_Control.ClassTypes { nameOnBank = "", nameToShow = "Activity" };
+            foreach (var type in new[] { "Mídia", "Exercício", "Slide", "Animação", "Conversação", "ChatTime", "Jogo", "Diálogo", "ListenRepeat" })
+                show.classTypes.Add(new StepsShow_Control.ClassTypes { nameOnBank = type, nameToShow = type });
+            show.modelSteps = Prefab("Class/Step", step =>
+            {
+                var control = step.AddComponent<Step_Control>();
+                Text(step, "Name");
+                Text(step, "Type");
+                Add<Image>(step, "Step");
+                Add<Image>(step, "Logo");
+                Button(step, "BtnSelectThis", control.SelectThis);
+            });
+            Activate();
+        }
+
+        /// <summary>The class player's prefabs, built once per world.</summary>
+        static void ClassPrefabs()
+        {
+            if (Resources.Load<GameObject>("Class/Question") != null) return;
+            Prefab("Class/Question", q =>
+            {
+                q.AddComponent<AudioSource>();
+                var control = q.AddComponent<QuestionsController>();
+                Add<TMPro.TextMeshPro>(q, "Enunciado").gameObject.AddComponent<Enunciado>();
+                Add<Image>(q, "ImgSentence");
+                Child(q, "AllignWhenTheresImage");
+                control.allignerNoImg = Child(q, "AllignOptions").transform;
+                control.allignerImg = Child(q, "AllignOptionsImg").transform;
+            });
+            foreach (var path in new[] { "Questions/OptionNoImg", "Questions/OptionImg" })
+                Prefab(path, o =>
+                {
+                    o.AddComponent<Image>();
+                    o.AddComponent<AudioSource>();
+                    var option = o.AddComponent<QuestOptionControl>();
+                    o.AddComponent<Button>().onClick.AddListener(option.AnswerBtnVoid);
+                    Text(o, "Text");
+                    Add<Image>(o, "Border");
+                    Add<Image>(o, "Picture");
+                });
+            Prefab("Class/ConcluiuExercicio", e =>
+            {
+                var end = e.AddComponent<endController>();
+                Text(e, "txtAcertos");
+                Button(e, "ReiniciarBtn", end.resetar);
+                Button(e, "AvancarBtn", end.avancar);
+                Child(Child(Child(e, "Scroll Questoes"), "Viewport"), "Content");
+                end.objQuestion = Prefab("Class/QuestionLine", line => { line.AddComponent<Text>(); Add<Image>(line, "Mark"); });
+            });
+            Prefab("Class/GameLoad", g =>
+            {
+                g.AddComponent<Animator>();
+                var page = g.AddComponent<GamePage>();
+                Text(g, "Nome");
+                Text(g, "Desc");
+                Button(g, "StartGame", page.StartGame);
+                Add<Image>(g, "Fundo");
+                page.circle = Add<Image>(g, "Circle");
+                page.particles = Add<ParticleSystem>(g, "Particles");
+                Add<ParticleSystem>(g, "WinParticles");
+                Add<ParticleSystem>(g, "WinParticlesLoop");
+            });
+            Prefab("Class/Ending", e =>
+            {
+                e.AddComponent<Animator>();
+                e.AddComponent<MitsukuFace>();
+                var ending = e.AddComponent<EndingClassControl>();
+                e.AddComponent<EndingClassFace>();
+                Add<AudioSource>(e, "Image");
+                Button(e, "End", ending.End);
+                var eye = Add<Image>(Child(e, "Rosto"), "Left_Eye").gameObject;
+                Add<Image>(eye, "Bochecha");
+                Add<Image>(Add<Image>(eye, "Right_Eye").gameObject, "Bochecha_Right");
+            });
+            Prefab("Class/ReturningToMenu", r => r.AddComponent<Text>().text = "Returning to the menu");
+            Prefab("Class/SkipEtapa", k =>
+            {
+                k.AddComponent<Animator>();
+                var skip = k.AddComponent<StepSkipController>();
+                skip.inputPassword = Add<InputField>(k, "Password");
+                skip.txtNbr = Text(k, "Nbr");
+                skip.txtNomeEtapa = Text(k, "NomeEtapa");
+                skip.txtTipo = Text(k, "Tipo");
+                Button(k, "Enter", skip.EnterPassword);
+                Button(k, "Next", () => skip.AddValue(1));
+                Button(k, "Back", () => skip.AddValue(-1));
+                Button(k, "Skip", skip.SkipProgress);
+                Button(k, "Cancel", skip.CancelNQuit);
+            });
+            Prefab("Teacher/CanvasTeacher", t => t.AddComponent<Canvas>());
+            Prefab("Teacher/Canvas_Marca", t => t.AddComponent<Canvas>());
         }
     }
 }

@@ -87,6 +87,7 @@ namespace UnityEngine
             Time.Reset();
             UnityEngine.SceneManagement.SceneManager.active = new UnityEngine.SceneManagement.Scene { buildIndex = -1, name = "" };
             ResetHooks?.Invoke();
+            ResetPage();
         }
         /// <summary>Called by Reset, so other parts of the stand-in can clear their static state.</summary>
         public static event Action ResetHooks;

@@ -20,8 +20,19 @@ namespace UnityEngine.Events
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType());
             foreach (var d in listeners)
-                copy.listeners.Add(d.Target != null && map.TryGetValue(d.Target, out var t) ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : d);
+                copy.listeners.Add(d.Target == null ? d : Delegate.CreateDelegate(d.GetType(), Remap(d.Target, map), d.Method));
             return copy;
+        }
+
+        /// <summary>The clone of a listener's target; a lambda's captured objects are remapped too.</summary>
+        static object Remap(object target, Dictionary<object, object> map)
+        {
+            if (map.TryGetValue(target, out var t)) return t;
+            if (!target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return target;
+            var closure = Activator.CreateInstance(target.GetType());
+            foreach (var f in target.GetType().GetFields())
+                f.SetValue(closure, f.GetValue(target) is object v && map.TryGetValue(v, out var m) ? m : f.GetValue(target));
+            return closure;
         }
         protected void Call(params object[] args)
         {

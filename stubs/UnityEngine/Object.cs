@@ -123,6 +123,26 @@ namespace UnityEngine
                 || (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false));
         }
 
+        /// <summary>As Unity's serializer leaves them: serialized strings, lists, arrays and [Serializable] objects are never null.</summary>
+        internal static void InitSerialized(object o, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (var f in AllFields(o.GetType()))
+            {
+                if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Object).Assembly || f.GetValue(o) != null) continue;
+                Type t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(o, "");
+                else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(t));
+                else if (t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    var v = Activator.CreateInstance(t);
+                    InitSerialized(v, depth + 1);
+                    f.SetValue(o, v);
+                }
+            }
+        }
+
         static object CopyValue(object v, Dictionary<object, object> map)
         {
             if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
@@ -226,6 +246,7 @@ namespace UnityEngine
         {
             if (t == typeof(RectTransform) || t == typeof(Transform)) return transform;
             var c = (Component)Activator.CreateInstance(t, true);
+            if (c is MonoBehaviour) InitSerialized(c);
             c.Attach(this);
             if (activeInHierarchy && c is MonoBehaviour mb) { mb.Wake(); if (mb.enabled) mb.GoEnabled(); }
             else if (activeInHierarchy && c is Behaviour b && b.enabled) b.GoEnabled();

@@ -36,6 +36,35 @@ namespace Program.Tests
             Engine.Run(0.5f);
         }
 
+        /// <summary>From the menu, opens the class as a user would and runs until its steps are listed.</summary>
+        protected void EnterClass(string name)
+        {
+            OpenMenu();
+            Menu.Open(Card(name));
+            Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady
+                && Steps().Length == GeneralScript.instance.etapa.Length));
+        }
+
+        protected static Step_Control[] Steps() { return GameObject.Find("ContentSteps").GetComponentsInChildren<Step_Control>(); }
+
+        /// <summary>The step list's start button: the class begins at the chosen step.</summary>
+        protected static void StartClass()
+        {
+            Assert.True(Engine.Click(GameObject.Find("Player/Start")));
+            Engine.Run(1.5f);
+            Advance();
+        }
+
+        /// <summary>The advance button, then frames until the next step shows.</summary>
+        protected static void Advance()
+        {
+            Assert.True(Engine.Click(GameObject.Find("Avancar")));
+            Engine.Run(2f);
+        }
+
+        /// <summary>The object of the step on screen (GeneralScript names it "2").</summary>
+        protected static GameObject Current() { return GameObject.Find("GeneralScript/2"); }
+
         protected ClassControl Card(string name) { return Menu.Cards().First(c => Menu.Name(c) == name); }
 
         public virtual void Dispose()
