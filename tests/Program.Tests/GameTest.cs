@@ -26,10 +26,7 @@ namespace Program.Tests
                 info.music = GameInfo.Music.nenhuma;
             });
             Build.Prefab("Games/" + tag + "/Game", build);
-            PlayerPrefs.SetString("NomeAula", "Numbers");
-            PlayerPrefs.SetInt("idClass", 12);
-            Engine.LoadScene(1);
-            Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady && Steps().Length == 3));
+            OpenClass(12, "Numbers");
             StartClass();
             Assert.Equal(tag + " game", PageText(0));
             Assert.True(Engine.Click(GameObject.Find("GeneralScript/2/StartGame")));

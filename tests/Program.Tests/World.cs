@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using Server;
 using UnityEngine;
@@ -15,8 +17,15 @@ namespace Program.Tests
         protected static readonly string Address = LessonsServer.Start();
         protected static string ServerHost { get { return Address.Replace("http://", ""); } }
 
+        /// <summary>The scripts' static fields as a fresh start of the app has them.</summary>
+        static readonly Dictionary<FieldInfo, object> statics = typeof(GeneralScript).Assembly.GetTypes()
+            .Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+
         protected World()
         {
+            foreach (var s in statics) s.Key.SetValue(null, s.Value);
             LessonsServer.Reset();
             Engine.Reset();
             Scenes.Register();
@@ -41,6 +50,16 @@ namespace Program.Tests
         {
             OpenMenu();
             Menu.Open(Card(name));
+            Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady
+                && Steps().Length == GeneralScript.instance.etapa.Length));
+        }
+
+        /// <summary>Loads the class scene as the menu's class choice does, and runs until its steps are listed.</summary>
+        protected static void OpenClass(int id, string name)
+        {
+            PlayerPrefs.SetString("NomeAula", name);
+            PlayerPrefs.SetInt("idClass", id);
+            Engine.LoadScene(1);
             Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady
                 && Steps().Length == GeneralScript.instance.etapa.Length));
         }
