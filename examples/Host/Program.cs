@@ -35,6 +35,7 @@ namespace Host
             Menu.Open(open);
             Console.WriteLine("Scene: " + SceneManager.GetActiveScene().buildIndex + " " + SceneManager.GetActiveScene().name);
             Console.WriteLine("PlayerPrefs: NomeAula=" + PlayerPrefs.GetString("NomeAula") + ", Desc=" + PlayerPrefs.GetString("Desc") + ", idClass=" + PlayerPrefs.GetInt("idClass"));
+            ClassPlayer.Show();
             foreach (var error in Engine.Errors) Console.WriteLine(error);
             LessonsServer.Stop();
         }
@@ -59,6 +60,31 @@ namespace Host
             var anime = GameObject.Find("ControlAnime");
             if (anime.GetComponent<AnimeMenuSupport>().classControl == card) anime.SendMessage("ChangeScene");
             Engine.Run(0.1f);
+        }
+    }
+
+    /// <summary>What a user sees and does in the class player: the steps, the start, the first exercise.</summary>
+    public static class ClassPlayer
+    {
+        public static void Show()
+        {
+            Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady
+                && GameObject.Find("ContentSteps").transform.childCount == GeneralScript.instance.etapa.Length);
+            foreach (var step in GameObject.Find("ContentSteps").GetComponentsInChildren<Step_Control>())
+                Console.WriteLine("  Step " + (step.index + 1) + (step.reached ? " [open]   " : " [locked] ") + Build.Texts(step.gameObject));
+            Engine.Click(GameObject.Find("Player/Start"));
+            Engine.Run(1.5f);
+            Engine.Click(GameObject.Find("Avancar"));
+            Engine.Run(2f);
+            var question = GameObject.Find("GeneralScript/2");
+            Console.WriteLine("Step shown: " + Build.Texts(question));
+            var options = question.GetComponentsInChildren<QuestOptionControl>();
+            if (options.Length == 0) return;
+            Console.WriteLine("Answering: " + options[0].GetComponentInChildren<Text>().text);
+            Engine.Click(options[0].gameObject);
+            Engine.Run(0.5f);
+            Console.WriteLine("Answers kept: " + string.Join(", ", ApiClass.instance.updateStep.answersdb)
+                + "; advance button shown: " + (GameObject.Find("Avancar") != null));
         }
     }
 }
