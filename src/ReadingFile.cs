@@ -32,15 +32,19 @@ public class ReadingFile : MonoBehaviour
         ReadFile();
     }
 
+    void Start()
+    {
+        GameObject txtError = GameObject.Find("txtError");
+        if (!canGo && txtError != null)
+        {
+            txtError.GetComponent<Text>().text = "Login file not found";
+        }
+    }
+
     void ReadFile()
     {
         if (!File.Exists(filePath))
         {
-            GameObject txtError = GameObject.Find("txtError");
-            if (txtError != null)
-            {
-                txtError.GetComponent<Text>().text = "Login file not found";
-            }
             Debug.LogError("Login file not found: " + filePath);
             return;
         }

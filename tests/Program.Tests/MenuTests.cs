@@ -90,5 +90,16 @@ namespace Program.Tests
             OpenMenu();
             Assert.False(PlayerPrefs.HasKey("token"));
         }
+    
+        [Fact]
+        public void MissingLoginFileIsReportedAndNothingLoads()
+        {
+            System.IO.File.Delete(Scenes.LoginFile);
+            Engine.LoadScene(0);
+            Engine.Run(2f);
+            Assert.False(ReadingFile.instance.canGo);
+            Assert.Equal("Login file not found", GameObject.Find("txtError").GetComponent<Text>().text);
+            Assert.Empty(LessonsServer.Data.Requests);
+        }
     }
 }
