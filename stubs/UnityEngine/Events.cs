@@ -31,7 +31,7 @@ namespace UnityEngine.Events
             if (!target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return target;
             var closure = Activator.CreateInstance(target.GetType());
             foreach (var f in target.GetType().GetFields())
-                f.SetValue(closure, f.GetValue(target) is object v && map.TryGetValue(v, out var m) ? m : f.GetValue(target));
+                f.SetValue(closure, f.GetValue(target) is object v && !f.FieldType.IsValueType ? Remap(v, map) : f.GetValue(target));
             return closure;
         }
         protected void Call(params object[] args)
