@@ -84,8 +84,8 @@ public class A10D1QuestionManager : MonoBehaviour
         {
             if(i < currentQuestion.answers.Count)
             {
-                buttons[i].SetupButton(currentQuestion.answers[i]);
                 buttons[i].gameObject.SetActive(true);
+                buttons[i].SetupButton(currentQuestion.answers[i]);
             }
         }
     }
