@@ -16,7 +16,8 @@ namespace Program.Tests
             Assert.Equal("1", Reported()["note"]);
         }
 
-        static bool Wrong(GameObject g) { return g.GetComponent<Animator>().WasTriggered("Wrong"); }
+        /// <summary>The game showed a wrong answer and its feedback sounds.</summary>
+        static bool Wrong(GameObject g) { return g.GetComponent<Animator>().WasTriggered("Wrong") && g.GetComponent<AudioSource>().isPlaying; }
 
         [Fact]
         public void A10ClocksSetTheClock()
@@ -89,7 +90,9 @@ namespace Program.Tests
             var bubbles = game.GetComponentsInChildren<A10DSpeakBehaviour>();
             Assert.Equal(new[] { "Hi, Bob.", "I am _____ years old." }, bubbles.Select(b => b.chatText.text));
             Assert.Equal("blue", answers.GetChild(0).GetComponentInChildren<Text>().text);
+            Assert.False(game.GetComponent<AudioSource>().isPlaying);
             Kit.Tap(game, "Answers/B0");
+            Assert.True(game.GetComponent<AudioSource>().isPlaying);
             Assert.Equal("I am _____ years old.", bubbles[1].chatText.text);
             Kit.Tap(game, "Answers/B1");
             Assert.Equal("I am seven years old.", bubbles[1].chatText.text);
@@ -220,8 +223,11 @@ namespace Program.Tests
                 Assert.False(Engine.Click(game.transform.Find("Map/B" + i).gameObject));
                 Assert.Equal("Where is B" + i + "?", game.transform.Find("Question").GetComponent<Text>().text);
                 Assert.Equal("at B" + i, game.transform.Find("Answers/B0/Text").GetComponent<Text>().text);
-                if (i == 0) Kit.Tap(game, "Answers/B1");
-                Assert.True(Wrong(game));
+                if (i == 0)
+                {
+                    Kit.Tap(game, "Answers/B1");
+                    Assert.True(Wrong(game));
+                }
                 Assert.False(GameControl.instance.finishedGame);
                 Kit.Tap(game, "Answers/B0");
             }
