@@ -132,8 +132,10 @@ public class ControlQuestions : MonoBehaviour
     }
     void win()
     {
+        GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
     }
     void Lost()
     {
+        GameObject.Find("GameControl").GetComponent<GameControl>().failedGame = true;
     }
 }

@@ -72,8 +72,8 @@ public class ControlQuestions_274 : MonoBehaviour
             {
                 if (Etapa + 1 == Questoes.Count) //Verifica se o jogo acabou
                 {
-                    // After the last correct answer nothing else changes here; only Ended is set.
                     Ended = true;
+                    GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
                 }
                 else
                 {
@@ -99,6 +99,7 @@ public class ControlQuestions_274 : MonoBehaviour
                 if(Lifes == 0)
                 {
                     Ended = true;
+                    GameObject.Find("GameControl").GetComponent<GameControl>().failedGame = true;
                 }
             }
 
