@@ -23,30 +23,30 @@ namespace Program.Tests
                     new Aula3_ChooseAlt_Control.Question { enunciadoCaller = "cat", ops = new List<string> { "dog", "cat", "cow", "pig" }, rightOne = 1 },
                     new Aula3_ChooseAlt_Control.Question { enunciadoCaller = "dog", ops = new List<string> { "cat", "cow", "dog", "pig" }, rightOne = 2 } };
                 Build.Add<Image>(g, "ImgShowing"); Build.Add<Image>(g, "ImgShowing Full");
-                G.Options(g, c, (x, i) => x.AnswerQuestion(i));
+                ChoiceKit.Options(g, c, (x, i) => x.AnswerQuestion(i));
                 var d = Build.Add<Image>(g, "Back").gameObject.AddComponent<DownloadImage>();
                 d.renderer = false; d.namesresources = "dog";
             });
-            Assert.True(Engine.RunUntil(() => G.Img("ImgShowing").sprite != null && G.Img("Back").sprite != null, 10));
-            Assert.Equal("cat", G.Img("ImgShowing").sprite.name);
-            Assert.Equal("dog", G.Img("Back").sprite.name);
+            Assert.True(Engine.RunUntil(() => ChoiceKit.Img("ImgShowing").sprite != null && ChoiceKit.Img("Back").sprite != null, 10));
+            Assert.Equal("cat", ChoiceKit.Img("ImgShowing").sprite.name);
+            Assert.Equal("dog", ChoiceKit.Img("Back").sprite.name);
             Assert.Null(GameObject.Find("ImgShowing Full"));
-            Assert.Equal("cat", G.Txt("BtnOption 2"));
-            G.Click("Game/BtnOption 3");
-            Assert.Equal(Color.red, G.Img("BtnOption 3").color);
-            G.Click("Game/BtnOption 2");
+            Assert.Equal("cat", ChoiceKit.Txt("BtnOption 2"));
+            ChoiceKit.Click("Game/BtnOption 3");
+            Assert.Equal(Color.red, ChoiceKit.Img("BtnOption 3").color);
+            ChoiceKit.Click("Game/BtnOption 2");
             Engine.Run(2.5f);
-            Assert.Equal("dog", G.Img("ImgShowing").sprite.name);
-            Assert.Equal(Color.white, G.Img("BtnOption 3").color);
-            G.Click("Game/BtnOption 3");
+            Assert.Equal("dog", ChoiceKit.Img("ImgShowing").sprite.name);
+            Assert.Equal(Color.white, ChoiceKit.Img("BtnOption 3").color);
+            ChoiceKit.Click("Game/BtnOption 3");
             AssertEnded(true);
         }
 
         [Fact]
         public void RestaurantChatAddsOnlyTheRightReplyAndEndsAfterTheWaitersLastLine()
         {
-            var other = G.Speech("Chat/Other");
-            var me = G.Speech("Chat/Me");
+            var other = ChoiceKit.Speech("Chat/Other");
+            var me = ChoiceKit.Speech("Chat/Me");
             StartGame("Aula5", g =>
             {
                 var c = g.AddComponent<Aula5_RestaurantChat_Controller>();
@@ -55,12 +55,12 @@ namespace Program.Tests
                     new Aula5_RestaurantChat_Controller.Question { textoOther = "What would you like?", ops = new List<string> { "Goodbye", "Yes", "A pizza, please.", "Blue" }, rightOne = 2 },
                     new Aula5_RestaurantChat_Controller.Question { textoOther = "Here you are.", ops = new List<string> { "", "", "", "" } } };
                 Build.Child(g, "AllignerFalas");
-                G.Options(g, c, (x, i) => x.AnswerQuestion(i));
+                ChoiceKit.Options(g, c, (x, i) => x.AnswerQuestion(i));
             });
             Engine.Run(1f);
-            G.Click("Game/BtnOption");
-            Assert.Equal(Color.red, G.Img("BtnOption").color);
-            G.Click("Game/BtnOption 3");
+            ChoiceKit.Click("Game/BtnOption");
+            Assert.Equal(Color.red, ChoiceKit.Img("BtnOption").color);
+            ChoiceKit.Click("Game/BtnOption 3");
             Engine.Run(3f);
             Assert.Equal("What would you like? | A pizza, please. | Here you are.", Build.Texts(GameObject.Find("AllignerFalas")));
             Assert.Null(GameObject.Find("BtnOption"));
@@ -74,7 +74,7 @@ namespace Program.Tests
             {
                 var c = g.AddComponent<ControllerMenu>();
                 c.food = Build.Text(g, "Food"); c.drink = Build.Text(g, "Drink"); c.price = Build.Text(g, "Price");
-                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { G.Clip(), G.Clip() };
+                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { ChoiceKit.Clip(), ChoiceKit.Clip() };
                 c.playAudio = Build.Button(g, "Play", c.ButtonAudio).gameObject;
                 foreach (var item in new[] { "DOUBLE X", "Cola", "Coffee" })
                 {
@@ -83,15 +83,15 @@ namespace Program.Tests
                     m.GetComponent<Button>().onClick.AddListener(m.ButtonAction);
                 }
             });
-            G.Click("Game/DOUBLE X");
+            ChoiceKit.Click("Game/DOUBLE X");
             Engine.Step();
             Assert.False(Engine.Click(GameObject.Find("Game/Play")));
-            G.Click("Game/Cola");
-            G.Click("Game/Coffee");
+            ChoiceKit.Click("Game/Cola");
+            ChoiceKit.Click("Game/Coffee");
             Engine.Step();
-            Assert.Equal("Coffee", G.Txt("Drink"));
-            Assert.Equal("$16", G.Txt("Price"));
-            G.Click("Game/Play");
+            Assert.Equal("Coffee", ChoiceKit.Txt("Drink"));
+            Assert.Equal("$16", ChoiceKit.Txt("Price"));
+            ChoiceKit.Click("Game/Play");
             Engine.Run(1f);
             Assert.False(GameControl.instance.ended);
             AssertEnded(true);
@@ -103,28 +103,28 @@ namespace Program.Tests
             StartGame("Balloons", g =>
             {
                 var c = g.AddComponent<Check>();
-                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { G.Clip() };
+                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { ChoiceKit.Clip() };
                 Build.Add<Animator>(g, "YouWinPanel");
                 for (int i = 1; i <= 2; i++)
                 {
                     var b = Build.Button(g, "Balloon" + i);
                     var bc = b.gameObject.AddComponent<Buttons_Controller>();
                     b.gameObject.AddComponent<AudioSource>();
-                    bc.anim = b.gameObject.AddComponent<Animator>(); bc.audioClips = new[] { G.Clip() };
+                    bc.anim = b.gameObject.AddComponent<Animator>(); bc.audioClips = new[] { ChoiceKit.Clip() };
                     b.onClick.AddListener(bc.buttonAction);
                     bc.obj_go = Build.Button(b.gameObject, "Picture", bc.soundLiberate).gameObject;
                 }
             });
-            G.Click("Game/Balloon1");
-            G.Click("Game/Balloon2");
+            ChoiceKit.Click("Game/Balloon1");
+            ChoiceKit.Click("Game/Balloon2");
             Assert.Null(GameObject.Find("Game/Balloon2/Picture"));
-            G.Click("Game/Balloon1/Picture");
+            ChoiceKit.Click("Game/Balloon1/Picture");
             Assert.True(GameObject.Find("Game/Balloon1").GetComponent<Animator>().WasTriggered("Anim_ok"));
             Engine.Run(6f);
             Assert.Null(GameObject.Find("Game/Balloon1/Picture"));
             Assert.False(GameControl.instance.ended);
-            G.Click("Game/Balloon2");
-            G.Click("Game/Balloon2/Picture");
+            ChoiceKit.Click("Game/Balloon2");
+            ChoiceKit.Click("Game/Balloon2/Picture");
             AssertEnded(true);
         }
 
@@ -132,17 +132,17 @@ namespace Program.Tests
         public void CasinoAdvancesOnEachRightPairAndEndsAtOneHundred()
         {
             Casino();
-            G.Pick("4", "Four");
-            G.Pick("7", "Nine");
+            ChoiceKit.Pick("4", "Four");
+            ChoiceKit.Pick("7", "Nine");
             Assert.Equal(2, ControllerCasino.stage);
-            G.Pick("7", "Seven");
-            G.Pick("9", "Nine");
-            G.Pick("13", "Thirteen");
-            G.Pick("25", "Twenty-Five");
-            G.Pick("60", "Sixty");
+            ChoiceKit.Pick("7", "Seven");
+            ChoiceKit.Pick("9", "Nine");
+            ChoiceKit.Pick("13", "Thirteen");
+            ChoiceKit.Pick("25", "Twenty-Five");
+            ChoiceKit.Pick("60", "Sixty");
             Assert.NotNull(GameObject.Find("Game/Stage7"));
             Assert.Null(GameObject.Find("Game/Stage6"));
-            G.Pick("100", "One hundred");
+            ChoiceKit.Pick("100", "One hundred");
             AssertEnded(true);
         }
 
@@ -150,13 +150,13 @@ namespace Program.Tests
         public void CasinoKeepsTheStageOnAWrongPair()
         {
             Casino();
-            G.Pick("7", "Seven");
-            G.Pick("4", "Nine");
+            ChoiceKit.Pick("7", "Seven");
+            ChoiceKit.Pick("4", "Nine");
             Assert.Equal(1, ControllerCasino.stage);
             Assert.Equal("wrong", GameObject.Find("Game/CheckButton").GetComponent<AudioSource>().clip.name);
             Assert.Equal(2, GameObject.Find("alavanca").GetComponent<Animator>().triggers.Count);
             Assert.Null(GameObject.Find("Game/Stage2"));
-            G.Pick("4", "Four");
+            ChoiceKit.Pick("4", "Four");
             Assert.Equal("right", GameObject.Find("Game/CheckButton").GetComponent<AudioSource>().clip.name);
             Assert.NotNull(GameObject.Find("Game/Stage2"));
             Assert.False(GameControl.instance.ended);
@@ -177,8 +177,8 @@ namespace Program.Tests
             Assert.False(Engine.Click(GameObject.Find("Game/Shadow2")));
             for (int i = 1; i <= 5; i++)
             {
-                G.Click("Game/Shadow" + i);
-                Assert.NotEqual(Color.black, G.Img("Shadow" + i).color);
+                ChoiceKit.Click("Game/Shadow" + i);
+                Assert.NotEqual(Color.black, ChoiceKit.Img("Shadow" + i).color);
                 Engine.Run(2.1f);
                 if (i < 5) { Assert.Null(GameObject.Find("Game/Shadow" + i)); Assert.NotNull(GameObject.Find("Game/Shadow" + (i + 1))); }
             }
@@ -191,27 +191,27 @@ namespace Program.Tests
             StartGame("Stages", g =>
             {
                 var c = g.AddComponent<Controller271>();
-                c.btn1 = G.Btn271(g, "Listen1", null).gameObject; c.btn2 = G.Btn271(g, "Listen2", null).gameObject;
+                c.btn1 = ChoiceKit.Btn271(g, "Listen1", null).gameObject; c.btn2 = ChoiceKit.Btn271(g, "Listen2", null).gameObject;
                 c.Audiobtn2 = c.btn2.GetComponent<AudioSource>();
-                c.Audiobtn2.clip = G.Clip();
+                c.Audiobtn2.clip = ChoiceKit.Clip();
                 c.stages = new GameObject[4];
                 for (int i = 0; i < 4; i++)
                 {
                     c.stages[i] = Build.Child(g, "Stage" + i);
-                    var next = G.Btn271(c.stages[i], "Next", null).gameObject;
-                    G.Btn271(c.stages[i], "Right", next).correct = true;
-                    G.Btn271(c.stages[i], "Wrong", next).wrong = true;
+                    var next = ChoiceKit.Btn271(c.stages[i], "Next", null).gameObject;
+                    ChoiceKit.Btn271(c.stages[i], "Right", next).correct = true;
+                    ChoiceKit.Btn271(c.stages[i], "Wrong", next).wrong = true;
                 }
             });
-            G.Click("Game/Stage0/Wrong");
+            ChoiceKit.Click("Game/Stage0/Wrong");
             Engine.Run(2.1f);
-            Assert.Equal(new Color(255, 0, 0), G.Img("Stage0/Wrong").color);
+            Assert.Equal(new Color(255, 0, 0), ChoiceKit.Img("Stage0/Wrong").color);
             Assert.Null(GameObject.Find("Game/Stage0/Next"));
             for (int i = 0; i < 4; i++)
             {
-                G.Click("Game/Stage" + i + "/Right");
+                ChoiceKit.Click("Game/Stage" + i + "/Right");
                 Engine.Run(2.1f);
-                G.Click("Game/Stage" + i + "/Next");
+                ChoiceKit.Click("Game/Stage" + i + "/Next");
                 Engine.Step();
                 if (i < 3) Assert.NotNull(GameObject.Find("Game/Stage" + (i + 1)));
                 if (i == 1) Assert.True(GameObject.Find("Game/Listen2").GetComponent<AudioSource>().isPlaying);
@@ -222,14 +222,14 @@ namespace Program.Tests
         [Fact]
         public void LivesQuizCostsALifeForAWrongAnswerAndEndsWonAfterTheLastQuestion()
         {
-            StartGame("Lives", g => G.Lives(g, 3));
-            G.Click("Game/Op2");
-            Assert.Equal("Wrong", G.Txt("TextOp2"));
-            Assert.Equal("02", G.Txt("Lifes"));
-            G.Click("Game/Op1");
-            Assert.Equal("Which one says moo?", G.Txt("Enunciado"));
+            StartGame("Lives", g => ChoiceKit.Lives(g, 3));
+            ChoiceKit.Click("Game/Op2");
+            Assert.Equal("Wrong", ChoiceKit.Txt("TextOp2"));
+            Assert.Equal("02", ChoiceKit.Txt("Lifes"));
+            ChoiceKit.Click("Game/Op1");
+            Assert.Equal("Which one says moo?", ChoiceKit.Txt("Enunciado"));
             Assert.Equal(1, GameObject.Find("MainAnimation").GetComponent<Animator>().GetInteger("Etapa"));
-            G.Click("Game/Op3");
+            ChoiceKit.Click("Game/Op3");
             Assert.True(GameObject.Find("YouWinPanel").GetComponent<Animator>().GetBool("done"));
             AssertEnded(true);
         }
@@ -237,11 +237,11 @@ namespace Program.Tests
         [Fact]
         public void LivesQuizEndsLostWhenTheLivesRunOut()
         {
-            StartGame("Lives", g => G.Lives(g, 2));
-            G.Click("Game/Op2");
+            StartGame("Lives", g => ChoiceKit.Lives(g, 2));
+            ChoiceKit.Click("Game/Op2");
             Assert.False(GameControl.instance.ended);
-            G.Click("Game/Op3");
-            Assert.Equal("00", G.Txt("Lifes"));
+            ChoiceKit.Click("Game/Op3");
+            Assert.Equal("00", ChoiceKit.Txt("Lifes"));
             Assert.True(GameObject.Find("GameOverPanel").GetComponent<Animator>().GetBool("done"));
             AssertEnded(false);
         }
@@ -256,13 +256,13 @@ namespace Program.Tests
                 c.Questoes = new List<ControlQuestions_274.Opcao> {
                     new ControlQuestions_274.Opcao { Questao1 = "red", Questao2 = "blue", Questao3 = "green", Certo = "blue" },
                     new ControlQuestions_274.Opcao { Questao1 = "one", Questao2 = "two", Questao3 = "three", Certo = "one" } };
-                c.MainAnime = G.Quiz(g, c, (x, t) => x.VerificaResposta(t));
+                c.MainAnime = ChoiceKit.Quiz(g, c, (x, t) => x.VerificaResposta(t));
             });
-            G.Click("Game/Op1");
-            Assert.Equal("02", G.Txt("Lifes"));
-            G.Click("Game/Op2");
-            Assert.Equal("three", G.Txt("TextOp3"));
-            G.Click("Game/Op1");
+            ChoiceKit.Click("Game/Op1");
+            Assert.Equal("02", ChoiceKit.Txt("Lifes"));
+            ChoiceKit.Click("Game/Op2");
+            Assert.Equal("three", ChoiceKit.Txt("TextOp3"));
+            ChoiceKit.Click("Game/Op1");
             AssertEnded(true);
         }
 
@@ -274,7 +274,7 @@ namespace Program.Tests
                 var s = new GameObject[7];
                 for (int i = 0; i < 7; i++) s[i] = Build.Child(g, "Stage" + (i + 1));
                 c.stage1 = s[0]; c.stage2 = s[1]; c.stage3 = s[2]; c.stage4 = s[3]; c.stage5 = s[4]; c.stage6 = s[5]; c.stage7 = s[6];
-                c.correct = G.Clip("right"); c.wrong = G.Clip("wrong");
+                c.correct = ChoiceKit.Clip("right"); c.wrong = ChoiceKit.Clip("wrong");
                 Build.Text(g, "Number"); Build.Text(g, "Extense"); Build.Add<Animator>(g, "alavanca");
                 Build.Button(g, "CheckButton", c.Check).gameObject.AddComponent<AudioSource>();
                 foreach (var e in new[] { true, false })
@@ -289,7 +289,7 @@ namespace Program.Tests
         }
     }
 
-    static class G
+    static class ChoiceKit
     {
         public static void Click(string path) { Assert.True(Engine.Click(GameObject.Find(path))); }
         public static Image Img(string name) { return GameObject.Find(name).GetComponent<Image>(); }
