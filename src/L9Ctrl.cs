@@ -84,9 +84,9 @@ public class L9Ctrl : MonoBehaviour
 			op3.text = Questoes[Etapa].Op3;
 			op4.text = Questoes[Etapa].Op4;
 			
-			Enunciado.color += defaultA;
 			Enunciado.text = Questoes[Etapa].Enunciado;
 			Enunciado.color = Questoes[Etapa].cenn;
+			Enunciado.color += defaultA;
 			StartCoroutine(playAudioSequentially());
 		}
 
@@ -144,15 +144,15 @@ public class L9Ctrl : MonoBehaviour
 							bend.color += defaultA;
 
 						}else{
-						Enunciado.color += defaultA;
 						Enunciado.text = Questoes[Etapa].Enunciado;
 						Enunciado.color = Questoes[Etapa].cenn;
+						Enunciado.color += defaultA;
 						bend.text = "";
 						}
 					}else{
-					Enunciado.color += defaultA;
 					Enunciado.text = Questoes[Etapa].Enunciado;
 					Enunciado.color = Questoes[Etapa].cenn;
+					Enunciado.color += defaultA;
 				}
 				}
 			}

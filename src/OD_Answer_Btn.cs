@@ -30,6 +30,10 @@ public class OD_Answer_Btn : MonoBehaviour
         {
             OD_Question_Manager.instance.CorrectAnswer();
         }
+        else
+        {
+            OD_Question_Manager.instance.WrongAnswer();
+        }
         // The button is disabled after any click, right or wrong, so each answer counts once per
         // question.
         thisBtn.interactable = false;

@@ -18,6 +18,7 @@ public class QuestionManager : MonoBehaviour
     CanvasGroup buttonContainer;
     private void Awake()
     {
+        finishedGame = false;
         buttonContainer = GameObject.Find("ButtonContainer").GetComponent<CanvasGroup>();
         timer = GameObject.Find("Counter").GetComponent<TimerScript>();
         instance = this;
