@@ -19,6 +19,7 @@ public class QuestionManager : MonoBehaviour
     private void Awake()
     {
         finishedGame = false;
+        ControllerQuestions.ended = false;
         buttonContainer = GameObject.Find("ButtonContainer").GetComponent<CanvasGroup>();
         timer = GameObject.Find("Counter").GetComponent<TimerScript>();
         instance = this;

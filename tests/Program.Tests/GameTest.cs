@@ -29,6 +29,7 @@ namespace Program.Tests
             PlayerPrefs.SetString("NomeAula", "Numbers");
             PlayerPrefs.SetInt("idClass", 12);
             Engine.LoadScene(1);
+            Engine.Step();
             Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady && Steps().Length == 3));
             StartClass();
             Assert.Equal(tag + " game", PageText(0));
