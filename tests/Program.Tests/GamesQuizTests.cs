@@ -82,7 +82,7 @@ namespace Program.Tests
         [Fact]
         public void M2A2G4PlaysWrongFeedbackAndWins()
         {
-            var g = StartGame("M2A2G4", M2A2G4);
+            StartGame("M2A2G4", M2A2G4);
             Assert.Equal("apple", Find<Image>("Picture").sprite.name);
             Assert.True(Engine.Click(Find("A1")));
             Assert.True(Find<AudioSource>("Feedback").isPlaying);
@@ -204,7 +204,7 @@ namespace Program.Tests
             Build.Button(g, "Button");
             Build.Text(g, "Enunciado");
             for (int i = 1; i <= 3; i++) Answer(c, Option(g, "Op" + i, "TextOp" + i));
-            g.transform.Find("Op3").GetComponent<Image>().color = Color.gray;
+            g.transform.Find("Op3").GetComponent<Image>().color = Color.gray; // tinted; the next question shows it white
         }
         static void Answer(NewCtrlQuestions c, Text t) { t.transform.parent.GetComponent<Button>().onClick.AddListener(() => c.VerificaResposta(t)); }
 
@@ -247,7 +247,7 @@ namespace Program.Tests
             m.answerOrganizer = Build.Child(g, "Answers").transform;
             for (int i = 0; i < 2; i++) Build.Button(m.answerOrganizer.gameObject, "A" + i).gameObject.AddComponent<ImgA_AnswerBtn>();
             foreach (var (text, pictures) in new[] { ("Which is the cat?", new[] { "dog", "cat" }), ("Which is the sun?", new[] { "sun", "moon" }) })
-                m.questions.Add(new ImgA_Question { questionStr = text, answers = pictures.Select(p => new ImgA_AnswerClass { spr = Picture(p), isCorrect = text.Contains(p) }).ToList() });
+                m.questions.Add(new ImgA_Question { questionStr = text, answers = pictures.Select(p => new ImgA_AnswerClass { spr = Picture(p), isCorrect = text.Contains(p) /* the picture the question names */ }).ToList() });
         }
 
         public static void M2A2G4(GameObject g)
