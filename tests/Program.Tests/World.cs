@@ -60,6 +60,7 @@ namespace Program.Tests
             PlayerPrefs.SetString("NomeAula", name);
             PlayerPrefs.SetInt("idClass", id);
             Engine.LoadScene(1);
+            Engine.Step();
             Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady
                 && Steps().Length == GeneralScript.instance.etapa.Length));
         }
