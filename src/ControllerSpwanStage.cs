@@ -36,6 +36,7 @@ public class ControllerSpwanStage : MonoBehaviour
         // Static, so reset on each load. stageactual steps at once, while stage changes only after
         // ShowStage's wait.
         stage = 0;
+        Fruit.score = 0;
 
         goStage2.SetActive(false);
         goStage3.SetActive(false);

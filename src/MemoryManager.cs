@@ -63,7 +63,7 @@ public class MemoryManager : MonoBehaviour
         SetupMemory();
         StartCoroutine(StartTimer());
 
-        GameControl gameControl = new GameControl();
+        GameControl gameControl = GameControl.instance;
         gameControl.ended = false;
         gameControl.finishedGame = false;
         gameControl.failedGame = false;
@@ -174,7 +174,7 @@ public class MemoryManager : MonoBehaviour
     public void WinGame()
     {
         finishAnim.SetTrigger("Success");
-        GameControl gameControl = new GameControl();
+        GameControl gameControl = GameControl.instance;
         gameControl.finishedGame = true;
     }
 

@@ -40,7 +40,6 @@ public class la5ChooseFood_Control : MonoBehaviour
     private void Start()
     {
         StartCoroutine(WaitDownloads());
-        FakeStart();
     }
     void FakeStart(){
         StartCoroutine(SpawnBubbles());
@@ -100,7 +99,7 @@ public class la5ChooseFood_Control : MonoBehaviour
     public bool ChooseBubble(int indexChosen){
         // A question's idFood is an index into strsFood and spritesFood, the same number a bubble
         // carries.
-        if (indexChosen == questions[actualQuestion].idFood){
+        if (!end && indexChosen == questions[actualQuestion].idFood){
             actualQuestion++;
             ShowQuestion();
             for (int i = 0; i < bubbles.Count; i++)
