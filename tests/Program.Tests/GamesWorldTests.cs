@@ -55,7 +55,7 @@ namespace Program.Tests
         {
             var labels = new[] { "Text", "TextStage2", "TextStage3" };
             var food = P(f => { var b = C(f, "banana"); b.AddComponent<Rigidbody2D>(); b.AddComponent<Fruit>().SlicedFruit = P(s => { }); });
-            Action<GameObject> build = g =>
+            StartGame("Slice", g =>
             {
                 var s = g.AddComponent<ControllerSpwanStage>();
                 A<Text>(g, "TextChop").gameObject.AddComponent<Animator>();
@@ -67,12 +67,11 @@ namespace Program.Tests
                 sp.spawnrandom = new[] { g.transform };
                 foreach (var x in new[] { "apple", "carrot", "bread" }) sp.fruits.Add(new FruitSpawn.fruitprefab { nome = x, prefab = food });
                 Blade(g);
-            };
-            StartGame("Slice", build);
+            });
             var chop = F("TextChop").GetComponent<Text>();
             var blade = Swipe();
             bool wrong = false;
-            Engine.RunUntil(() =>
+            Assert.True(Engine.RunUntil(() =>
             {
                 string label = F(labels[ControllerSpwanStage.stage]).GetComponent<Text>().text;
                 var f = UnityEngine.Object.FindObjectsOfType<Fruit>().FirstOrDefault(x => x.txtScore != null && (x.name == label) != !wrong);
@@ -82,7 +81,7 @@ namespace Program.Tests
                 Assert.Equal(before + (wrong ? 1 : 0), Fruit.score);
                 wrong = true;
                 return Fruit.score == 30;
-            }, 200);
+            }, 200));
             AssertEnded(true);
             Assert.Equal("CHOP FRUITS AND VEGETABLES", chop.text);
             Assert.True(Engine.Click(F("GeneralScript/2/StartGame")));
