@@ -39,8 +39,7 @@ public class CtrlImagesA9 : MonoBehaviour
         op3.text = Questoes[Etapa].OP3;
         op4.text = Questoes[Etapa].OP4;
 
-        // Reads GameControl from this same object, so one must be attached here.
-        GameControl gc = GetComponent<GameControl>();
+        GameControl gc = GameObject.Find("GameControl").GetComponent<GameControl>();
         gc.ended = false;
         gc.finishedGame = false;
         gc.failedGame = false;

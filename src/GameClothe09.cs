@@ -85,14 +85,12 @@ public class GameClothe09 : MonoBehaviour
                     switch (etapa)
                     {
                         case 0:
-                            acertosEtapa1++;
                             // The labels are looked up by name on every correct answer, so the
                             // scene must contain "Acertos 1" and "Acertos 2". The totals 6 and 5
                             // are fixed text.
                             GameObject.Find("Acertos 1").GetComponent<Text>().text = acertosEtapa1 + " / 6";
                             break;
                         case 1:
-                            acertosEtapa2++;
                             GameObject.Find("Acertos 2").GetComponent<Text>().text = acertosEtapa2 + " / 5";
                             break;
                     }

@@ -66,7 +66,6 @@ public class JPB_QuestionManager : MonoBehaviour
         else
         {
             textUi.text = category[currentCat].questions[currentQuestion].questionText;
-            textUi.text[currentQuestion].ToString().ToUpper();
 
             // Questions without an image clear the image instead of keeping the previous one.
             if (category[currentCat].questions[currentQuestion].questionImage != null)
