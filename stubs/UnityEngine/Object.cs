@@ -163,7 +163,8 @@ namespace UnityEngine
             }
             if (v is UnityEngine.Events.UnityEventBase ev) return ev.CloneFor(map);
             if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false)) return v;
-            var copy = Activator.CreateInstance(t, true);
+            var copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             foreach (var f in AllFields(t))
                 if (!f.IsStatic) f.SetValue(copy, CopyValue(f.GetValue(v), map));
             return copy;

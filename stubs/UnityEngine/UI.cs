@@ -88,9 +88,20 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>Choosing an option (setting value) shows its text in captionText.</summary>
     public class Dropdown : Selectable
     {
-        public int value;
+        [System.Serializable]
+        public class OptionData { public string text; public OptionData() { } public OptionData(string text) { this.text = text; } }
+
+        public System.Collections.Generic.List<OptionData> options = new System.Collections.Generic.List<OptionData>();
+        public Text captionText;
+        int valueField;
+        public int value
+        {
+            get { return valueField; }
+            set { valueField = value; if (captionText != null && value < options.Count) captionText.text = options[value].text; }
+        }
     }
 
     public class ScrollRect : MonoBehaviour { }
