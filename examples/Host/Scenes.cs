@@ -9,7 +9,7 @@ namespace Host
     public static class Scenes
     {
         /// <summary>The login file the menu reads; the host points it at the stand-in server.</summary>
-        public static string LoginFile = Path.Combine(Path.GetTempPath(), "login.txt");
+        public static string LoginFile = Path.Combine(Path.GetTempPath(), "login-" + System.Environment.ProcessId + ".txt");
 
         public static void WriteLogin(string server, string user, string password, int userType, string db = "escola", string idUnit = "1")
         {

@@ -22,7 +22,7 @@ namespace Program.Tests
             StartGame(type.Name, g =>
             {
                 var c = g.AddComponent(type);
-                var b = Options(g, 4);
+                var b = Options(g, "", "", "", "");
                 Build.Text(g, "Enunciado");
                 Build.Add<Animator>(g, "MainAnimation");
                 Build.Add<Image>(g, "Image");
@@ -42,16 +42,118 @@ namespace Program.Tests
         }
     }
 
+    public class GamesTextQuizTests2 : GameTest
+    {
+        [Fact]
+        public void WeatherIsAnsweredThroughTheDropdown()
+        {
+            AudioClip wrong = null;
+            StartGame("CtrlWeather", g =>
+            {
+                var c = g.AddComponent<CtrlWeather>();
+                c.audio = g.AddComponent<AudioSource>();
+                c.wrong = wrong = Resources.Load<AudioClip>("wrong");
+                c.dropAnswers = Build.Add<Dropdown>(g, "Dropdown");
+                c.dropAnswers.captionText = c.dropAnswers.gameObject.AddComponent<Text>();
+                c.dropAnswers.options.AddRange(new[] { "", "sunny", "rainy" }.Select(o => new Dropdown.OptionData(o)));
+                Build.Text(g, "Enunciado");
+                c.objCanvasWait = Build.Child(g, "Wait");
+                Build.Add<Image>(c.objCanvasWait, "Flash");
+                c.objCanvasWait.SetActive(false);
+                Build.Button(g, "Check", () => c.VerificaResposta(c.dropAnswers.captionText));
+                Questions(c, "It is hot.|sunny", "Take an umbrella.|rainy");
+            });
+            var drop = GameObject.Find("Dropdown").GetComponent<Dropdown>();
+            Assert.Equal("It is hot.", Shown("Enunciado"));
+            drop.value = 2;
+            Assert.True(Engine.Click(GameObject.Find("Check")));
+            Assert.Same(wrong, GameObject.Find("Game").GetComponent<AudioSource>().clip);
+            drop.value = 1;
+            Assert.True(Engine.Click(GameObject.Find("Check")));
+            Assert.Equal("Take an umbrella.", Shown("Enunciado"));
+            Engine.Run(1f);
+            Assert.Equal("", Shown("Dropdown"));
+            Assert.Null(GameObject.Find("Wait"));
+            drop.value = 2;
+            Assert.True(Engine.Click(GameObject.Find("Check")));
+            AssertEnded(true);
+        }
+
+        [Fact]
+        public void SeasonsShowTheNextStage()
+        {
+            StartGame("CtrlEstacoes", g =>
+            {
+                var c = g.AddComponent<CtrlEstacoes>();
+                Build.Add<Image>(g, "People1").gameObject.AddComponent<AudioSource>();
+                Build.Add<Image>(g, "bg");
+                Build.Text(g, "Enunciado", "I wear ___________");
+                Build.Text(g, "Enunciados", "Winter");
+                c.stage1 = Build.Child(g, "Stage1"); c.stage2 = Build.Child(g, "Stage2");
+                Options(c.stage1, "hat", "coat", "boots"); Options(c.stage2, "scarf", "cap", "shorts");
+                c.stage2.SetActive(false);
+                Questions(c, "I wear a coat.|coat|Winter", "I wear shorts.|shorts|Summer");
+                c.Questoes[0].audio = Resources.Load<AudioClip>("coat");
+            });
+            Assert.True(Engine.Click(GameObject.Find("Op1")));
+            Assert.True(Engine.Click(GameObject.Find("Op2")));
+            Assert.Equal("I wear a coat.", Shown("Enunciado"));
+            Assert.Equal("Respondido", Shown("TextOp2"));
+            Engine.Run(1.1f);
+            Assert.Equal("coat", GameObject.Find("People1").GetComponent<AudioSource>().clip.name);
+            Engine.Run(3f);
+            Assert.Equal("Summer", Shown("Enunciados"));
+            Assert.Equal("I wear ___________", Shown("Enunciado"));
+            Assert.Null(GameObject.Find("Stage1"));
+            Assert.True(Engine.Click(GameObject.Find("Op3")));
+            AssertEnded(true);
+        }
+
+        [Fact]
+        public void ClothesCountEachRightAnswerOnce()
+        {
+            StartGame("GameClothe09", g =>
+            {
+                var c = g.AddComponent<GameClothe09>();
+                g.AddComponent<Animator>();
+                c.audioAcertos = g.AddComponent<AudioSource>();
+                c.audioEnun = g.AddComponent<AudioSource>();
+                Build.Text(g, "Acertos 1"); Build.Text(g, "Acertos 2");
+                Build.Button(g, "Next", c.ChangeEtapa);
+                foreach (var name in "A0 A1 A2 A3 A4 A5 A6 B1 B2 B3 B4 B5".Split(' '))
+                {
+                    var o = Build.Button(g, name).gameObject.AddComponent<GameClothe09Objs>();
+                    o.text = name == "A0" ? "summer" : name[0] == 'A' ? "winter" : "summer";
+                    o.GetComponent<Button>().onClick.AddListener(o.ChooseThis);
+                }
+                Questions(c, "|winter", "|summer");
+            });
+            Assert.True(Engine.Click(GameObject.Find("A0")));
+            Assert.True(Engine.Click(GameObject.Find("A1")));
+            Assert.Equal("1 / 6", Shown("Acertos 1"));
+            Assert.False(Engine.Click(GameObject.Find("A1")));
+            foreach (var i in "23456") Assert.True(Engine.Click(GameObject.Find("A" + i)));
+            Assert.Equal("6 / 6", Shown("Acertos 1"));
+            Assert.True(Engine.Click(GameObject.Find("Next")));
+            foreach (var i in "1234") Assert.True(Engine.Click(GameObject.Find("B" + i)));
+            Assert.Equal("4 / 5", Shown("Acertos 2"));
+            Engine.Run(0.5f);
+            Assert.False(GameControl.instance.ended);
+            Assert.True(Engine.Click(GameObject.Find("B5")));
+            AssertEnded(true);
+        }
+    }
+
     /// <summary>Prefab-building helpers for the text quizzes.</summary>
     static class TQ
     {
         /// <summary>Buttons Op1..On with labels TextOp1..n; a click sends its label to the game's VerificaResposta (the inspector's listener).</summary>
-        public static Button[] Options(GameObject parent, int n)
+        public static Button[] Options(GameObject parent, params string[] labels)
         {
-            return Enumerable.Range(1, n).Select(i =>
+            return Enumerable.Range(1, labels.Length).Select(i =>
             {
                 var b = Build.Button(parent, "Op" + i);
-                var l = Build.Text(b.gameObject, "TextOp" + i);
+                var l = Build.Text(b.gameObject, "TextOp" + i, labels[i - 1]);
                 b.onClick.AddListener(() => l.transform.root.gameObject.SendMessage("VerificaResposta", l));
                 return b;
             }).ToArray();
