@@ -9,7 +9,8 @@ namespace UnityEngine
     /// <summary>Honoured by the host's input delivery: blocksRaycasts false stops pointer events, interactable false makes Selectables inert.</summary>
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
+        float alphaField = 1f;
+        public float alpha { get { return alphaField; } set { alphaField = Mathf.Clamp01(value); } }
         public bool interactable = true;
         public bool blocksRaycasts = true;
         public bool ignoreParentGroups;

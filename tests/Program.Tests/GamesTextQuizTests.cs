@@ -144,6 +144,39 @@ namespace Program.Tests
         }
     }
 
+    public class GamesTextQuizTests3 : GameTest
+    {
+        [Fact]
+        public void PlaneReportsToThePage()
+        {
+            StartGame("L20Plane", g =>
+            {
+                var c = g.AddComponent<L20Plane_Controller>();
+                UnityEngine.Events.UnityAction[] act = { c.Botao1, c.Botao2, c.Botao3 };
+                var t = Enumerable.Range(0, 3).Select(i => Build.Text(Build.Button(g, "Op" + (i + 1), act[i]).gameObject, "TextOp" + (i + 1), "Brazil")).ToArray();
+                c.Btn1 = t[0]; c.Btn2 = t[1]; c.Btn3 = t[2];
+                c.Vidas = Build.Text(g, "Vidas", "05"); c.Distancia = Build.Text(g, "Distancia");
+                var a = Enumerable.Range(0, 8).Select(i => Build.Add<Animator>(g, "Plane" + i)).ToArray();
+                c.Anime1 = a[0]; c.Anime2 = a[1]; c.Anime3 = a[2]; c.Anime4 = a[3];
+                c.AnimeA1 = a[4]; c.AnimeA2 = a[5]; c.AnimeA3 = a[6]; c.AnimeA4 = a[7];
+                c.Win = Build.Add<CanvasGroup>(g, "Win"); c.Fail = Build.Add<CanvasGroup>(g, "Fail");
+                c.Win.alpha = c.Fail.alpha = 0;
+            });
+            Assert.True(GameObject.Find("Plane0").GetComponent<Animator>().GetBool("Appear"));
+            foreach (var i in "1132") Assert.True(Engine.Click(GameObject.Find("Op" + i)));
+            Engine.Step();
+            Assert.Equal("04", Shown("Vidas"));
+            Assert.Null(GameObject.Find("Plane2"));
+            Assert.Equal("Japan", Shown("TextOp1"));
+            Assert.True(Engine.Click(GameObject.Find("Op2")));
+            Engine.Run(0.5f);
+            Assert.Equal(1f, GameObject.Find("Win").GetComponent<CanvasGroup>().alpha);
+            Assert.Contains("FinishedGame", Engine.PageCalls());
+            Assert.DoesNotContain("FailedGame", Engine.PageCalls());
+            Assert.Null(Reported());
+        }
+    }
+
     /// <summary>Prefab-building helpers for the text quizzes.</summary>
     static class TQ
     {
