@@ -177,6 +177,81 @@ namespace Program.Tests
         }
     }
 
+    public class GamesQfpTests : GameTest
+    {
+        [Fact]
+        public void QfpRevealsThePicksAndEnds()
+        {
+            StartQfp(3);
+            Pick(0, 1); Pick(0, 0); Pick(1, 0); Pick(2, 1);
+            Assert.Equal(Color.clear, Answers()[1].blueImage.color);
+            Assert.Equal(Color.blue, Answers()[0].blueImage.color);
+            var end = GameObject.Find("Game/Questions").GetComponentInChildren<QFP_EndButton>().gameObject;
+            Assert.True(Engine.Click(end));
+            Assert.Equal("2/3", Shown("Score"));
+            Assert.Equal("End Game", end.GetComponentInChildren<Text>().text);
+            Assert.False(Engine.Click(Answers()[5].gameObject));
+            Assert.True(Engine.Click(Answers()[4].gameObject));
+            Assert.Equal(Color.blue, Answers()[5].blueImage.color);
+            Assert.Equal(Color.red, GameObject.Find("Game/Questions").GetComponentsInChildren<QFP_QuestionObject>()[2].questionText.color);
+            Assert.True(Engine.Click(end));
+            AssertEnded(true);
+        }
+
+        [Theory]
+        [InlineData(2, false)]
+        [InlineData(3, true)]
+        public void QfpScoreOverHalfWins(int rights, bool won)
+        {
+            StartQfp(4);
+            for (int q = 0; q < 4; q++) Pick(q, q < rights ? 0 : 1);
+            var end = GameObject.Find("Game/Questions").GetComponentInChildren<QFP_EndButton>().gameObject;
+            Assert.True(Engine.Click(end));
+            Assert.Equal(rights + "/4", Shown("Score"));
+            Assert.True(Engine.Click(end));
+            AssertEnded(won);
+        }
+
+        static QFP_AnswerObject[] Answers() { return GameObject.Find("Game/Questions").GetComponentsInChildren<QFP_AnswerObject>(); }
+
+        static void Pick(int q, int a) { Assert.True(Engine.Click(Answers()[q * 2 + a].gameObject)); }
+
+        /// <summary>QFP with n questions, each "right" then "wrong".</summary>
+        void StartQfp(int n)
+        {
+            StartGame("QFP", g =>
+            {
+                var m = g.AddComponent<QFP_QuestionManager>();
+                m.questionsTransform = Build.Child(g, "Questions").transform;
+                m.totalAnswer = Build.Add<CanvasGroup>(g, "Total");
+                m.totalAnswer.alpha = 0;
+                Build.Text(m.totalAnswer.gameObject, "Score");
+                m.questionPrefab = Build.Prefab("Games/QFP/Question", q =>
+                {
+                    var o = q.AddComponent<QFP_QuestionObject>();
+                    o.questionText = Build.Text(q, "Text");
+                    o.questionImage = Build.Add<Image>(q, "Picture");
+                    o.answersTransform = Build.Child(q, "Answers").transform;
+                    o.answerPrefab = Build.Prefab("Games/QFP/Answer", a =>
+                    {
+                        a.AddComponent<Image>(); a.AddComponent<Button>();
+                        var ao = a.AddComponent<QFP_AnswerObject>();
+                        ao.blueImage = Build.Add<Image>(a, "Blue");
+                        ao.blueImage.color = Color.blue;
+                        Build.Text(a, "Label");
+                    });
+                });
+                m.endButton = Build.Prefab("Games/QFP/End", e =>
+                {
+                    e.AddComponent<Image>(); e.AddComponent<Button>(); e.AddComponent<QFP_EndButton>();
+                    Build.Text(e, "Label", "Check");
+                });
+                for (int i = 0; i < n; i++)
+                    m.questions.Add(new QFP_Question { question = "Q" + i, answers = new System.Collections.Generic.List<QFP_Answer> { new QFP_Answer { answer = "right", isCorrect = true }, new QFP_Answer { answer = "wrong" } } });
+            });
+        }
+    }
+
     /// <summary>Prefab-building helpers for the text quizzes.</summary>
     static class TQ
     {
