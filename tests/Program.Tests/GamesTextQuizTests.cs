@@ -252,6 +252,95 @@ namespace Program.Tests
         }
     }
 
+    public class GamesJpbTests : GameTest
+    {
+        [Fact]
+        public void JpbTeamsPlayTheBoardToTheWinner()
+        {
+            var game = StartGame("JPB", g =>
+            {
+                var sm = g.AddComponent<JPB_StepsManager>();
+                g.AddComponent<Animator>();
+                sm.steps = Enumerable.Range(0, 5).Select(i => Build.Add<CanvasGroup>(g, "Step" + i)).ToArray();
+                foreach (var cg in sm.steps.Skip(1)) { cg.alpha = 0; cg.blocksRaycasts = cg.interactable = false; }
+                GameObject S(int i) => sm.steps[i].gameObject;
+                sm.startButton = Build.Button(S(0), "Start");
+                sm.advanceButton = Build.Button(g, "Advance");
+                var clip = Resources.Load<AudioClip>("sfx");
+                var sp = Build.Add<AudioSource>(g, "Sound").gameObject.AddComponent<SoundPlayer>();
+                sp.musics.AddRange(new[] { clip, clip });
+                sp.sfx.AddRange(Enumerable.Repeat(clip, 5));
+                Build.Button(g, "Mute").gameObject.AddComponent<JPB_MuteButton>();
+                var tc = Build.Add<JPB_TeamController>(S(1), "Teams");
+                tc.add = Build.Button(S(1), "Add"); tc.remove = Build.Button(S(1), "Remove");
+                tc.countTeams = Build.Text(S(1), "Count");
+                tc.parentPanel = Build.Child(g, "Panels");
+                tc.panelRef = Build.Prefab("Games/JPB/Team", p => { p.AddComponent<Image>(); p.AddComponent<Animator>(); Build.Text(p, "Name"); Build.Text(p, "Score", "0"); });
+                Build.Add<JPB_TeamEditingController>(S(2), "Editing").prefabEditingCamp = Build.Prefab("Games/JPB/Field", f =>
+                {
+                    f.AddComponent<Image>(); f.AddComponent<JPB_EditingFieldBehaviour>();
+                    Build.Add<Image>(f, "Color"); Build.Add<InputField>(f, "Input");
+                });
+                for (int i = 0; i < 2; i++) Build.Button(S(3), "Q" + i).gameObject.AddComponent<JPB_QuestionButtonBehaviour>().questionId = i;
+                var qm = Build.Add<Image>(S(4), "QM").gameObject.AddComponent<JPB_QuestionManager>();
+                Build.Add<Image>(qm.gameObject, "Picture"); Build.Text(qm.gameObject, "QText");
+                qm.answerParent = Build.Child(S(4), "AnswersOrganizer").transform;
+                qm.questionPresentation = Build.Child(S(4), "Presentation");
+                Build.Text(qm.questionPresentation, "PQ"); Build.Text(qm.questionPresentation, "PC");
+                qm.answerPrefab = Build.Prefab("Games/JPB/Answer", a =>
+                {
+                    a.AddComponent<Image>(); a.AddComponent<Button>(); a.AddComponent<JPB_AnswerButtonBehaviour>();
+                    Build.Text(a, "Letter"); Build.Text(a, "Text");
+                });
+                JPB_QuestionBehaviour Q(string q, string a, string b, bool first) =>
+                    new JPB_QuestionBehaviour { questionText = q, answers = new[] { new JPB_AnswerBehaviour(a, first), new JPB_AnswerBehaviour(b, !first) } };
+                qm.category = new[] { new JPB_QuestionCategoryBehaviour { categoryName = "Animals",
+                    questions = new System.Collections.Generic.List<JPB_QuestionBehaviour> { Q("Which one barks?", "cat", "dog", false), Q("", "bird", "fish", true) } } };
+                qm.category[0].questions[1].questionImage = Resources.Load<Sprite>("bird");
+                var cp = Build.Child(g, "CorrectPanel");
+                Build.Text(cp, "Title", "Correct!"); Build.Text(cp, "Points");
+                Build.Button(g, "SetupCorrect", () => qm.SetupCorrectScreen(1));
+                Build.Button(g, "AddScore", () => tc.AddScore(1));
+                Build.Button(g, "Pass", tc.PassChance);
+            });
+            void Ev(params string[] events) { foreach (var e in events) game.SendMessage(e); }
+            var anim = game.GetComponent<Animator>();
+            Tap("Start");
+            Assert.True(anim.WasTriggered("StartGame"));
+            Ev("DoFadeOut", "DoFadeIn", "ToggleAdvButton");
+            foreach (var b in new[] { "Add", "Add", "Add", "Remove" }) Tap(b);
+            Assert.Equal("2", Shown("Count"));
+            Tap("Advance");
+            Ev("DoFadeOut", "DoFadeIn", "InitializeTEC");
+            GameObject.Find("Input").GetComponent<InputField>().text = "Lions";
+            Assert.Equal("Lions", GameObject.Find("Panels").GetComponentInChildren<Text>().text);
+            Tap("Advance");
+            Ev("DoFadeOut", "DoFadeIn", "ToggleAdvButton");
+            Tap("Q0");
+            Ev("DoFadeOut", "DoFadeIn");
+            Assert.Equal("Which one barks?", Shown("PQ"));
+            Assert.Equal("Animals", Shown("PC"));
+            var answers = GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>();
+            Assert.Equal("B", answers[1].GetComponentInChildren<Text>().text);
+            Assert.True(Engine.Click(answers[1].gameObject));
+            Ev("DoFadeIn");
+            Assert.Equal(Color.green, GameObject.Find("Q0").GetComponent<Image>().color);
+            Tap("SetupCorrect"); Tap("AddScore"); Tap("Pass"); Tap("Mute");
+            Assert.Equal("1 Point to Lions Team !", GameObject.Find("CorrectPanel").GetComponentsInChildren<Text>()[1].text);
+            Assert.Equal("1", GameObject.Find("Panels").GetComponentsInChildren<Text>()[1].text);
+            Assert.True(GameObject.Find("Panels").GetComponentsInChildren<Animator>()[1].GetBool("Playing"));
+            Assert.Equal(0.5f, GameObject.Find("Mute").GetComponent<Image>().color.a);
+            Tap("Q1");
+            Ev("DoFadeOut", "DoFadeIn");
+            Engine.Step();
+            Assert.Equal("bird", GameObject.Find("Picture").GetComponent<Image>().sprite.name);
+            Assert.True(Engine.Click(GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>()[1].gameObject));
+            Assert.Equal(Color.red, GameObject.Find("Q1").GetComponent<Image>().color);
+            Assert.True(anim.WasTriggered("Ended"));
+            AssertEnded(true);
+        }
+    }
+
     /// <summary>Prefab-building helpers for the text quizzes.</summary>
     static class TQ
     {
@@ -285,6 +374,8 @@ namespace Program.Tests
                 list.Add(o);
             }
         }
+
+        public static void Tap(string name) { Assert.True(Engine.Click(GameObject.Find(name)), name); }
 
         public static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     }
