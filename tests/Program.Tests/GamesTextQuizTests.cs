@@ -32,18 +32,15 @@ namespace Program.Tests
                 Questions(c, "Which one barks?|dog|cat|dog|cow|hen", "The sky is...|blue|red|green|blue|pink");
             });
             Assert.Equal("dog", Shown("TextOp2"));
-            Assert.True(Engine.Click(GameObject.Find("Op2")));
+            Tap("Op2");
             Assert.Equal("red", Shown("TextOp1"));
-            Assert.True(Engine.Click(GameObject.Find("Op1")));
+            Tap("Op1");
             Assert.Equal("Wrong", Shown("TextOp1"));
-            Assert.True(Engine.Click(GameObject.Find("Op3")));
+            Tap("Op3");
             Assert.False(GameControl.instance.ended);
             AssertEnded(true);
         }
-    }
 
-    public class GamesTextQuizTests2 : GameTest
-    {
         [Fact]
         public void WeatherIsAnsweredThroughTheDropdown()
         {
@@ -66,16 +63,16 @@ namespace Program.Tests
             var drop = GameObject.Find("Dropdown").GetComponent<Dropdown>();
             Assert.Equal("It is hot.", Shown("Enunciado"));
             drop.value = 2;
-            Assert.True(Engine.Click(GameObject.Find("Check")));
+            Tap("Check");
             Assert.Same(wrong, GameObject.Find("Game").GetComponent<AudioSource>().clip);
             drop.value = 1;
-            Assert.True(Engine.Click(GameObject.Find("Check")));
+            Tap("Check");
             Assert.Equal("Take an umbrella.", Shown("Enunciado"));
             Engine.Run(1f);
             Assert.Equal("", Shown("Dropdown"));
             Assert.Null(GameObject.Find("Wait"));
             drop.value = 2;
-            Assert.True(Engine.Click(GameObject.Find("Check")));
+            Tap("Check");
             AssertEnded(true);
         }
 
@@ -95,8 +92,8 @@ namespace Program.Tests
                 Questions(c, "I wear a coat.|coat|Winter", "I wear shorts.|shorts|Summer");
                 c.Questoes[0].audio = Resources.Load<AudioClip>("coat");
             });
-            Assert.True(Engine.Click(GameObject.Find("Op1")));
-            Assert.True(Engine.Click(GameObject.Find("Op2")));
+            Tap("Op1");
+            Tap("Op2");
             Assert.Equal("I wear a coat.", Shown("Enunciado"));
             Assert.Equal("Respondido", Shown("TextOp2"));
             Engine.Run(1.1f);
@@ -105,7 +102,7 @@ namespace Program.Tests
             Assert.Equal("Summer", Shown("Enunciados"));
             Assert.Equal("I wear ___________", Shown("Enunciado"));
             Assert.Null(GameObject.Find("Stage1"));
-            Assert.True(Engine.Click(GameObject.Find("Op3")));
+            Tap("Op3");
             AssertEnded(true);
         }
 
@@ -128,24 +125,21 @@ namespace Program.Tests
                 }
                 Questions(c, "|winter", "|summer");
             });
-            Assert.True(Engine.Click(GameObject.Find("A0")));
-            Assert.True(Engine.Click(GameObject.Find("A1")));
+            Tap("A0");
+            Tap("A1");
             Assert.Equal("1 / 6", Shown("Acertos 1"));
             Assert.False(Engine.Click(GameObject.Find("A1")));
-            foreach (var i in "23456") Assert.True(Engine.Click(GameObject.Find("A" + i)));
+            foreach (var i in "23456") Tap("A" + i);
             Assert.Equal("6 / 6", Shown("Acertos 1"));
-            Assert.True(Engine.Click(GameObject.Find("Next")));
-            foreach (var i in "1234") Assert.True(Engine.Click(GameObject.Find("B" + i)));
+            Tap("Next");
+            foreach (var i in "1234") Tap("B" + i);
             Assert.Equal("4 / 5", Shown("Acertos 2"));
             Engine.Run(0.5f);
             Assert.False(GameControl.instance.ended);
-            Assert.True(Engine.Click(GameObject.Find("B5")));
+            Tap("B5");
             AssertEnded(true);
         }
-    }
 
-    public class GamesTextQuizTests3 : GameTest
-    {
         [Fact]
         public void PlaneReportsToThePage()
         {
@@ -163,22 +157,19 @@ namespace Program.Tests
                 c.Win.alpha = c.Fail.alpha = 0;
             });
             Assert.True(GameObject.Find("Plane0").GetComponent<Animator>().GetBool("Appear"));
-            foreach (var i in "1132") Assert.True(Engine.Click(GameObject.Find("Op" + i)));
+            foreach (var i in "1132") Tap("Op" + i);
             Engine.Step();
             Assert.Equal("04", Shown("Vidas"));
             Assert.Null(GameObject.Find("Plane2"));
             Assert.Equal("Japan", Shown("TextOp1"));
-            Assert.True(Engine.Click(GameObject.Find("Op2")));
+            Tap("Op2");
             Engine.Run(0.5f);
             Assert.Equal(1f, GameObject.Find("Win").GetComponent<CanvasGroup>().alpha);
             Assert.Contains("FinishedGame", Engine.PageCalls());
             Assert.DoesNotContain("FailedGame", Engine.PageCalls());
             Assert.Null(Reported());
         }
-    }
 
-    public class GamesQfpTests : GameTest
-    {
         [Fact]
         public void QfpRevealsThePicksAndEnds()
         {
@@ -250,14 +241,59 @@ namespace Program.Tests
                     m.questions.Add(new QFP_Question { question = "Q" + i, answers = new System.Collections.Generic.List<QFP_Answer> { new QFP_Answer { answer = "right", isCorrect = true }, new QFP_Answer { answer = "wrong" } } });
             });
         }
-    }
 
-    public class GamesJpbTests : GameTest
-    {
         [Fact]
         public void JpbTeamsPlayTheBoardToTheWinner()
         {
-            var game = StartGame("JPB", g =>
+            var game = StartJpb();
+            void Ev(params string[] events) { foreach (var e in events) game.SendMessage(e); }
+            var anim = game.GetComponent<Animator>();
+            Tap("Start");
+            Assert.True(anim.WasTriggered("StartGame"));
+            Ev("DoFadeOut", "DoFadeIn", "ToggleAdvButton");
+            foreach (var b in new[] { "Add", "Add", "Add", "Remove" }) Tap(b);
+            Assert.Equal("2", Shown("Count"));
+            Tap("Advance");
+            Ev("DoFadeOut", "DoFadeIn", "InitializeTEC");
+            GameObject.Find("Input").GetComponent<InputField>().text = "Lions";
+            Assert.Equal("Lions", GameObject.Find("Panels").GetComponentInChildren<Text>().text);
+            Tap("Advance");
+            Ev("DoFadeOut", "DoFadeIn", "ToggleAdvButton");
+            Tap("Q0");
+            Ev("DoFadeOut", "DoFadeIn");
+            Assert.Equal("Which one barks?", Shown("PQ"));
+            Assert.Equal("Animals", Shown("PC"));
+            var answers = GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>();
+            Assert.Equal("B", answers[1].GetComponentInChildren<Text>().text);
+            Assert.True(Engine.Click(answers[1].gameObject));
+            Ev("DoFadeIn");
+            Assert.Equal(Color.green, GameObject.Find("Q0").GetComponent<Image>().color);
+            Tap("SetupCorrect"); Tap("AddScore"); Tap("Pass"); Tap("Mute");
+            Assert.Equal("1 Point to Lions Team !", GameObject.Find("CorrectPanel").GetComponentsInChildren<Text>()[1].text);
+            Assert.Equal("1", GameObject.Find("Panels").GetComponentsInChildren<Text>()[1].text);
+            Assert.True(GameObject.Find("Panels").GetComponentsInChildren<Animator>()[1].GetBool("Playing"));
+            Assert.Equal(0.5f, GameObject.Find("Mute").GetComponent<Image>().color.a);
+            Tap("Q1");
+            Ev("DoFadeOut", "DoFadeIn");
+            Engine.Step();
+            Assert.Equal("bird", GameObject.Find("Picture").GetComponent<Image>().sprite.name);
+            Assert.True(Engine.Click(GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>()[1].gameObject));
+            Assert.Equal(Color.red, GameObject.Find("Q1").GetComponent<Image>().color);
+            Assert.True(anim.WasTriggered("Ended"));
+            AssertEnded(true);
+        }
+
+        [Fact]
+        public void JpbReplayLoadsSceneZero()
+        {
+            StartJpb();
+            Tap("Replay");
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0 && MenuController.instance != null, 5));
+        }
+
+        GameObject StartJpb()
+        {
+            return StartGame("JPB", g =>
             {
                 var sm = g.AddComponent<JPB_StepsManager>();
                 g.AddComponent<Animator>();
@@ -302,42 +338,8 @@ namespace Program.Tests
                 Build.Button(g, "SetupCorrect", () => qm.SetupCorrectScreen(1));
                 Build.Button(g, "AddScore", () => tc.AddScore(1));
                 Build.Button(g, "Pass", tc.PassChance);
+                Build.Button(g, "Replay").gameObject.AddComponent<JPB_ReplayButton>();
             });
-            void Ev(params string[] events) { foreach (var e in events) game.SendMessage(e); }
-            var anim = game.GetComponent<Animator>();
-            Tap("Start");
-            Assert.True(anim.WasTriggered("StartGame"));
-            Ev("DoFadeOut", "DoFadeIn", "ToggleAdvButton");
-            foreach (var b in new[] { "Add", "Add", "Add", "Remove" }) Tap(b);
-            Assert.Equal("2", Shown("Count"));
-            Tap("Advance");
-            Ev("DoFadeOut", "DoFadeIn", "InitializeTEC");
-            GameObject.Find("Input").GetComponent<InputField>().text = "Lions";
-            Assert.Equal("Lions", GameObject.Find("Panels").GetComponentInChildren<Text>().text);
-            Tap("Advance");
-            Ev("DoFadeOut", "DoFadeIn", "ToggleAdvButton");
-            Tap("Q0");
-            Ev("DoFadeOut", "DoFadeIn");
-            Assert.Equal("Which one barks?", Shown("PQ"));
-            Assert.Equal("Animals", Shown("PC"));
-            var answers = GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>();
-            Assert.Equal("B", answers[1].GetComponentInChildren<Text>().text);
-            Assert.True(Engine.Click(answers[1].gameObject));
-            Ev("DoFadeIn");
-            Assert.Equal(Color.green, GameObject.Find("Q0").GetComponent<Image>().color);
-            Tap("SetupCorrect"); Tap("AddScore"); Tap("Pass"); Tap("Mute");
-            Assert.Equal("1 Point to Lions Team !", GameObject.Find("CorrectPanel").GetComponentsInChildren<Text>()[1].text);
-            Assert.Equal("1", GameObject.Find("Panels").GetComponentsInChildren<Text>()[1].text);
-            Assert.True(GameObject.Find("Panels").GetComponentsInChildren<Animator>()[1].GetBool("Playing"));
-            Assert.Equal(0.5f, GameObject.Find("Mute").GetComponent<Image>().color.a);
-            Tap("Q1");
-            Ev("DoFadeOut", "DoFadeIn");
-            Engine.Step();
-            Assert.Equal("bird", GameObject.Find("Picture").GetComponent<Image>().sprite.name);
-            Assert.True(Engine.Click(GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>()[1].gameObject));
-            Assert.Equal(Color.red, GameObject.Find("Q1").GetComponent<Image>().color);
-            Assert.True(anim.WasTriggered("Ended"));
-            AssertEnded(true);
         }
     }
 
