@@ -23,6 +23,7 @@ public class LGB_QuestionManager : MonoBehaviour
         instance = this;
         anim = GetComponent<Animator>();
         SetupQuestion();
+        GameControl.instance.StartedGame();
     }
     public void CheckAnswers(bool ic)
     {

@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Matching lesson controller that spawns question targets and answer labels in random order. Every
-/// question must have as many answers as questions[0], because the spawn count and the finish count
-/// both use questions[0].answer.Count.
+/// Matching lesson controller that spawns question targets and answer labels in random order. A
+/// question may have any number of answers; every label must be placed to finish.
 /// </summary>
 public class RQNA_Manager : MonoBehaviour
 {
@@ -21,11 +20,13 @@ public class RQNA_Manager : MonoBehaviour
     public Transform questionPanel;
 
     public int answered=0;
+    int totalAnswers;
     public void Awake()
     {
         instance = this;
         answerPanel = GameObject.Find("AnswerPanel").transform;
         questionPanel = GameObject.Find("QuestionPanel").transform;
+        foreach (RQNA_QuestionClass q in questions) totalAnswers += q.answer.Count;
         SetupQuestion();
         SetupAnswer();
         GameControl.instance.StartedGame();
@@ -48,9 +49,7 @@ public class RQNA_Manager : MonoBehaviour
             int indexRQ = indexQuestion[randomQ];
             GameObject thisQ = Instantiate(questionPrefab, questionPanel, false);
             RQNA_Dropper dp = thisQ.GetComponent<RQNA_Dropper>();
-            // The text comes from questions[indexRQ], but the answer count comes from
-            // questions[i]. They agree only when all counts are equal.
-            dp.Setup(questions[indexRQ].questionStr, indexRQ, questions[i].answer.Count);
+            dp.Setup(questions[indexRQ].questionStr, indexRQ, questions[indexRQ].answer.Count);
             indexQuestion.RemoveAt(randomQ);
         }
     }
@@ -58,8 +57,8 @@ public class RQNA_Manager : MonoBehaviour
     public void SetupAnswer()
     {
         List<int> indexAnswer = new List<int>();
-        // The mode is chosen from questions[0] alone. An empty questions list throws here.
-        if (questions[0].answer.Count > 1)
+        // Any question with more than one answer selects the grouped mode.
+        if (totalAnswers > questions.Count)
         {
             List<List<int>> answerGroup = new List<List<int>>();
             for (int i = 0; i < questions.Count; i++)
@@ -81,7 +80,7 @@ public class RQNA_Manager : MonoBehaviour
             }
 
             // For example, 3 questions with 2 answers each spawn 6 labels.
-            for (int i = 0; i < questions[0].answer.Count*questions.Count; i++)
+            for (int i = 0; i < totalAnswers; i++)
             {
                 int currGroup = Random.Range(0, next.Count);
                 int concreteGroup = next[currGroup];
@@ -129,7 +128,7 @@ public class RQNA_Manager : MonoBehaviour
         answered++;
         // Every label must be placed to finish, for example 4 questions with 1 answer each need 4
         // correct drops.
-        if (answered == (questions.Count*questions[0].answer.Count))
+        if (answered == totalAnswers)
         {
             GameControl.instance.FinishGame(false);
         }
