@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using static Program.Tests.M;
+using static Program.Tests.MatchKit;
 using Object = UnityEngine.Object;
 
 namespace Program.Tests
@@ -198,7 +198,6 @@ namespace Program.Tests
                     slot.transform.position = new Vector3(100 * i, 0, 0);
                     var img = Build.Add<Image>(slot, "Pic");
                     var p = img.gameObject.AddComponent<ProfGame_DragNDrop>();
-                    On(p, EventTriggerType.PointerDown, x => x.Clicked());
                     On(p, EventTriggerType.Drag, x => x.FollowMouse());
                     On(p, EventTriggerType.EndDrag, x => x.GoBackToPosition());
                     c.modelObjects.Add(img);
@@ -350,7 +349,7 @@ namespace Program.Tests
     }
 
     /// <summary>Small prefab-building and playing helpers of these games.</summary>
-    static class M
+    static class MatchKit
     {
         public static GameObject C(GameObject parent, string name) { return Build.Child(parent, name); }
         public static Sprite Spr() { return Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero); }
