@@ -128,6 +128,7 @@ public class AnimeControl : MonoBehaviour
             {
                 yield return new WaitForFixedUpdate();
             }
+            actualExercise = i;
             instantiateexercise(ordered[i]);
             video.Pause();
             // The cue stays paused until DestroyQuestion sets doneQuestion.
@@ -162,7 +163,7 @@ public class AnimeControl : MonoBehaviour
 
     /// <summary>
     /// Types 1 and 5 show a quiz, 2 and 3 do nothing, and 4 opens a chat listing every question
-    /// statement. Only type 4 advances actualExercise.
+    /// statement of the cue's exercise.
     /// </summary>
     public void SpawnExercise()
     {
@@ -177,7 +178,7 @@ public class AnimeControl : MonoBehaviour
                 // The integer Range excludes its maximum, so the index is always a valid colour
                 // group.
                 int index = UnityEngine.Random.Range(0, instance.colorsGroups.Count);
-                script.create(instance.colorsGroups[index], questions[actualExercise],actualExercise,true);
+                script.create(instance.colorsGroups[index], questions[0],actualExercise,true);
                 AnimeObject(BlankPrefab);
                 break;
             case 2:
@@ -198,7 +199,7 @@ public class AnimeControl : MonoBehaviour
                 }
                 
                 scriptFace.inAnime = true;
-                scriptFace.fakeStart(true, true,false);
+                scriptFace.fakeStart(true, true,true);
                 AnimeObject(FacePrefab, true);
                 actualExercise++;
 
@@ -267,9 +268,9 @@ public class AnimeControl : MonoBehaviour
     IEnumerator checkEnd()
     {
 
+        video.loopPointReached += EndReached;
         while (!endVideo)
         {
-            video.loopPointReached += EndReached;
             yield return new WaitForFixedUpdate();
             if (video.length-1 == video.time)
             {

@@ -1031,7 +1031,7 @@ public class ApiClass : MonoBehaviour
             string videoTransitionPath = "transitions/" + ListaConversacao[i].idcharactersTransitions + extensaoTransitionVideo;
             string localDownPathTransition = "Ts-" + ListaConversacao[i].idcharactersTransitions;
 
-            yield return StartCoroutine(DownloadResource(videoTransitionPath, "VideoFile" + localDownPathTransition + extensaoTransitionVideo, true));
+            yield return StartCoroutine(DownloadResource(videoTransitionPath, "videoFile" + localDownPathTransition + extensaoTransitionVideo, true));
         }
     }
     IEnumerator ActuallyDownloadFile(string publishid, int idmedia, int indexLog)

@@ -216,7 +216,7 @@ public class ChConversations_Controller : MonoBehaviour
             string character_01 = file_01.Replace("Ch-", "") + CharacterExt;
             yield return StartCoroutine(AddImage(file_01, character_01));
 
-            string file_02 = "Ch-" + ListaConversacao[1].idcharacters_2 + "_" + ListaFeelings[i].idcharactersFeelings;
+            string file_02 = "Ch-" + ListaConversacao[0].idcharacters_2 + "_" + ListaFeelings[i].idcharactersFeelings;
             string character_02 = file_02.Replace("Ch-", "") + CharacterExt;
             yield return StartCoroutine(AddImage(file_02, character_02));
         }

@@ -15,7 +15,7 @@ public class Conversation : MonoBehaviour
     public AudioSource source;                                      // Responsible for front side audio (Zoe Talk)
     public AudioClip clip;                                          // Responsible for front side audio (Zoe Talk)
                                                                     
-    GameObject outObj;                                              // Responsible for hide the panel out
+    public GameObject outObj;                                       // Responsible for hide the panel out
 
     Animator faceAnime;                                             // Responsible for set speaking animation
     WriteFile writeFile;                                            // Responsible for write file methods.
@@ -107,6 +107,7 @@ public class Conversation : MonoBehaviour
     void Start()
     {
         route = ApiClass.instance.route;
+        StartCoroutine(getIntent());
 
         var facecfg = GeneralScript.instance.faceObjects;
 

@@ -707,6 +707,40 @@ public class GeneralScript : MonoBehaviour
         avance.SetActive(true);
     }
 
+    public void ShowMics(Transform content)
+    {
+        foreach (var mic in mics)
+        {
+            Destroy(mic);
+        }
+        mics.Clear();
+        for (var i = 0; i < Microphone.devices.Length; i++)
+        {
+            var index = i;
+            var mic = Instantiate(prefabMic, content);
+            mic.GetComponent<MicChooseController>().SetInfo(i);
+            mic.GetComponent<Button>().onClick.AddListener(() => ChooseMic(index));
+            mics.Add(mic);
+        }
+        ChooseMic(ReadingFile.instance.micChosen);
+    }
+
+    public void ChooseMic(int index)
+    {
+        ReadingFile.instance.micChosen = index;
+        for (var i = 0; i < mics.Count; i++)
+        {
+            if (i == index)
+            {
+                mics[i].GetComponent<MicChooseController>().ChooseThis();
+            }
+            else
+            {
+                mics[i].GetComponent<MicChooseController>().UnChoose();
+            }
+        }
+    }
+
     public void SairDaAula()
     {
         sairAula.SetActive(true);

@@ -18,7 +18,7 @@ public class ImgSlideControl : MonoBehaviour
         //Coloquei para carregar a sprite normal
         image.sprite = MenuController.loadsprite;
         // The file name is slide_<id>_<index>.jpg, with index starting at 0.
-        string URL = "http://203.0.113.10/images/slide_" + idSlides + "_" + index + ".jpg";
+        string URL = "http://" + ReadingFile.iploc + "/images/slide_" + idSlides + "_" + index + ".jpg";
         using (WWW www = new WWW(URL))
         {
             yield return www;

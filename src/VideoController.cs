@@ -21,6 +21,7 @@ public class VideoController : MonoBehaviour
     public bool endVideo;
 
     private string vimeoAccessToken = "YOUR_VIMEO_ACCESS_TOKEN";
+    public string vimeoApiUrl = "https://api.vimeo.com";
 
     IEnumerator secondStart(string publishId)
     {
@@ -87,9 +88,9 @@ public class VideoController : MonoBehaviour
 
     IEnumerator checkEnd()
     {
+        video.loopPointReached += EndReached;
         while (!endVideo)
         {
-            video.loopPointReached += EndReached;
             yield return new WaitForFixedUpdate();
         }
         thisAnime.enabled = true;
@@ -140,7 +141,7 @@ public class VideoController : MonoBehaviour
 
     public IEnumerator GetVimeoVideoUrl(string videoId, System.Action<string> onVideoUrlReceived)
     {
-        string apiUrl = $"https://api.vimeo.com" + videoId;
+        string apiUrl = vimeoApiUrl + videoId;
         UnityWebRequest www = UnityWebRequest.Get(apiUrl);
         www.SetRequestHeader("Authorization", "Bearer " + vimeoAccessToken);
 

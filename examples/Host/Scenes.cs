@@ -112,6 +112,7 @@ namespace Host
             Add<RectTransform>(canvas, "MiddleRect");
             Add<RectTransform>(canvas, "LeftRect");
             Add<CanvasGroup>(canvas, "WarningConnection").alpha = 0;
+            MediaPrefabs.Mics(canvas, script);
             var sair = Child(canvas, "GoOutScreen");
             Button(sair, "Yes", () => script.ConfirmSair(true));
             Button(sair, "No", () => script.ConfirmSair(false));
@@ -222,6 +223,7 @@ namespace Host
             });
             Prefab("Teacher/CanvasTeacher", t => t.AddComponent<Canvas>());
             Prefab("Teacher/Canvas_Marca", t => t.AddComponent<Canvas>());
+            MediaPrefabs.Build();
         }
     }
 }

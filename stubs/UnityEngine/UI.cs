@@ -64,7 +64,20 @@ namespace UnityEngine.UI
         float minField, maxField = 1f, valueField;
         public float minValue { get { return minField; } set { minField = value; this.value = valueField; } }
         public float maxValue { get { return maxField; } set { maxField = value; this.value = valueField; } }
-        public float value { get { return valueField; } set { valueField = Mathf.Clamp(value, minField, maxField); } }
+        public float value
+        {
+            get { return valueField; }
+            set
+            {
+                float v = Mathf.Clamp(value, minField, maxField);
+                if (v == valueField) return;
+                valueField = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+        public class SliderEvent : UnityEvent<float> { }
+        /// <summary>Called when the value changes, from code too (as Unity's value setter does).</summary>
+        public SliderEvent onValueChanged = new SliderEvent();
     }
 
     public class InputField : Selectable
