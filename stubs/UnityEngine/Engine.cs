@@ -18,11 +18,23 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
     }
+    /// <summary>As Unity's: the wait starts when first asked and resets when over, so one instance can be yielded again.</summary>
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        float until;
-        public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
-        public override bool keepWaiting { get { return Time.unscaledTime < until; } }
+        float until = -1;
+        public float waitTime { get; set; }
+        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0) until = Time.unscaledTime + waitTime;
+                bool wait = Time.unscaledTime < until;
+                if (!wait) Reset();
+                return wait;
+            }
+        }
+        public override void Reset() { until = -1; }
     }
     public sealed class WaitUntil : CustomYieldInstruction
     {
