@@ -29,10 +29,7 @@ namespace Program.Tests
         /// <summary>Runs until the recognizer has had that many posts and Zoe answers (the microphone hides while she talks).</summary>
         static LessonsServer.Answer Answered(int posts)
         {
-            bool ok = Engine.RunUntil(() => Db.Recognitions.Count == posts && GameObject.Find("Micro") == null, 10);
-            if (!ok) System.IO.File.WriteAllLines("/tmp/i4log.txt", Engine.Errors.Concat(Engine.Log).Concat(Db.Requests).Concat(Db.Recognitions.Select(r => string.Join(",", r.Form.Where(k => k.Key != "Arquivo")) + " => " + r.Answer.TextoAudio)));
-            Engine.Log.Add("ANSWERED " + Time.time);
-            Assert.True(ok);
+            Assert.True(Engine.RunUntil(() => Db.Recognitions.Count == posts && GameObject.Find("Micro") == null, 10));
             return Db.Recognitions.Last().Answer;
         }
 
@@ -41,11 +38,19 @@ namespace Program.Tests
         {
             Assert.True(Engine.RunUntil(() => GameObject.Find("Micro") != null, 20));
             if (heard != null) Db.Heard.Enqueue(heard);
-            Engine.Log.Add("CLIP " + (Object.FindObjectOfType<Conversation>().source.clip == null) + " " + Object.FindObjectOfType<Conversation>().source.isPlaying);
-            Engine.Log.Add("DOWN " + Engine.MouseDown(GameObject.Find("Micro")) + " " + Time.time);
-            for (int k = 0; k < 60; k++) { Engine.Step(); var an = GameObject.Find("GeneralScript/2"); Engine.Log.Add(Time.time + " kids " + (an == null ? "none" : string.Join(",", an.GetComponentsInChildren<Transform>(true).Where(t => t.parent == an.transform).Select(t => t.name + ":" + t.gameObject.activeSelf)))); }
-            Engine.Log.Add("UP " + Engine.MouseUp(GameObject.Find("Micro")) + " " + Time.time);
+            Engine.MouseDown(GameObject.Find("Micro"));
+            Engine.Run(1.2f);
+            Engine.MouseUp(GameObject.Find("Micro"));
             return Answered(Db.Recognitions.Count + 1);
+        }
+
+        /// <summary>A click anywhere on the screen, as the dialogue waits for one.</summary>
+        static void Tap()
+        {
+            Input.SetMouse(Vector3.zero, 0, true);
+            Engine.Step();
+            Input.SetMouse(Vector3.zero, 0, false);
+            Engine.Step();
         }
 
         [Fact]
@@ -131,6 +136,123 @@ namespace Program.Tests
             Assert.True(Engine.RunUntil(Freed, 5));
             Assert.True(animator.WasTriggered("end"));
             Assert.Contains("10511", GeneralScript.instance.api.updateStep.answersdb);
+        }
+
+        [Fact]
+        public void DialogueTypesEachPhraseWithItsFeelingsAudioAndTransitionAndMirrorsTheBalloonForTheSpeaker()
+        {
+            var step = Open(7);
+            var dialog = step.GetComponent<ChConversations_Controller>();
+            var text = Find("Balao/Mensagem").GetComponent<Text>();
+            var balloon = Find("Balao").transform;
+            System.Func<string, Sprite> sprite = caller => dialog.images.First(i => i.caller == caller).sprite;
+            Assert.True(Engine.RunUntil(() => text.text == "Hi Max! Do you want to play?", 8));
+            Assert.Same(sprite("Ch-1_1"), dialog.playerChar1.sprite);
+            Assert.Same(sprite("Ch-2_1"), dialog.playerChar2.sprite);
+            Assert.Equal(-1, balloon.localScale.x);
+            Assert.Equal(TextAnchor.UpperRight, text.alignment);
+            Assert.Equal("FileAudio_0.mp3", dialog.source.clip.name);
+            Tap();
+            var background = Find("FundoVideo").GetComponent<VideoPlayer>();
+            Engine.Run(0.5f);
+            Assert.EndsWith("Ts-1.mp4", background.url);
+            Assert.True(background.isPlaying);
+            Engine.Run(2);
+            Tap();
+            Engine.Run(0.5f);
+            Assert.StartsWith(text.text, "Yes! Let's play ball!");
+            Assert.NotEqual("Yes! Let's play ball!", text.text);
+            Assert.True(Engine.RunUntil(() => text.text == "Yes! Let's play ball!", 5));
+            Assert.Same(sprite("Ch-1_1"), dialog.playerChar1.sprite);
+            Assert.Same(sprite("Ch-2_2"), dialog.playerChar2.sprite);
+            Assert.Equal(1, balloon.localScale.x);
+            Assert.Equal(TextAnchor.UpperLeft, text.alignment);
+            Assert.Equal("FileAudio_2.mp3", dialog.source.clip.name);
+            Tap();
+            Assert.True(Engine.RunUntil(() => text.text == "Great! Catch!", 5));
+            Assert.Same(sprite("Ch-1_2"), dialog.playerChar1.sprite);
+            Assert.Equal(-1, balloon.localScale.x);
+            Assert.False(Freed());
+            Tap();
+            Assert.True(Engine.RunUntil(Freed, 3));
+            Assert.True(step.GetComponent<Animator>().WasTriggered("end"));
+        }
+
+        [Fact]
+        public void ListenAndRepeatPlaysEachPhraseAndEndsWhenAllWereHeard()
+        {
+            var step = Open(8);
+            Engine.Run(1);
+            var options = step.GetComponentsInChildren<ListenRepeat_Option>();
+            Assert.Equal(new[] { "Good morning", "How are you?", "I am fine, thank you" }, options.Select(o => o.transform.Find("TxtPhrase").GetComponent<Text>().text));
+            Assert.Contains("GET /audios/listenrepeat_6013.wav", Db.Requests);
+            foreach (var option in options)
+            {
+                Assert.False(Freed());
+                Engine.Click(option.gameObject);
+                Assert.Equal("Listen", option.txtRepeat.text);
+                Assert.True(option.GetComponent<Animator>().GetBool("listen"));
+                Engine.Run(1.2f);
+                Assert.Equal("Repeat", option.txtRepeat.text);
+            }
+            Assert.True(Freed());
+            Assert.True(step.GetComponent<Animator>().WasTriggered("end"));
+        }
+
+        [Fact]
+        public void ChatTimeSendsTheIntentAndTheRecordedWavAndItsEndGoesToTheNextStep()
+        {
+            Microphone.devices = new[] { "Mic" };
+            Open(5);
+            Assert.Equal("Let's chat! Do you like cats?", Answered(1).TextoAudio);
+            Assert.Equal("pets", Db.Recognitions[0].Form["Mensagem"]);
+            Assert.Equal("702", Db.Recognitions[0].Form["ChatTimeID"]);
+            Assert.True(Say("Yes I do").Validou);
+            Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(Db.Recognitions[1].Audio, 0, 4));
+            Assert.Equal("", Db.Recognitions[1].Form["Mensagem"]);
+            Assert.True(Say("Meow").Final);
+            Assert.True(Engine.RunUntil(() => GeneralScript.instance.minExercises > 5, 10));
+        }
+
+        [Fact]
+        public void ConversationRetriesAfterSilenceAndShowsTheExampleWhenTheChildSaysNothing()
+        {
+            Microphone.devices = new[] { "Mic" };
+            var face = Open(4);
+            var example = face.transform.Find("txtError").GetComponent<Text>();
+            Answered(1);
+            var retry = Say(null);
+            Assert.True(Db.Recognitions[1].Silent);
+            Assert.Equal(1, retry.Vezes);
+            Assert.StartsWith("I can't hear you.", retry.TextoAudio);
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Micro") != null, 5));
+            Assert.False(example.gameObject.activeSelf);
+            Assert.True(Engine.RunUntil(() => example.gameObject.activeSelf, 40));
+            Assert.Equal("My name is Ana", example.text);
+            Assert.Equal(2, Db.Recognitions.Count);
+            Assert.True(Say("My name is Ana").Validou);
+        }
+
+        [Fact]
+        public void TheChosenMicrophoneIsTheOneTheConversationRecords()
+        {
+            Microphone.devices = new[] { "Built-in", "USB" };
+            Open(5);
+            Assert.True(Engine.Click(GameObject.Find("BtnMics")));
+            var mics = GameObject.Find("Mics").GetComponentsInChildren<MicChooseController>();
+            Assert.Equal(new[] { "0", "1" }, mics.Select(m => m.transform.Find("TxtMic").GetComponent<Text>().text));
+            Assert.Same(GeneralScript.instance.micChosenOne, mics[0].GetComponent<Image>().sprite);
+            Assert.True(Engine.Click(mics[1].gameObject));
+            Assert.Equal(1, ReadingFile.instance.CheckMicro());
+            Assert.Same(GeneralScript.instance.micChosenOne, mics[1].GetComponent<Image>().sprite);
+            Assert.Same(GeneralScript.instance.micNotChosenOne, mics[0].GetComponent<Image>().sprite);
+            Answered(1);
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Micro") != null, 5));
+            Engine.MouseDown(GameObject.Find("Micro"));
+            Engine.Run(0.5f);
+            Assert.True(Microphone.IsRecording("USB"));
+            Assert.False(Microphone.IsRecording("Built-in"));
+            Engine.MouseUp(GameObject.Find("Micro"));
         }
     }
 }
