@@ -14,33 +14,32 @@ namespace Program.Tests
         static bool Freed() { return GameObject.Find("Avancar") != null; }
         static GameObject Find(string path) { return GameObject.Find("GeneralScript/2/" + path); }
 
-        /// <summary>Class 11 resumed at a step (0-based) and started with the step list's start button.</summary>
-        static GameObject Open(int step)
+        /// <summary>A class (11 "Meet Zoe" by default) resumed at a step (0-based) and started with the step list's start button.</summary>
+        static GameObject Open(int step, int idClass = 11)
         {
-            Db.Progress["1001/11"] = new LessonsServer.Progress { idstepclass = 1, actualExercise = step, continueClass = 1, idusers = 1001, idclasses = 11, idunits = 1 };
-            PlayerPrefs.SetString("NomeAula", "Meet Zoe");
-            PlayerPrefs.SetInt("idClass", 11);
+            Db.Progress["1001/" + idClass] = new LessonsServer.Progress { idstepclass = 1, actualExercise = step, continueClass = 1, idusers = 1001, idclasses = idClass, idunits = 1 };
+            PlayerPrefs.SetInt("idClass", idClass);
             Engine.LoadScene(1);
-            Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady && Steps().Length == 9));
+            Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady && Steps().Length == GeneralScript.instance.etapa.Length));
             StartClass();
             return Current();
         }
 
-        /// <summary>Runs until the recognizer has had that many posts and Zoe answers (the microphone hides while she talks).</summary>
+        /// <summary>Runs until the recognizer has had that many posts and Zoe has said her answer and offers the microphone again (or ended).</summary>
         static LessonsServer.Answer Answered(int posts)
         {
-            Assert.True(Engine.RunUntil(() => Db.Recognitions.Count == posts && GameObject.Find("Micro") == null, 10));
+            Assert.True(Engine.RunUntil(() => Db.Recognitions.Count == posts && (Db.Recognitions.Last().Answer.Final
+                || GameObject.Find("Micro") != null && Object.FindObjectOfType<Conversation>().source.clip == null), 15));
             return Db.Recognitions.Last().Answer;
         }
 
-        /// <summary>Waits for the microphone and holds it a second while the recognizer will hear the phrase (null: silence).</summary>
+        /// <summary>Holds the microphone a second while the recognizer will hear the phrase (null: silence).</summary>
         static LessonsServer.Answer Say(string heard)
         {
-            Assert.True(Engine.RunUntil(() => GameObject.Find("Micro") != null, 20));
             if (heard != null) Db.Heard.Enqueue(heard);
-            Engine.MouseDown(GameObject.Find("Micro"));
+            Assert.True(Engine.MouseDown(GameObject.Find("Micro")));
             Engine.Run(1.2f);
-            Engine.MouseUp(GameObject.Find("Micro"));
+            Assert.True(Engine.MouseUp(GameObject.Find("Micro")));
             return Answered(Db.Recognitions.Count + 1);
         }
 
@@ -215,6 +214,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void PronunciationExerciseSendsEachPhraseAndEndsOnTheExercisesEndScreen()
+        {
+            Microphone.devices = new[] { "Mic" };
+            Open(1, 13);
+            Assert.Equal("Good morning", Answered(1).ExemploResposta);
+            Assert.Equal("3", Db.Recognitions[0].Form["Modo"]);
+            Assert.Equal("Good morning", Db.Recognitions[0].Form["Mensagem"]);
+            Assert.False(Say("Good night").Validou);
+            Assert.True(Say("Good morning").Validou);
+            Assert.True(Say("Thank you").Final);
+            Assert.True(Engine.RunUntil(() => Current().GetComponent<endController>() != null, 5));
+        }
+
+        [Fact]
         public void ConversationRetriesAfterSilenceAndShowsTheExampleWhenTheChildSaysNothing()
         {
             Microphone.devices = new[] { "Mic" };
@@ -225,7 +238,6 @@ namespace Program.Tests
             Assert.True(Db.Recognitions[1].Silent);
             Assert.Equal(1, retry.Vezes);
             Assert.StartsWith("I can't hear you.", retry.TextoAudio);
-            Assert.True(Engine.RunUntil(() => GameObject.Find("Micro") != null, 5));
             Assert.False(example.gameObject.activeSelf);
             Assert.True(Engine.RunUntil(() => example.gameObject.activeSelf, 40));
             Assert.Equal("My name is Ana", example.text);
@@ -247,7 +259,6 @@ namespace Program.Tests
             Assert.Same(GeneralScript.instance.micChosenOne, mics[1].GetComponent<Image>().sprite);
             Assert.Same(GeneralScript.instance.micNotChosenOne, mics[0].GetComponent<Image>().sprite);
             Answered(1);
-            Assert.True(Engine.RunUntil(() => GameObject.Find("Micro") != null, 5));
             Engine.MouseDown(GameObject.Find("Micro"));
             Engine.Run(0.5f);
             Assert.True(Microphone.IsRecording("USB"));
