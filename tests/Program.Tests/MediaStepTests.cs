@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The media and speech steps of class 11 "Meet Zoe", each reached from the class player.</summary>
+    /// <summary>The media and speech steps of class 11 "Meet Zoe" (and class 13's pronunciation exercise), each reached from the class player.</summary>
     public class MediaStepTests : World
     {
         static LessonsServer.State Db { get { return LessonsServer.Data; } }
