@@ -49,27 +49,7 @@ namespace Host
                 Child(panel, "Intro");
                 Button(a, "ShowHide", anime.ShowHide);
             });
-            Prefab("Class/Anime/QuestionAnime", q =>
-            {
-                q.AddComponent<AudioSource>();
-                var control = q.AddComponent<QuestionsController>();
-                Add<TMPro.TextMeshPro>(q, "Enunciado").gameObject.AddComponent<Enunciado>();
-                Add<Image>(q, "ImgSentence");
-                Child(q, "AllignWhenTheresImage");
-                control.allignerNoImg = Child(q, "AllignOptions").transform;
-                control.allignerImg = Child(q, "AllignOptionsImg").transform;
-            });
-            foreach (var path in new[] { "Questions/OptionNoImgAnime", "Questions/Anime/OptionImgAnime" })
-                Prefab(path, o =>
-                {
-                    o.AddComponent<Image>();
-                    o.AddComponent<AudioSource>();
-                    var option = o.AddComponent<QuestOptionControl>();
-                    o.AddComponent<Button>().onClick.AddListener(option.AnswerBtnVoid);
-                    Text(o, "Text");
-                    Add<Image>(o, "Border");
-                    Add<Image>(o, "Picture");
-                });
+            Scenes.QuestionPrefabs("Class/Anime/QuestionAnime", "Questions/OptionNoImgAnime", "Questions/Anime/OptionImgAnime");
 
             Prefab("Class/FaceMitsuku", f =>
             {

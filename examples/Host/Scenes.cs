@@ -147,11 +147,10 @@ namespace Host
             Activate();
         }
 
-        /// <summary>The class player's prefabs, built once per world.</summary>
-        static void ClassPrefabs()
+        /// <summary>A question prefab and its two option prefabs (text and picture).</summary>
+        public static void QuestionPrefabs(string question, params string[] options)
         {
-            if (Resources.Load<GameObject>("Class/Question") != null) return;
-            Prefab("Class/Question", q =>
+            Prefab(question, q =>
             {
                 q.AddComponent<AudioSource>();
                 var control = q.AddComponent<QuestionsController>();
@@ -161,7 +160,7 @@ namespace Host
                 control.allignerNoImg = Child(q, "AllignOptions").transform;
                 control.allignerImg = Child(q, "AllignOptionsImg").transform;
             });
-            foreach (var path in new[] { "Questions/OptionNoImg", "Questions/OptionImg" })
+            foreach (var path in options)
                 Prefab(path, o =>
                 {
                     o.AddComponent<Image>();
@@ -172,6 +171,13 @@ namespace Host
                     Add<Image>(o, "Border");
                     Add<Image>(o, "Picture");
                 });
+        }
+
+        /// <summary>The class player's prefabs, built once per world.</summary>
+        static void ClassPrefabs()
+        {
+            if (Resources.Load<GameObject>("Class/Question") != null) return;
+            QuestionPrefabs("Class/Question", "Questions/OptionNoImg", "Questions/OptionImg");
             Prefab("Class/ConcluiuExercicio", e =>
             {
                 var end = e.AddComponent<endController>();
