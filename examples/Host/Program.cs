@@ -12,6 +12,8 @@ namespace Host
     {
         public static void Main(string[] args)
         {
+            Engine.Echo = args.Contains("--log");
+            args = args.Where(a => a != "--log").ToArray();
             string address = LessonsServer.Start();
             Console.WriteLine("Lessons server stand-in at " + address);
             string user = args.Length > 0 ? args[0] : "1001", password = args.Length > 1 ? args[1] : "zoe123";
