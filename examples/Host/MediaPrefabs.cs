@@ -100,7 +100,7 @@ namespace Host
                 dialog.AddComponent<AudioSource>();
                 var create = dialog.AddComponent<CreateDialog>();
                 create.content = Child(dialog, "Content").transform;
-                create.characterSprites.Add(Resources.Load<Sprite>("Class/DialogStep/Zoe"));
+                create.characterSprites.Add(Resources.Load<Sprite>("Class/DialogStep/Character"));
                 create.prefabOption = Prefab("Class/DialogStep/Option", o =>
                 {
                     o.AddComponent<Animator>();

@@ -16,7 +16,7 @@ namespace Host
             args = args.Where(a => a != "--log").ToArray();
             string address = LessonsServer.Start();
             Console.WriteLine("Lessons server stand-in at " + address);
-            string user = args.Length > 0 ? args[0] : "1001", password = args.Length > 1 ? args[1] : "zoe123";
+            string user = args.Length > 0 ? args[0] : "1001", password = args.Length > 1 ? args[1] : "abc123";
             Scenes.WriteLogin(address.Replace("http://", ""), user, password, args.Length > 2 ? int.Parse(args[2]) : 0);
             Engine.Reset();
             Scenes.Register();

@@ -455,7 +455,7 @@ namespace Server
             {
                 var c = Section("chats", chat) ?? Data.Db["defaultChat"];
                 foreach (var s in c["steps"].AsArray())
-                    lines.Add(new Line { Prompt = (string)s["zoe"], Expected = (string)s["expected"] });
+                    lines.Add(new Line { Prompt = (string)s["prompt"], Expected = (string)s["expected"] });
                 bye = (string)c["bye"];
             }
             bool opening = exercise ? msg != "" : seq == 0 || seq != ordem + 1;
@@ -468,7 +468,7 @@ namespace Server
             var a = new Answer
             {
                 status = 200, Modo = modo, Ordem = ordem, Seq = ordem + 1, Vezes = vezes, ZoeTalking = 1, img = "", ZoeEntendeu = "",
-                url_audio = host + "/audios/zoe_" + (exercise ? "ex" + idex : "chat" + chat) + "_" + ordem + ".wav"
+                url_audio = host + "/audios/reply_" + (exercise ? "ex" + idex : "chat" + chat) + "_" + ordem + ".wav"
             };
             if (ordem >= lines.Count)
             {
@@ -495,7 +495,7 @@ namespace Server
             {
                 a.Validou = true; a.Coerencia = 1; a.Vezes = 0;
                 a.Ordem = ordem + 1; a.Seq = ordem + 2;
-                a.url_audio = host + "/audios/zoe_" + (exercise ? "ex" + idex : "chat" + chat) + "_" + a.Ordem + ".wav";
+                a.url_audio = host + "/audios/reply_" + (exercise ? "ex" + idex : "chat" + chat) + "_" + a.Ordem + ".wav";
                 if (a.Ordem >= lines.Count)
                 {
                     a.Final = true; a.TextoAudio = "Well done! " + bye; a.ExemploResposta = "";

@@ -7,14 +7,14 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The media and speech steps of class 11 "Meet Zoe" (and class 13's pronunciation exercise), each reached from the class player.</summary>
+    /// <summary>The media and speech steps of class 11 "Meet the class" (and class 13's pronunciation exercise), each reached from the class player.</summary>
     public class MediaStepTests : World
     {
         static LessonsServer.State Db { get { return LessonsServer.Data; } }
         static bool Freed() { return GameObject.Find("Avancar") != null; }
         static GameObject Find(string path) { return GameObject.Find("GeneralScript/2/" + path); }
 
-        /// <summary>A class (11 "Meet Zoe" by default) resumed at a step (0-based) and started with the step list's start button.</summary>
+        /// <summary>A class (11 "Meet the class" by default) resumed at a step (0-based) and started with the step list's start button.</summary>
         static GameObject Open(int step, int idClass = 11)
         {
             Db.Progress["1001/" + idClass] = new LessonsServer.Progress { idstepclass = 1, actualExercise = step, continueClass = 1, idusers = 1001, idclasses = idClass, idunits = 1 };
@@ -25,7 +25,7 @@ namespace Program.Tests
             return Current();
         }
 
-        /// <summary>Runs until the recognizer has had that many posts and Zoe has said her answer and offers the microphone again (or ended).</summary>
+        /// <summary>Runs until the recognizer has had that many posts and the reply was said and offers the microphone again (or ended).</summary>
         static LessonsServer.Answer Answered(int posts)
         {
             Assert.True(Engine.RunUntil(() => Db.Recognitions.Count == posts && (Db.Recognitions.Last().Answer.Final
@@ -55,7 +55,7 @@ namespace Program.Tests
         [Fact]
         public void VideoStepPlaysTheHostsLinkPausesSeeksAndFreesTheAdvanceAtItsEnd()
         {
-            EnterClass("Meet Zoe");
+            EnterClass("Meet the class");
             StartClass();
             var video = Current().GetComponent<VideoPlayer>();
             Assert.True(Engine.RunUntil(() => video.isPlaying, 3));

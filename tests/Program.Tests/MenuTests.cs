@@ -17,9 +17,9 @@ namespace Program.Tests
         {
             OpenMenu();
             Assert.False(string.IsNullOrEmpty(PlayerPrefs.GetString("token")));
-            Assert.Equal("Zoe Kids 1", Title());
-            Assert.False(Menu.Locked(Card("Meet Zoe")));
-            Assert.Equal("Every kind of step", Menu.Description(Card("Meet Zoe")));
+            Assert.Equal("Kids English 1", Title());
+            Assert.False(Menu.Locked(Card("Meet the class")));
+            Assert.Equal("Every kind of step", Menu.Description(Card("Meet the class")));
             Assert.True(Menu.Locked(Card("Colours")));
             Assert.True(Menu.Locked(Card("Demo Lesson")));
             Assert.True(new CacheController().HasFile("ClassLists.txt"));
@@ -32,7 +32,7 @@ namespace Program.Tests
             var first = Menu.Cards().Select(Menu.Name).ToList();
             MenuController.instance.ChangeCourse(1);
             Engine.Run(0.5f);
-            Assert.Equal("Zoe Kids 2", Title());
+            Assert.Equal("Kids English 2", Title());
             Assert.NotEqual(first, Menu.Cards().Select(Menu.Name).ToList());
             MenuController.instance.ChangeCourse(-1);
             Engine.Run(0.5f);
@@ -45,9 +45,9 @@ namespace Program.Tests
             OpenMenu();
             Menu.Open(Card("Colours"));
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-            Menu.Open(Card("Meet Zoe"));
+            Menu.Open(Card("Meet the class"));
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-            Assert.Equal("Meet Zoe", PlayerPrefs.GetString("NomeAula"));
+            Assert.Equal("Meet the class", PlayerPrefs.GetString("NomeAula"));
             Assert.Equal(11, PlayerPrefs.GetInt("idClass"));
         }
     
@@ -68,7 +68,7 @@ namespace Program.Tests
             Login("190001", "demo", 2);
             OpenMenu();
             Assert.False(Menu.Locked(Card("Demo Lesson")));
-            Assert.True(Menu.Locked(Card("Meet Zoe")));
+            Assert.True(Menu.Locked(Card("Meet the class")));
         }
 
         [Fact]
@@ -80,7 +80,7 @@ namespace Program.Tests
             Engine.Run(0.1f);
             OpenMenu();
             Assert.Equal(asked, LessonsServer.Data.Requests.Count(r => r.Contains("getClassEnByCourse")));
-            Assert.Equal("Every kind of step", Menu.Description(Card("Meet Zoe")));
+            Assert.Equal("Every kind of step", Menu.Description(Card("Meet the class")));
         }
 
         [Fact]

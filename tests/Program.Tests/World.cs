@@ -29,7 +29,7 @@ namespace Program.Tests
             LessonsServer.Reset();
             Engine.Reset();
             Scenes.Register();
-            Login("1001", "zoe123", 0);
+            Login("1001", "abc123", 0);
         }
 
         protected void Login(string user, string password, int userType)
