@@ -108,6 +108,14 @@ public class ControllerQuestions : MonoBehaviour
         GameObject.Find("GameControl").GetComponent<GameControl>().failedGame = true;
     }
 
+    void Update()
+    {
+        if (ended && !finishedGame)
+        {
+            Lost();
+        }
+    }
+
     public void Answer(int i)
     {
         if (!ended)

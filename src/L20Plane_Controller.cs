@@ -46,12 +46,14 @@ public class L20Plane_Controller : MonoBehaviour
         {
             STARTENDING.Encerrar(Fail);
             FailedGame();
+            GameObject.Find("GameControl").GetComponent<GameControl>().failedGame = true;
         }
         if (Encerrar == 2)//Chamada de função quando ganhar o jogo
         {
             Ended = true;
             STARTENDING.Encerrar(Win);
             FinishedGame();
+            GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
         }
     }
     /// <summary>

@@ -185,5 +185,6 @@ public class MemoryManager : MonoBehaviour
     {
         canPlay = false;
         finishAnim.SetTrigger("GameOver");
+        GameControl.instance.failedGame = true;
     }
 }

@@ -20,6 +20,7 @@ public class QuestionManager : MonoBehaviour
     {
         finishedGame = false;
         ControllerQuestions.ended = false;
+        GameControl.instance.StartedGame();
         buttonContainer = GameObject.Find("ButtonContainer").GetComponent<CanvasGroup>();
         timer = GameObject.Find("Counter").GetComponent<TimerScript>();
         instance = this;

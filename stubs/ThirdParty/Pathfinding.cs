@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's AIPath and AIDestinationSetter: the members the maze uses, with no path search.
+// Stand-in for A* Pathfinding's AIPath and AIDestinationSetter: the members the maze uses; AIPath heads straight for the target, with no path search.
 using UnityEngine;
 
 namespace Pathfinding
@@ -7,6 +7,15 @@ namespace Pathfinding
     {
         public bool canMove = true;
         public float maxSpeed = 1f;
+
+        void Update()
+        {
+            Transform target = GetComponent<AIDestinationSetter>()?.target;
+            if (canMove && target != null)
+            {
+                transform.position = Vector3.MoveTowards(transform.position, target.position, maxSpeed * Time.deltaTime);
+            }
+        }
     }
 
     public class AIDestinationSetter : MonoBehaviour

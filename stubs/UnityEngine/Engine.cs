@@ -126,6 +126,7 @@ namespace UnityEngine
                 Message(b, "Start", null);
             }
             foreach (var b in Live()) if (b.isActiveAndEnabled && b.started) Message(b, "FixedUpdate", null);
+            Physics2D.Simulate(Time.deltaTime);
             RunCoroutines(2);
             foreach (var b in Live()) if (b.isActiveAndEnabled && b.started) Message(b, "Update", null);
             RunCoroutines(0);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: rigid bodies, colliders and raycasts in 2D, with no simulation (the host delivers trigger messages).
+// Stand-in for the Unity engine: rigid bodies, colliders and raycasts in 2D; bodies move by their velocity, with no gravity or collisions (the host delivers trigger messages).
 using System;
 using System.Linq;
 
@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum ForceMode2D { Force, Impulse }
 
-    /// <summary>Keeps velocity; its position is the transform's. Nothing moves it but the scripts.</summary>
+    /// <summary>Keeps velocity; its position is the transform's. Each physics step moves it by its velocity (no gravity, no collisions).</summary>
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
@@ -137,6 +137,15 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = -5;
+
+        /// <summary>The physics step after FixedUpdate: each body of an active object moves by its velocity.</summary>
+        internal static void Simulate(float dt)
+        {
+            foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
+            {
+                body.position += body.velocity * dt;
+            }
+        }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }

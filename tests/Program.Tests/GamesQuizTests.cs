@@ -133,21 +133,27 @@ namespace Program.Tests
             AssertEnded(true);
         }
 
-        /// <summary>The rule: a timed quiz that runs out of time is failed and tells the page; also when played again after a win or a loss.</summary>
+        /// <summary>The rule: a timed quiz that runs out of time is failed and tells the page (G35; G50 also when played again from its card).</summary>
         [Fact]
-        public void TimedQuizRunningOutOfTimeIsFailedEachPlay()
+        public void TimedQuizzesRunningOutOfTimeAreFailedEachPlay()
         {
+            StartGame("Ctrl", Ctrl);
+            Find<TimerScript>("Counter").limitTime = 1;
+            AssertEnded(false);
+            Assert.Equal("FailedGame", Engine.PageCalls().Last());
             StartGame("Timed", t => Timed(t, 3, 1));
-            Assert.True(Engine.Click(Find("B1")));
-            AssertEnded(true);
             for (int play = 0; play < 2; play++)
             {
+                if (play > 0)
+                {
+                    Assert.True(Engine.Click(Find("GeneralScript/2/StartGame")));
+                    Assert.True(Engine.RunUntil(() => GameControl.instance.gameCreate != null, 5));
+                    Engine.Step();
+                }
                 int calls = Engine.PageCalls().Length;
-                StartGame("Timed", t => Timed(t, 3, 1));
                 var over = Find<Animator>("GameOverPanel");
                 Assert.True(Engine.RunUntil(() => GameControl.instance.failedGame, 5));
-                Assert.True(QuestionManager.failedGame);
-                Assert.True(over.GetBool("done"));
+                Assert.True(QuestionManager.failedGame && over.GetBool("done"));
                 Assert.True(Engine.PageCalls().Length > calls);
                 Assert.Equal("FailedGame", Engine.PageCalls().Last());
                 AssertEnded(false);

@@ -141,21 +141,9 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void PlaneReportsToThePage()
+        public void PlaneWinsOrLosesItsLivesAndTellsThePage()
         {
-            StartGame("L20Plane", g =>
-            {
-                var c = g.AddComponent<L20Plane_Controller>();
-                UnityEngine.Events.UnityAction[] act = { c.Botao1, c.Botao2, c.Botao3 };
-                var t = Enumerable.Range(0, 3).Select(i => Build.Text(Build.Button(g, "Op" + (i + 1), act[i]).gameObject, "TextOp" + (i + 1), "Brazil")).ToArray();
-                c.Btn1 = t[0]; c.Btn2 = t[1]; c.Btn3 = t[2];
-                c.Vidas = Build.Text(g, "Vidas", "05"); c.Distancia = Build.Text(g, "Distancia");
-                var a = Enumerable.Range(0, 8).Select(i => Build.Add<Animator>(g, "Plane" + i)).ToArray();
-                c.Anime1 = a[0]; c.Anime2 = a[1]; c.Anime3 = a[2]; c.Anime4 = a[3];
-                c.AnimeA1 = a[4]; c.AnimeA2 = a[5]; c.AnimeA3 = a[6]; c.AnimeA4 = a[7];
-                c.Win = Build.Add<CanvasGroup>(g, "Win"); c.Fail = Build.Add<CanvasGroup>(g, "Fail");
-                c.Win.alpha = c.Fail.alpha = 0;
-            });
+            StartGame("L20Plane", Plane);
             Assert.True(GameObject.Find("Plane0").GetComponent<Animator>().GetBool("Appear"));
             foreach (var i in "1132") Tap("Op" + i);
             Engine.Step();
@@ -163,11 +151,27 @@ namespace Program.Tests
             Assert.Null(GameObject.Find("Plane2"));
             Assert.Equal("Japan", Shown("TextOp1"));
             Tap("Op2");
-            Engine.Run(0.5f);
-            Assert.Equal(1f, GameObject.Find("Win").GetComponent<CanvasGroup>().alpha);
+            AssertEnded(true);
             Assert.Contains("FinishedGame", Engine.PageCalls());
             Assert.DoesNotContain("FailedGame", Engine.PageCalls());
-            Assert.Null(Reported());
+            StartGame("L20Plane", Plane);
+            for (int i = 0; i < 5; i++) Tap("Op2");
+            AssertEnded(false);
+            Assert.Contains("FailedGame", Engine.PageCalls());
+        }
+
+        static void Plane(GameObject g)
+        {
+            var c = g.AddComponent<L20Plane_Controller>();
+            UnityEngine.Events.UnityAction[] act = { c.Botao1, c.Botao2, c.Botao3 };
+            var t = Enumerable.Range(0, 3).Select(i => Build.Text(Build.Button(g, "Op" + (i + 1), act[i]).gameObject, "TextOp" + (i + 1), "Brazil")).ToArray();
+            c.Btn1 = t[0]; c.Btn2 = t[1]; c.Btn3 = t[2];
+            c.Vidas = Build.Text(g, "Vidas", "05"); c.Distancia = Build.Text(g, "Distancia");
+            var a = Enumerable.Range(0, 8).Select(i => Build.Add<Animator>(g, "Plane" + i)).ToArray();
+            c.Anime1 = a[0]; c.Anime2 = a[1]; c.Anime3 = a[2]; c.Anime4 = a[3];
+            c.AnimeA1 = a[4]; c.AnimeA2 = a[5]; c.AnimeA3 = a[6]; c.AnimeA4 = a[7];
+            c.Win = Build.Add<CanvasGroup>(g, "Win"); c.Fail = Build.Add<CanvasGroup>(g, "Fail");
+            c.Win.alpha = c.Fail.alpha = 0;
         }
 
         [Fact]

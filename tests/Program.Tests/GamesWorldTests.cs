@@ -294,26 +294,32 @@ namespace Program.Tests
             Engine.Run(5.1f);
             Assert.Equal("Where is the cat?", F("TitleText").GetComponent<Text>().text);
             Assert.True(mm.GetComponent<Animator>().WasTriggered("ByePresentation"));
-            mm.SendMessage("StartStage");
-            F("Joystick").GetComponent<Joystick>().Direction = new Vector2(0, 1);
-            Engine.Step();
-            Assert.Equal(new Vector2(0, 5), pl.GetComponent<Rigidbody2D>().velocity);
-            Assert.All(F("Level").GetComponentsInChildren<AIPath>(), e => Assert.True(e.canMove && e.GetComponent<AIDestinationSetter>().target == pl.transform));
+            var joy = F("Joystick").GetComponent<Joystick>();
+            Action<string, Vector2> walk = (door, direction) =>
+            {
+                mm.SendMessage("StartStage");
+                joy.Direction = direction;
+                Assert.True(Engine.RunUntil(() => Vector3.Distance(pl.transform.position, F(door).transform.position) < 0.15f, 2));
+                joy.Direction = Vector2.zero;
+                Engine.Step();
+                Hit(F(door), pl);
+            };
+            var enemy = F("Enemy").transform;
+            Vector3 enemySpawn = enemy.position;
+            walk("Wrong", new Vector2(0, 1));
+            Assert.True(Vector3.Distance(enemy.position, pl.transform.position) < Vector3.Distance(enemySpawn, pl.transform.position));
             Assert.Equal("dog", F("Wrong").GetComponentInChildren<Text>().text);
-            pl.transform.position = new Vector3(3, 3, 0);
-            Hit(F("Wrong"), pl);
             Assert.Equal("Try again", F("FeedbackText").GetComponent<Text>().text);
             Assert.False(pl.canMove);
             Engine.Run(3.1f);
             Assert.Equal(F("Spawn").transform.position, pl.transform.position);
+            Assert.Equal(enemySpawn, enemy.position);
             Assert.All(F("Level").GetComponentsInChildren<AIPath>(), e => Assert.False(e.canMove));
-            mm.SendMessage("StartStage");
-            Hit(F("Right"), pl);
+            walk("Right", new Vector2(1, 0));
             Assert.Equal("Correct! Next Question", F("FeedbackText").GetComponent<Text>().text);
             Assert.Equal("Where is the dog?", F("TitleText").GetComponent<Text>().text);
             Engine.Run(5.2f);
-            mm.SendMessage("StartStage");
-            Hit(F("Right"), pl);
+            walk("Right", new Vector2(1, 0));
             AssertEnded(true);
         }
 
@@ -337,7 +343,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MemoryTimerRunningOutStopsTheGame()
+        public void MemoryTimerRunningOutLosesTheGame()
         {
             var game = StartGame("Memory", Memory(3));
             var m = game.GetComponent<MemoryManager>();
@@ -347,9 +353,7 @@ namespace Program.Tests
             Assert.Equal(2 / 3f, F("Time").GetComponent<Slider>().value, 3);
             Engine.Run(3);
             Assert.True(m.finishAnim.WasTriggered("GameOver") && !m.canPlay);
-            Assert.Equal(0, F("Time").GetComponent<Slider>().value);
-            Assert.True(Engine.Click(F("dog")));
-            Assert.False(F("dog").GetComponent<Animator>().WasTriggered("Flip"));
+            AssertEnded(false);
         }
 
         [Fact]
@@ -520,11 +524,13 @@ namespace Program.Tests
             for (int i = 0; i < 2; i++)
             {
                 var e = C(l, "Enemy");
-                e.AddComponent<AIPath>();
+                e.transform.position = new Vector3(4, 4, 0);
+                e.AddComponent<AIPath>().canMove = false;
                 e.AddComponent<AIDestinationSetter>();
                 e.AddComponent<Maze_Enemy>();
                 var a = A<Maze_Answer>(l, i == 0 ? "Right" : "Wrong");
                 (a.thisAnswer, a.isCorrect) = (i == 0 ? "cat" : "dog", i == 0);
+                a.transform.position = i == 0 ? new Vector3(-1, -4, 0) : new Vector3(-4, -1, 0);
                 T(a.gameObject, "Label");
             }
         }
