@@ -57,6 +57,7 @@ public class APICustomize : MonoBehaviour
 
     public IEnumerator GiveCoins(int coins)
     {
+        if (ReadingFile.instance.userType > 0) { yield break; }
         WWWForm form = new WWWForm();
         form.AddField("idusers", ReadingFile.idmatricula);
         form.AddField("coins", coins);

@@ -18,17 +18,17 @@ public class CreateDialog : MonoBehaviour
         ApiClass.listenRepeatResponse[] phrases = ApiClass.listen_repeat.response;
         for (int i = 0; i < phrases.Length; i++)
         {
+            using (WWW www = new WWW("http://" + ReadingFile.iploc + "/audios/listenrepeat_" + phrases[i].idzoelistenrepeatphrases + ".wav"))
+            {
+                yield return www;
+                audios.Add(www.GetAudioClip());
+            }
             ListenRepeat_Option option = Instantiate(prefabOption, content).GetComponent<ListenRepeat_Option>();
             option.index = i;
             option.transform.Find("TxtPhrase").GetComponent<Text>().text = phrases[i].phrase;
             if (characterSprites.Count > 0)
             {
                 option.SetImgCharacter(characterSprites[i % characterSprites.Count]);
-            }
-            using (WWW www = new WWW("http://" + ReadingFile.iploc + "/audios/listenrepeat_" + phrases[i].idzoelistenrepeatphrases + ".wav"))
-            {
-                yield return www;
-                audios.Add(www.GetAudioClip());
             }
             heard.Add(false);
             yield return new WaitForEndOfFrame();

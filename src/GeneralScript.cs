@@ -677,8 +677,8 @@ public class GeneralScript : MonoBehaviour
         GlobalchangeofNames(createObj);
         var createImgScript = createObj.GetComponent<SlideController>();
         var colorToUse = Random.Range(0, colorsGroups.Count);
-        StartCoroutine(createImgScript.createImgsCoroutine(nbr, idSlides, colorsGroups[colorToUse]));
         StartCoroutine(waitNShow());
+        StartCoroutine(createImgScript.createImgsCoroutine(nbr, idSlides, colorsGroups[colorToUse]));
     }
 
 

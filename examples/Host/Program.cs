@@ -21,7 +21,12 @@ namespace Host
             Engine.Reset();
             Scenes.Register();
             Engine.LoadScene(0);
-            Engine.RunUntil(() => Menu.Cards().Any(c => Menu.Name(c) != ""));
+            if (!Engine.RunUntil(() => Menu.Cards().Any(c => Menu.Name(c) != "")))
+            {
+                Console.WriteLine("No classes listed: the login was refused");
+                LessonsServer.Stop();
+                return;
+            }
             var controller = MenuController.instance;
             for (int course = 0; course < controller.classInfos.Count; course++)
             {

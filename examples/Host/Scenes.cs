@@ -99,6 +99,7 @@ namespace Host
             var script = general.AddComponent<GeneralScript>();
             var api = general.AddComponent<ApiClass>();
             general.AddComponent<APICustomize>();
+            general.AddComponent<StepChangeAnimation>();
             api.route = ReadingFile.route;
             script.colorsGroups.Add(new GeneralScript.GroupColors { clara = Color.cyan, escura = Color.blue });
             Child(general, "Load");
@@ -107,13 +108,13 @@ namespace Host
             Text(canvas, "Descricao");
             Add<Slider>(canvas, "SliderProgress");
             Button(canvas, "Avancar", script.Avancar);
-            Button(canvas, "Sair", script.SairDaAula);
             Add<RectTransform>(canvas, "RightRect");
             Add<RectTransform>(canvas, "MiddleRect");
             Add<RectTransform>(canvas, "LeftRect");
             Add<CanvasGroup>(canvas, "WarningConnection").alpha = 0;
             MediaPrefabs.Mics(canvas, script);
-            var sair = Child(canvas, "GoOutScreen");
+            Button(goOut, "Sair", script.SairDaAula);
+            var sair = Child(goOut, "GoOutScreen");
             Button(sair, "Yes", () => script.ConfirmSair(true));
             Button(sair, "No", () => script.ConfirmSair(false));
 
@@ -230,6 +231,20 @@ namespace Host
             Prefab("Teacher/CanvasTeacher", t => t.AddComponent<Canvas>());
             Prefab("Teacher/Canvas_Marca", t => t.AddComponent<Canvas>());
             MediaPrefabs.Build();
+        }
+    }
+
+    /// <summary>Unity's part for GeneralScript's "change" animation: the trigger starts it, and its event destroyNbrOne removes the outgoing step.</summary>
+    public class StepChangeAnimation : MonoBehaviour
+    {
+        void LateUpdate()
+        {
+            var anime = GetComponent<Animator>();
+            if (anime.IsTriggerSet("change"))
+            {
+                anime.ResetTrigger("change");
+                SendMessage("destroyNbrOne");
+            }
         }
     }
 }

@@ -206,7 +206,13 @@ namespace Server
         {
             a.Use(async (ctx, next) =>
             {
-                lock (Gate) Data.Requests.Add(ctx.Request.Method + " " + ctx.Request.Path);
+                bool refused;
+                lock (Gate)
+                {
+                    Data.Requests.Add(ctx.Request.Method + " " + ctx.Request.Path);
+                    refused = ctx.Request.Headers.ContainsKey("token") && UserOfToken(ctx.Request) == 0;
+                }
+                if (refused) { await Json(new { status = 401, error = "Invalid token" }, 401).ExecuteAsync(ctx); return; }
                 await next();
             });
 

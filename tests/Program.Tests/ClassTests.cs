@@ -61,6 +61,7 @@ namespace Program.Tests
             Assert.Equal(2, GameObject.Find("Scroll Questoes/Viewport/Content").transform.childCount);
             Click("AvancarBtn");
             Assert.Contains("I ____ seven years old.", Current().GetComponentInChildren<TMPro.TextMeshPro>().text);
+            Assert.Null(GameObject.Find("GeneralScript/1"));
             Assert.Equal("20", LessonsServer.Data.CoinsGiven.Last()["coins"]);
             Assert.Equal("eyes_2;cheek_1;face_1;glasses_0", APICustomize.instance.actualItens);
         }
@@ -159,7 +160,12 @@ namespace Program.Tests
             StartClass();
             Assert.Equal(new Color(0, .75f, 0, 1), Option("Hello").GetComponentInChildren<Text>().color);
             Assert.False(Option("Goodbye").GetComponent<Button>().interactable);
-            Assert.DoesNotContain(LessonsServer.Data.Requests, r => r.Contains("insertStepClass") || r.Contains("updateStepClass"));
+            Advance();
+            Advance();
+            Click("AvancarBtn");
+            Click("AvancarBtn");
+            Assert.Contains("I am seven years old.", Current().GetComponentInChildren<TMPro.TextMeshPro>().text);
+            Assert.DoesNotContain(LessonsServer.Data.Requests, r => r.Contains("insertStepClass") || r.Contains("updateStepClass") || r.Contains("giveCoins"));
         }
 
         [Fact]

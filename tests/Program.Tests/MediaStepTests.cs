@@ -19,6 +19,7 @@ namespace Program.Tests
         {
             Db.Progress["1001/" + idClass] = new LessonsServer.Progress { idstepclass = 1, actualExercise = step, continueClass = 1, idusers = 1001, idclasses = idClass, idunits = 1 };
             PlayerPrefs.SetInt("idClass", idClass);
+            KeepToken();
             Engine.LoadScene(1);
             Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady && Steps().Length == GeneralScript.instance.etapa.Length));
             StartClass();
@@ -96,6 +97,16 @@ namespace Program.Tests
             Assert.Equal(-800, ((RectTransform)group).anchoredPosition.x);
             Assert.True(Find("BtnForward") == null);
             Assert.True(Freed());
+        }
+
+        [Fact]
+        public void OneSlideDeckFreesTheAdvanceToTheNextStep()
+        {
+            Db.Db["slides"]["301"]["itens"] = 1;
+            Open(1);
+            Assert.True(Engine.RunUntil(Freed, 2));
+            Advance();
+            Assert.NotNull(Current().GetComponent<QuestionsController>());
         }
 
         [Fact]

@@ -87,8 +87,10 @@ namespace Program.Tests
         public void WrongPasswordLeavesNoToken()
         {
             Login("1001", "wrong", 0);
-            OpenMenu();
+            Engine.LoadScene(0);
+            Engine.Run(3f);
             Assert.False(PlayerPrefs.HasKey("token"));
+            Assert.All(Menu.Cards(), c => Assert.Equal("", Menu.Name(c)));
         }
     
         [Fact]

@@ -59,10 +59,18 @@ namespace Program.Tests
         {
             PlayerPrefs.SetString("NomeAula", name);
             PlayerPrefs.SetInt("idClass", id);
+            KeepToken();
             Engine.LoadScene(1);
             Engine.Step();
             Assert.True(Engine.RunUntil(() => GeneralScript.instance != null && GeneralScript.instance.stepsReady
                 && Steps().Length == GeneralScript.instance.etapa.Length));
+        }
+
+        /// <summary>The token the menu's login keeps, for a test that opens the class scene without the menu.</summary>
+        protected static void KeepToken()
+        {
+            LessonsServer.Data.Tokens["tok-test"] = "1001";
+            PlayerPrefs.SetString("token", "tok-test");
         }
 
         protected static Step_Control[] Steps() { return GameObject.Find("ContentSteps").GetComponentsInChildren<Step_Control>(); }
