@@ -135,6 +135,7 @@ public class APIMenu : MonoBehaviour
                                 toAdd.Add(returnData.response[i]);
                             }
                         }
+                        returnData.response.RemoveAll(toAdd.Contains);
                         returnData.response.AddRange(toAdd.ToArray());
                     }
                     MenuController.instance.classes.Add(returnData);
@@ -171,6 +172,7 @@ public class APIMenu : MonoBehaviour
                         toAdd.Add(returnData.response[i]);
                     }
                 }
+                returnData.response.RemoveAll(toAdd.Contains);
                 returnData.response.AddRange(toAdd.ToArray());
             }
 			MenuController.instance.classes.Add(returnData);
@@ -203,10 +205,11 @@ public class APIMenu : MonoBehaviour
                 myjson = myjson.Replace("}]]}", "}]}");
                 AulasLiberadas returnData = JsonUtility.FromJson<AulasLiberadas>(myjson);
                 MenuController mn = MenuController.instance;
+                int presencas = returnData.response.Length > 0 ? returnData.response[0].qtde_presencas : 0;
 
                 mn.allowedCourses.Add(idcurso);
-                mn.allowedClasses.Add(ReadingFile.instance.userType == 0 ? returnData.response[0].qtde_presencas : 100);
-                Debug.Log("Quantidade de chamadas: " + returnData.response[0].qtde_presencas);
+                mn.allowedClasses.Add(ReadingFile.instance.userType == 0 ? presencas : 100);
+                Debug.Log("Quantidade de chamadas: " + presencas);
                 mn.coursesName.Add(nomeCurso);
             }
         }

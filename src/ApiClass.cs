@@ -815,7 +815,7 @@ public class ApiClass : MonoBehaviour
 
     public IEnumerator getBackgroundVideo(int idcharactersBackground, string nameCaller)
     {
-        yield return StartCoroutine(DownloadResource("/backgrounds/" + idcharactersBackground + ".m4v", nameCaller, true));
+        yield return StartCoroutine(DownloadResource("/backgrounds/" + idcharactersBackground + ".m4v", "videoFile" + nameCaller + ".mp4", true));
         string localDownPath = Application.persistentDataPath + "/videoFile" + nameCaller + ".mp4";
         ChConversations_Controller.VideoCv v = new ChConversations_Controller.VideoCv();
         v.nameCaller = nameCaller;
@@ -872,7 +872,10 @@ public class ApiClass : MonoBehaviour
         {
             var www = new WWW(URI);
             yield return www;
-            File.WriteAllBytes(savepath, www.bytes);
+            if (string.IsNullOrEmpty(www.error))
+            {
+                File.WriteAllBytes(savepath, www.bytes);
+            }
             yield return new WaitForEndOfFrame();
             yield break;
         }

@@ -181,9 +181,11 @@ public class ChConversations_Controller : MonoBehaviour
 
         string url = "http://" + ReadingFile.iploc + "/ixnenoGamesResources/characters/" + path;
 
-        WWW www = new WWW(url);
-        yield return www;
-        img.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+        using (WWW www = new WWW(url))
+        {
+            yield return www;
+            img.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+        }
         images.Add(img);
     }
 

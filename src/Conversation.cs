@@ -351,14 +351,15 @@ public class Conversation : MonoBehaviour
         }
 
         // If has no internet
+        string textoMostrado = exerciseExample.text;
         while (Application.internetReachability == NetworkReachability.NotReachable)
         {
             exerciseExample.text = "No access from internet, seacrching network...";
             yield return waitFrame;
         }
 
-        // reset to give a space...
-        exerciseExample.text = "";
+        // puts back what was shown before the notice
+        exerciseExample.text = textoMostrado;
 
         if(VezesErro == 0)
         {
@@ -683,8 +684,6 @@ public class Conversation : MonoBehaviour
             }
             else //SUCESS
             {
-                ResetaErro();
-
                 if (source == null)
                 {
                     source = GameObject.Find("Audio Source").GetComponent<AudioSource>();
@@ -695,6 +694,7 @@ public class Conversation : MonoBehaviour
                 respostaZoe = answer;
                 if (answer.status == 200)
                 {
+                    ResetaErro();
                     // The server's Vezes, Ordem and Seq are copied back so the next request
                     // continues from the state the server reports.
                     CorpoRequisicao.Vezes = answer.Vezes;
@@ -777,6 +777,11 @@ public class Conversation : MonoBehaviour
                         setExerciseExample();
                     }
                 }
+                else if (!(inExercise && exerciseFirst))
+                {
+                    VezesErro++;
+                    Erro = txt;
+                }
             }
         }
     }
@@ -816,9 +821,11 @@ public class Conversation : MonoBehaviour
         {
             faceAnime.SetBool("img", true);
             Image imgShow = GameObject.Find("ImgQuestion").GetComponent<Image>();
-            WWW wwwImg = new WWW(url);
-            yield return wwwImg;
-            imgShow.sprite = Sprite.Create(wwwImg.texture, new Rect(0, 0, wwwImg.texture.width, wwwImg.texture.height), new Vector2(0, 0));
+            using (WWW wwwImg = new WWW(url))
+            {
+                yield return wwwImg;
+                imgShow.sprite = Sprite.Create(wwwImg.texture, new Rect(0, 0, wwwImg.texture.width, wwwImg.texture.height), new Vector2(0, 0));
+            }
         }
         else
         {

@@ -168,7 +168,7 @@ public class GameControl : MonoBehaviour
         // for the next run.
         if (!ended)
         {
-            if (finishedGame)
+            if (finishedGame && !failedGame)
             {
                 StartCoroutine(endWin());
                 ended = true;

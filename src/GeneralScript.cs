@@ -483,9 +483,9 @@ public class GeneralScript : MonoBehaviour
     {
         Debug.Log("OUTRO");
         Debug.Log(minExercises + " - " + etapaPronto);
-        // The load screen stays up until the step at minExercises is prepared. Example: for
-        // minExercises 2, it waits until etapaPronto reaches 3.
-        while (minExercises >= etapaPronto)
+        // The load screen stays up until the step about to be shown is prepared. Example: for
+        // minExercises 2, it waits until etapaPronto reaches 3, or 4 when moving on from step 2.
+        while ((firstQuestion ? minExercises : minExercises + 1) >= etapaPronto)
         {
             SetLoadActive(true);
             yield return waitFrame;

@@ -22,7 +22,8 @@ public class ImgSlideControl : MonoBehaviour
         using (WWW www = new WWW(URL))
         {
             yield return www;
-            image.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+            if (string.IsNullOrEmpty(www.error))
+                image.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
         }
     }
 }

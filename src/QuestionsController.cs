@@ -399,6 +399,7 @@ public class QuestionsController : MonoBehaviour
 				if (question.rightQuestion == nbr)
 				{
 					optionScript.SetRightQuestion(teacher);
+					rightAnswerStr = betterArray.ops[i];
 				}
 			}
 			yield return new WaitForFixedUpdate();

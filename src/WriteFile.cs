@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class WriteFile : MonoBehaviour
 {
-    string filePath = System.IO.Path.Combine("/storage/emulated/0/Android/media/com.privalor/shared/", "login.txt");
+    string filePath { get { return System.IO.Path.Combine(Application.persistentDataPath, "login", "login.txt"); } }
 
     public AudioClip audioLoaded;
     public UnityEngine.Video.VideoClip videoLoaded;
@@ -37,6 +37,7 @@ public class WriteFile : MonoBehaviour
 
     public void CreateFile(string usuario, string senha, string reference, string iplocal, string idunit, string userType)
     {
+        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
         File.WriteAllText(filePath, reference + ".dbo." + ";" + usuario + ";" + senha + ";" + iplocal + ";" + idunit + ";" + userType);
     }
 

@@ -19,6 +19,15 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AGameFinishedAsFailedEndsOnceAsLost()
+        {
+            StartGame("Fail", g => g.AddComponent<GamesResourcesFinder>());
+            GameControl.instance.FinishGame(true);
+            AssertEnded(false);
+            Assert.Single(LessonsServer.Data.Games);
+        }
+
+        [Fact]
         public void LeavingDuringAGameEndsItSavesTheProgressAndLoadsTheMenu()
         {
             var game = StartGame("Leave", g => g.AddComponent<GamesResourcesFinder>());

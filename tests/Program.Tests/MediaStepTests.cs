@@ -189,6 +189,15 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ADialoguesBackgroundVideoIsSavedWhereItIsListed()
+        {
+            Open(7);
+            ApiClass.instance.StartCoroutine(ApiClass.instance.getBackgroundVideo(1, "fundo2"));
+            Assert.True(Engine.RunUntil(() => ChConversations_Controller.instance.videos.Any(v => v.nameCaller == "fundo2"), 5));
+            Assert.True(System.IO.File.Exists(ChConversations_Controller.instance.videos.First(v => v.nameCaller == "fundo2").path));
+        }
+
+        [Fact]
         public void ListenAndRepeatPlaysEachPhraseAndEndsWhenAllWereHeard()
         {
             var step = Open(8);
@@ -228,12 +237,14 @@ namespace Program.Tests
         public void PronunciationExerciseSendsEachPhraseAndEndsOnTheExercisesEndScreen()
         {
             Microphone.devices = new[] { "Mic" };
-            Open(1, 13);
+            var phrase = Open(1, 13).transform.Find("txtError").GetComponent<Text>();
             Assert.Equal("Good morning", Answered(1).ExemploResposta);
+            Assert.Equal("Good morning", phrase.text);
             Assert.Equal("3", Db.Recognitions[0].Form["Modo"]);
             Assert.Equal("Good morning", Db.Recognitions[0].Form["Mensagem"]);
             Assert.False(Say("Good night").Validou);
             Assert.True(Say("Good morning").Validou);
+            Assert.Equal("Thank you", phrase.text);
             Assert.True(Say("Thank you").Final);
             Assert.True(Engine.RunUntil(() => Current().GetComponent<endController>() != null, 5));
         }

@@ -69,6 +69,18 @@ namespace Program.Tests
             OpenMenu();
             Assert.False(Menu.Locked(Card("Demo Lesson")));
             Assert.True(Menu.Locked(Card("Meet the class")));
+            Assert.Single(Menu.Cards(), c => Menu.Name(c) == "Demo Lesson");
+        }
+
+        [Fact]
+        public void TheLoginWriteFileWritesStaysInTheAppsOwnFolderThroughTheMenusCleanUp()
+        {
+            new GameObject("Login").AddComponent<WriteFile>().CreateFile("1001", "abc123", "school", ServerHost, "1", "0");
+            string written = System.IO.Directory.GetFiles(Application.persistentDataPath, "login.txt", System.IO.SearchOption.AllDirectories).Single();
+            System.IO.File.Copy(written, Scenes.LoginFile, true);
+            OpenMenu();
+            Assert.Equal("Kids English 1", Title());
+            Assert.True(System.IO.File.Exists(written));
         }
 
         [Fact]
