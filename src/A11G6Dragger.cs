@@ -32,6 +32,7 @@ public class A11G6Dragger : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 
         thisAnswer = rAnswer;
         thisText.text = thisAnswer.answerText;
+        thisText.raycastTarget = true;
 
         answered = false;
     }
@@ -53,7 +54,7 @@ public class A11G6Dragger : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
     public void OnEndDrag(PointerEventData data)
     {
         // answered is set by the target's OnDrop, which the event system runs before OnEndDrag. A
-        // correct label therefore stays non-clickable.
+        // correct label therefore stays non-clickable until SetupThis gives it the next answer.
         if(answered)
         {
             thisText.text = "Correct!";
@@ -63,5 +64,6 @@ public class A11G6Dragger : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
             thisText.raycastTarget = true;
         }
         thisText.transform.SetParent(this.transform);
+        thisText.transform.localPosition = Vector3.zero;
     }
 }

@@ -49,8 +49,9 @@ public class LGB_SoundPlayer : MonoBehaviour
 
     public void PlayMusic(int n)
     {
-        // A playing track fades out first; otherwise the new one starts at once.
-        if (thisAS.isPlaying)
+        // A playing, unmuted track fades out first; otherwise the new one starts at once, muted or
+        // not.
+        if (thisAS.isPlaying && thisAS.volume > 0)
         {
             StartCoroutine(DoChangeMusic(n));
         }

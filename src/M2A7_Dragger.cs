@@ -45,6 +45,7 @@ public class M2A7_Dragger : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
     public void OnEndDrag(PointerEventData data)
     {
         thisText.transform.parent = transform;
+        thisText.transform.localPosition = Vector3.zero;
         if (isAnswered)
         {
             thisText.text = "";

@@ -60,12 +60,13 @@ public class MoveSystem : MonoBehaviour
     void OnMouseUp()
     {
         moving = false;
+        if (finish) return;
         // A drop counts only within 3 units of the target on both x and y, and only while the
         // target is active. Any other drop returns the piece to its start position.
         if (Mathf.Abs(transform.localPosition.x - correctForm.transform.localPosition.x) <= 3.0f && Mathf.Abs(transform.localPosition.y - correctForm.transform.localPosition.y) <= 3.0f && correctForm.active)
         {
             transform.position = new Vector3(correctForm.transform.position.x, correctForm.transform.position.y, correctForm.transform.position.z);
-            // Stops further dragging once the piece has snapped.
+            // Stops further dragging and scoring once the piece has snapped.
             finish = true;
             GameObject.Find("Check").GetComponent<CheckWIn>().AddPoints();
 

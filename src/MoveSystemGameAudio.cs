@@ -70,6 +70,7 @@ public class MoveSystemGameAudio : MonoBehaviour
     {
 
         moving = false;
+        if (finish) return;
 
         // Counts as a hit only when the piece is within 3 units on both x and y of an active
         // target.

@@ -54,12 +54,14 @@ public class MoveSystemW : MonoBehaviour
     void OnMouseUp()
     {
         moving = false;
+        if (finish) return;
         // A drop counts only within 3 units of the target on both x and y, and only while the
         // target is active. Any other drop sends the piece back to its start position.
         if (Mathf.Abs(transform.localPosition.x - correctForm.transform.localPosition.x) <= 3.0f && Mathf.Abs(transform.localPosition.y - correctForm.transform.localPosition.y) <= 3.0f && correctForm.active)
         {
             transform.position = new Vector3(correctForm.transform.position.x, correctForm.transform.position.y, correctForm.transform.position.z);
-            // Setting finish stops Update from dragging the piece after it has snapped.
+            // Setting finish stops Update from dragging the piece, and OnMouseUp from scoring it
+            // again, after it has snapped.
             finish = true;
             GameObject.Find("Check").GetComponent<CheckWInWorld>().AddPoints();
             StartCoroutine(NextCountry(2f));

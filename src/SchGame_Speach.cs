@@ -15,6 +15,7 @@ public class SchGame_Speach : MonoBehaviour
     public string friday;
     public static SchGame_Speach instance;
     public GameObject objFinish;
+    Coroutine writing;
     /// <summary>
     /// instance is set in Awake so the slots can use it later. Also requires FinishClass and
     /// GameControl.instance to exist.
@@ -57,8 +58,10 @@ public class SchGame_Speach : MonoBehaviour
                 Debug.Log(refresh[i]);
             }
         }
-        // The whole sentence is rebuilt on every drop, with "_____" in days still empty.
-        StartCoroutine(WriteText("On Monday I have " + refresh[0] + " , on Tuesday I have " + refresh[1] + " . Wednesday is when I have " + refresh[2] + " , Thursday, " + refresh[3] + "  and on Friday I have " + refresh[4] + " ."));
+        // The whole sentence is rebuilt on every drop, with "_____" in days still empty. A sentence
+        // still being written is stopped first.
+        if (writing != null) StopCoroutine(writing);
+        writing = StartCoroutine(WriteText("On Monday I have " + refresh[0] + " , on Tuesday I have " + refresh[1] + " . Wednesday is when I have " + refresh[2] + " , Thursday, " + refresh[3] + "  and on Friday I have " + refresh[4] + " ."));
 
         // Se completou todo dia da semana chama a função EndGame
         if (!everyday) return;

@@ -78,6 +78,7 @@ public class UntangleDrag : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
             }
             // The text returns to this fragment whether or not it was placed.
             thisTxt.transform.parent = transform;
+            thisTxt.transform.localPosition = Vector3.zero;
         }
     }
 }

@@ -37,6 +37,11 @@ public class UntangleDrop : MonoBehaviour, IDropHandler
         }
         thisQ = q;
         currentIndex = 0;
+        if (running != null)
+        {
+            StopCoroutine(running);
+            running = null;
+        }
         thisTxt.text = "";
     }
 
@@ -129,7 +134,8 @@ public class UntangleDrop : MonoBehaviour, IDropHandler
 
     IEnumerator WaitToRelayCA()
     {
-        // The pause gives the typing time to play before the next sentence resets the text.
+        // The pause gives the typing time to play before the next sentence stops it and resets the
+        // text.
         yield return new WaitForSeconds(2);
         UntangleManager.instance.NextQuestion();
     }

@@ -22,11 +22,13 @@ namespace Program.Tests
             Assert.True(Engine.DragAndDrop(a[1], pic));
             Assert.True(g.GetComponent<Animator>().WasTriggered("Wrong"));
             Assert.Equal("a cat", Label(a[1]));
+            Assert.Equal(Vector3.zero, a[1].GetComponentInChildren<Text>().transform.localPosition);
             Engine.DragAndDrop(a[0], pic);
             Assert.Equal("Correct!", Label(a[0]));
             Engine.Run(3.5f);
             Assert.Equal("Who is she?", Label(Go(g, "Title")));
             Assert.Equal("a girl", Label(a[0]));
+            Assert.True(Engine.DragAndDrop(a[0], pic));
             Engine.DragAndDrop(a[1], pic);
             AssertEnded(true);
         }
@@ -113,9 +115,12 @@ namespace Program.Tests
             var p = g.GetComponentsInChildren<MoveSystem>(true);
             Release(p[0].gameObject, new Vector3(4, 5));
             Assert.Equal(Vector3.zero, p[0].transform.position);
+            int placed = 0;
             foreach (var m in p)
             {
                 Release(m.gameObject, Spot);
+                Release(m.gameObject, Spot);
+                Assert.Equal(++placed, Go(g, "Check").GetComponent<CheckWIn>().currentPoints);
                 Assert.Equal("I am from " + m.pais, Label(Go(g, "Say")));
                 Engine.Run(4.5f);
             }
@@ -130,6 +135,8 @@ namespace Program.Tests
             Assert.Equal(Vector3.zero, Go(g, "Flags/F0/Piece").transform.position);
             Release(Go(g, "Flags/F0/Piece"), Spot);
             Assert.Equal(Spot, Go(g, "Flags/F0/Piece").transform.position);
+            Release(Go(g, "Flags/F0/Piece"), Spot);
+            Assert.False(GameControl.instance.finishedGame);
             Engine.Run(2.5f);
             Assert.Null(Go(g, "Flags/F0/Piece"));
             Release(Go(g, "Flags/F1/Piece"), Spot);
@@ -245,6 +252,8 @@ namespace Program.Tests
             m.questionD = Build.Add<Image>(g, "Picture").gameObject.AddComponent<A11G6Droper>();
             m.questionText = Build.Text(g, "Title");
             m.answerOrganizer = Pieces<A11G6Dragger>(g, "Answers", 2);
+            m.answerOrganizer.position = new Vector3(0, -200);
+            foreach (var i in m.answerOrganizer.GetComponentsInChildren<Image>(true)) i.raycastTarget = false;
             Func<string, string, string, A11G6QuestionClass> q = (t, right, other) => new A11G6QuestionClass { questionTitle = t, answers = {
                 new A11G6AnswerClass { answerText = right, isCorrect = true }, new A11G6AnswerClass { answerText = other } } };
             m.questions.Add(q("What is it?", "a dog", "a cat"));

@@ -149,6 +149,7 @@ namespace Program.Tests
                 C(g, "GameCanvas");
                 var m = g.AddComponent<M2A7_QuestionManager>();
                 m.topOrganizer = C(g, "Top").transform;
+                m.topOrganizer.position = new Vector3(0, 300);
                 m.bottomOrganizer = C(g, "Bottom").transform;
                 m.finishAnim = Build.Add<Animator>(g, "Finish");
                 m.questionPrefab = Build.Prefab("T/M2A7/Q", q =>
@@ -166,6 +167,7 @@ namespace Program.Tests
             Func<Sprite, M2A7_Dropper> pic = s => Object.FindObjectsOfType<M2A7_Dropper>().First(d => d.thisImg.sprite == s);
             Engine.DragAndDrop(Owner("dog"), pic(cat).gameObject);
             Assert.NotNull(Owner("dog"));
+            Assert.Equal(Vector3.zero, Owner("dog").transform.Find("T").localPosition);
             Engine.DragAndDrop(Owner("cat"), pic(cat).gameObject);
             Engine.Run(0.5f);
             Assert.Equal("cat", pic(cat).thisTxt.text);
@@ -274,20 +276,11 @@ namespace Program.Tests
         [Fact]
         public void FragmentsInOrderG52()
         {
-            StartGame("Untangle", g =>
-            {
-                Audio(g);
-                C(g, "GameCanvas");
-                var m = g.AddComponent<UntangleManager>();
-                m.anim = g.AddComponent<Animator>();
-                m.dropTrans = Build.Text(g, "Sentence").gameObject.AddComponent<UntangleDrop>();
-                m.answerOrganizer = C(g, "Pieces").transform;
-                m.answerPrefab = Build.Prefab("T/Untangle/A", a => a.AddComponent<UntangleDrag>().thisTxt = Build.Text(a, "T"));
-                m.questions.Add(new UntangleQuestion { questionStr = "I%like%cats" });
-            });
+            StartGame("Untangle", Untangle("I%like%cats"));
             var sentence = GameObject.Find("Sentence");
             Engine.DragAndDrop(Owner("like"), sentence);
             Assert.NotNull(Owner("like"));
+            Assert.Equal(Vector3.zero, Owner("like").transform.Find("T").localPosition);
             foreach (string w in new[] { "I", "like", "cats" })
             {
                 Assert.True(Engine.DragAndDrop(Owner(w), sentence));
@@ -295,6 +288,36 @@ namespace Program.Tests
             }
             Assert.Equal(" I like cats", sentence.GetComponent<Text>().text);
             AssertEnded(true);
+        }
+
+        [Fact]
+        public void LongLastFragmentStopsAtTheNextSentenceG52()
+        {
+            StartGame("Untangle", Untangle("We%play football after school", "I%run"));
+            var sentence = GameObject.Find("Sentence");
+            foreach (string w in new[] { "We", "play football after school", "I", "run" })
+            {
+                Assert.True(Engine.DragAndDrop(Owner(w), sentence));
+                Engine.Run(w == "play football after school" ? 2.5f : 1f);
+            }
+            Assert.Equal(" I run", sentence.GetComponent<Text>().text);
+            AssertEnded(true);
+        }
+
+        static Action<GameObject> Untangle(params string[] sentences)
+        {
+            return g =>
+            {
+                Audio(g);
+                C(g, "GameCanvas");
+                var m = g.AddComponent<UntangleManager>();
+                m.anim = g.AddComponent<Animator>();
+                m.dropTrans = Build.Text(g, "Sentence").gameObject.AddComponent<UntangleDrop>();
+                m.answerOrganizer = C(g, "Pieces").transform;
+                m.answerOrganizer.position = new Vector3(0, -200);
+                m.answerPrefab = Build.Prefab("T/Untangle/A", a => a.AddComponent<UntangleDrag>().thisTxt = Build.Text(a, "T"));
+                foreach (string s in sentences) m.questions.Add(new UntangleQuestion { questionStr = s });
+            };
         }
 
         [Fact]
