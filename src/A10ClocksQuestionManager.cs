@@ -22,6 +22,8 @@ public class A10ClocksQuestionManager : MonoBehaviour
     /// </summary>
     GameControl jooj;
 
+    bool waiting;
+
     private void Awake()
     {
         anim = GetComponent<Animator>();
@@ -34,6 +36,10 @@ public class A10ClocksQuestionManager : MonoBehaviour
 
     public void ConfirmCorrect(List<int> compareTo)
     {
+        if (waiting)
+        {
+            return;
+        }
         int count = 0;
 
         // Only questionHour.Count digits are compared, so compareTo needs at least that many.
@@ -65,6 +71,7 @@ public class A10ClocksQuestionManager : MonoBehaviour
         // Audio for the current question plays before the index advances.
         A10ClocksAudioPlayer.instance.PlayClip(questions[currentIndex].questionAudioClip);
 
+        waiting = true;
         StartCoroutine(WaitBeforeNext());
     }
 
@@ -81,6 +88,7 @@ public class A10ClocksQuestionManager : MonoBehaviour
             currentIndex++;
             // Passing false keeps the prefab's local layout under topClock.
             Instantiate(questions[currentIndex].handsPosition, topClock, false);
+            waiting = false;
         }
         else
         {

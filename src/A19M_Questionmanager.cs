@@ -10,6 +10,7 @@ public class A19M_Questionmanager : MonoBehaviour
 
     A19M_QuestionClass currentQuestion;
     int answeredQuestions = 0;
+    bool answered;
 
     Animator anim;
 
@@ -26,6 +27,7 @@ public class A19M_Questionmanager : MonoBehaviour
     public void ReceiveQuestion(A19M_QuestionClass q)
     {
         currentQuestion = q;
+        answered = false;
         questionString.text = currentQuestion.questionString;
         SetupButtons();
     }
@@ -33,18 +35,23 @@ public class A19M_Questionmanager : MonoBehaviour
 
     /// <summary>
     /// Answer i goes to the i-th button found under questionCG. There must be at least as many
-    /// buttons as answers, and any extra buttons keep their earlier answer.
+    /// buttons as answers, and any extra buttons are hidden.
     /// </summary>
     public void SetupButtons()
     {
         List<A19M_AnswerButton> ab = new List<A19M_AnswerButton>();
 
-        ab.AddRange(questionCG.GetComponentsInChildren<A19M_AnswerButton>());
+        ab.AddRange(questionCG.GetComponentsInChildren<A19M_AnswerButton>(true));
 
 
         for (int i = 0; i < currentQuestion.answers.Count; i++)
         {
+            ab[i].gameObject.SetActive(true);
             ab[i].SetupThis(currentQuestion.answers[i]);
+        }
+        for (int i = currentQuestion.answers.Count; i < ab.Count; i++)
+        {
+            ab[i].gameObject.SetActive(false);
         }
 
         ShowQuestion();
@@ -62,12 +69,17 @@ public class A19M_Questionmanager : MonoBehaviour
 
     public void CorrectAnswer()
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         A10D1AudioSystem.instance.Correct();
         anim.SetTrigger("Correct");
         HideQuestion();
 
-        // Only correct answers count, and a wrong one leaves the question open. The game finishes
-        // on the fifth correct answer.
+        // Only the first correct answer to each question counts, and a wrong one leaves the
+        // question open. The game finishes on the fifth correct answer.
         answeredQuestions++;
 
         if (answeredQuestions == 5)

@@ -20,6 +20,7 @@ public class ImgA_QuestionManager : MonoBehaviour
 
     bool finishedGame;
     bool ended;
+    bool answered;
 
     public void Awake()
     {
@@ -42,21 +43,31 @@ public class ImgA_QuestionManager : MonoBehaviour
     public void SetupQuestion()
     {
         questionTxt.text = questions[currentIndex].questionStr;
+        answered = false;
         SetupButtons();
     }
     public void SetupButtons()
     {
 
-        // answers.Count must not exceed the number of buttons. Surplus buttons keep their previous
-        // setup.
+        // answers.Count must not exceed the number of buttons. Surplus buttons are hidden.
         for (int i = 0; i < questions[currentIndex].answers.Count; i++)
         {
+            answerBtns[i].gameObject.SetActive(true);
             answerBtns[i].SetupThis(questions[currentIndex].answers[i]);
+        }
+        for (int i = questions[currentIndex].answers.Count; i < answerBtns.Count; i++)
+        {
+            answerBtns[i].gameObject.SetActive(false);
         }
     }
     
     public void RightAnswer()
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         // The index advances before the check, so answering the last question finishes the game.
         currentIndex++;
         if(currentIndex < questions.Count)

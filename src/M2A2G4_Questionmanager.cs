@@ -24,6 +24,7 @@ public class M2A2G4_Questionmanager : MonoBehaviour
 
     private bool finishedGame;
     private bool ended;
+    private bool answered;
 
     public void Awake()
     {
@@ -47,9 +48,9 @@ public class M2A2G4_Questionmanager : MonoBehaviour
     //Get all buttons
     public void CaptureButtons()
     {
-        for (int i = 0; i < answersContainer.childCount; i ++)
+        for (int i = 0; i < answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>().Length; i ++)
         {
-            if(answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>()[i])
+            if(!buttons.Contains(answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>()[i]))
             buttons.Add(answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>()[i]);
         }
     }
@@ -87,16 +88,26 @@ public class M2A2G4_Questionmanager : MonoBehaviour
         }
 
         // A question may have at most as many answers as there are buttons. Buttons beyond the
-        // answer count keep their previous text and state.
+        // answer count are hidden.
         for (int i = 0; i < questions[currentIndex].answers.Count; i ++)
         {
+            buttons[i].gameObject.SetActive(true);
             buttons[i].SetupThis(questions[currentIndex].answers[i]);
+        }
+        for (int i = questions[currentIndex].answers.Count; i < buttons.Count; i ++)
+        {
+            buttons[i].gameObject.SetActive(false);
         }
     }
 
     //Call if Correct Answer
     public void CorrectAnswer()
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         A10D1AudioSystem.instance.Correct();
         anim.SetTrigger("Correct");
         // currentIndex is advanced before the check, so reaching questions.Count means the last
@@ -126,6 +137,7 @@ public class M2A2G4_Questionmanager : MonoBehaviour
         // The wait uses real time, so it still ends when Time.timeScale is 0.
         yield return new WaitForSecondsRealtime(1);
         SetupQuestion();
+        answered = false;
     }
 
     public void WinGame()

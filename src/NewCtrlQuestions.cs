@@ -132,7 +132,7 @@ public class NewCtrlQuestions : MonoBehaviour
             else
             {
                 WrongSound();
-                Answer.color = new Color(0.9245283f, 0.2660199f, 0.2660199f, 1f);
+                Answer.GetComponentInParent<Image>().color = new Color(0.9245283f, 0.2660199f, 0.2660199f, 1f);
                 text1.text = "Wrong";
                 text1.color = Color.white;
             }

@@ -19,6 +19,7 @@ public class QuestionManager : MonoBehaviour
     private void Awake()
     {
         finishedGame = false;
+        failedGame = false;
         ControllerQuestions.ended = false;
         GameControl.instance.StartedGame();
         buttonContainer = GameObject.Find("ButtonContainer").GetComponent<CanvasGroup>();

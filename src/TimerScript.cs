@@ -48,7 +48,7 @@ public class TimerScript : MonoBehaviour
         {
             pauseTime = true;
         }
-        if (limitTime <= 0)
+        if (limitTime <= 0 && pauseTime == false)
         {
             lose.SetBool("done", true);
             ControllerQuestions.ended = true;
@@ -82,6 +82,8 @@ public class TimerScript : MonoBehaviour
     public void ResetTimer()
     {
         limitTime = initialTimer;
+        minutes = Mathf.Floor(limitTime / 60);
+        seconds = limitTime % 60;
     }
 
     void Timer()

@@ -31,6 +31,7 @@ namespace Program.Tests
             Assert.Equal("0830", string.Concat(texts.Select(t => t.text)));
             Kit.Tap(game, "Send");
             Assert.Equal("08 : 30", game.transform.Find("Transition").GetComponent<Text>().text);
+            Kit.Tap(game, "Send");
             Engine.Run(2.5f);
             Assert.Equal("0000", string.Concat(texts.Select(t => t.text)));
             Assert.Equal("Hands1(Clone)", game.transform.Find("TopClock").GetChild(0).name);
@@ -229,7 +230,7 @@ namespace Program.Tests
                     Assert.True(Wrong(game));
                 }
                 Assert.False(GameControl.instance.finishedGame);
-                Kit.Tap(game, "Answers/B0");
+                Kit.Tap(game, "Answers/B0", i == 0 ? 2 : 1);
             }
             Won();
         }

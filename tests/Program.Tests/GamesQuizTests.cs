@@ -88,9 +88,11 @@ namespace Program.Tests
             Assert.True(Find<AudioSource>("Feedback").isPlaying);
             Assert.False(Find<Button>("A1").interactable);
             Assert.True(Engine.Click(Find("A0")));
+            Assert.True(Engine.Click(Find("A2")));
             Engine.Run(1.2f);
             Assert.Equal("A yellow fruit", Find<Text>("Question").text);
             Assert.Equal(Color.clear, Find<Image>("Picture").color);
+            Assert.Null(Find("A2"));
             Assert.True(Engine.Click(Find("A1")));
             Assert.True(Find<Animator>("Finish").WasTriggered("Success"));
             AssertEnded(true);
@@ -128,6 +130,10 @@ namespace Program.Tests
             Engine.Run(2.5f);
             Assert.Equal(shown, Find<Text>("Time").text);
             g.SendMessage("ResumeTimer");
+            Engine.Run(3);
+            g.SendMessage("RestartTimer");
+            Engine.Step();
+            Assert.Equal("000 59", Find<Text>("Time").text);
             Assert.Equal("sun", Find<Image>("Picture").sprite.name);
             Assert.True(Engine.Click(Find("B2")));
             AssertEnded(true);
@@ -141,6 +147,7 @@ namespace Program.Tests
             Find<TimerScript>("Counter").limitTime = 1;
             AssertEnded(false);
             Assert.Equal("FailedGame", Engine.PageCalls().Last());
+            Assert.Single(Engine.PageCalls(), c => c == "FailedGame");
             StartGame("Timed", t => Timed(t, 3, 1));
             for (int play = 0; play < 2; play++)
             {
@@ -150,6 +157,7 @@ namespace Program.Tests
                     Assert.True(Engine.RunUntil(() => GameControl.instance.gameCreate != null, 5));
                     Engine.Step();
                 }
+                Assert.False(QuestionManager.failedGame);
                 int calls = Engine.PageCalls().Length;
                 var over = Find<Animator>("GameOverPanel");
                 Assert.True(Engine.RunUntil(() => GameControl.instance.failedGame, 5));
@@ -157,6 +165,7 @@ namespace Program.Tests
                 Assert.True(Engine.PageCalls().Length > calls);
                 Assert.Equal("FailedGame", Engine.PageCalls().Last());
                 AssertEnded(false);
+                Assert.Equal(calls + 1, Engine.PageCalls().Length);
             }
         }
     }
@@ -266,7 +275,8 @@ namespace Program.Tests
             m.questionImg = Build.Add<Image>(g, "Picture");
             m.answersContainer = Build.Child(g, "AnswerOrganizer").transform;
             for (int i = 0; i < 3; i++) Option(m.answersContainer.gameObject, "A" + i, "Label").transform.parent.gameObject.AddComponent<M2A2G4_AnswerButton>();
-            m.questions.Add(new M2A2G4_QuestionClass { questionStr = "A red fruit", questionImage = Picture("apple"), answers = Answers("apple", "apple", "banana", "grape") });
+            Build.Text(m.answersContainer.gameObject, "Hint");
+            m.questions.Add(new M2A2G4_QuestionClass { questionStr = "A red fruit", questionImage = Picture("apple"), answers = Answers("apple", "apple", "banana", "apple") });
             m.questions.Add(new M2A2G4_QuestionClass { questionStr = "A yellow fruit", answers = Answers("banana", "grape", "banana") });
         }
         static List<M2A2G4_AnswerClass> Answers(string right, params string[] all)
