@@ -135,7 +135,8 @@ public class Check : MonoBehaviour
 
     public void ButtonAction()
     {
-        // This restarts from the first clip, and a sequence already running is not stopped.
+        // This restarts from the first clip, stopping a sequence already running.
+        StopAllCoroutines();
         StartCoroutine(playAudioSequentially());
     }
 }

@@ -91,6 +91,7 @@ public class ControlQuestions1 : MonoBehaviour
                 // correct sound.
                 if (Etapa + 1 == Questoes.Count)
                 {
+                    Ended = true;
                     CorrectSound();
                     StartCoroutine(endgame(2.5f));
                     
@@ -120,7 +121,7 @@ public class ControlQuestions1 : MonoBehaviour
             else
             {
                 WrongSound();
-                Answer.color = new Color(0.9245283f, 0.2660199f, 0.2660199f, 1f);
+                Answer.GetComponentInParent<Image>().color = new Color(0.9245283f, 0.2660199f, 0.2660199f, 1f);
                 // The clicked text becomes "Wrong", so clicking it again can never match Certo.
                 b.text = "Wrong";
                 b.color = Color.white;

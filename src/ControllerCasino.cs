@@ -238,9 +238,11 @@ public class ControllerCasino : MonoBehaviour
     //Timer to go to next level after seeing the banner
     IEnumerator NextStage()
     {
-        // Uses real time, so the delay is not affected by Time.timeScale.
+        // The next stage is taken at the press, so a second press within the wait does not skip
+        // one. Uses real time, so the delay is not affected by Time.timeScale.
+        int proxima = stage + 1;
         yield return new WaitForSecondsRealtime(1f);
-        stage += 1;
+        stage = proxima;
 
     }
 

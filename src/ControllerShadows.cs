@@ -16,6 +16,8 @@ public class ControllerShadows : MonoBehaviour
     public static bool ended;
 
     public static int stage;
+    // Set while a stage waits to advance, so a second press in that time is ignored.
+    bool avancando;
 
 
     private void Awake()
@@ -33,6 +35,10 @@ public class ControllerShadows : MonoBehaviour
     }
     public void buttonAction()
     {
+        if (avancando)
+        {
+            return;
+        }
         if (stage == 1)
         {
             image1.color = new Color(255,255,255);
@@ -67,8 +73,10 @@ public class ControllerShadows : MonoBehaviour
 
     IEnumerator NextStage(float time)
     {
+        avancando = true;
         yield return new WaitForSeconds(time);
         stage++;
+        avancando = false;
         if (stage == 6)
         {
             win();

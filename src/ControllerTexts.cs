@@ -14,8 +14,9 @@ public class ControllerTexts : MonoBehaviour
     public bool e;
     public bool up;
     /// <summary>
-    /// The counters start on different entries, so the screen first shows "13" beside "Seven". The
-    /// player has to move the two until they match.
+    /// The counters start on different entries, so the screen first shows "13" beside "Seven"; Start
+    /// sets them back, since statics outlive the scene. The player has to move the two until they
+    /// match.
     /// </summary>
     static int clicked = 0;
     static int clickedD = 1;
@@ -23,6 +24,8 @@ public class ControllerTexts : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        clicked = 0;
+        clickedD = 1;
         //Busca o texto principal do canvas
         number = GameObject.Find("Number").GetComponent<Text>();
         //Busca o texto pequeno do canvas

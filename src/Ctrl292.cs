@@ -68,6 +68,7 @@ public class Ctrl292 : MonoBehaviour
                 // Etapa is not advanced on the last question, so the final texts stay on screen.
                 if (Etapa + 1 == Questoes.Count)
                 {
+                    Ended = true;
                     CorrectSound();
                     StartCoroutine(win(2));
                     return;

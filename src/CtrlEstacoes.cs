@@ -70,6 +70,7 @@ public class CtrlEstacoes : MonoBehaviour
             {
                 if (Etapa + 1 == Questoes.Count)
                 {
+                    ended = true;
                     enunciado.text = Questoes[Etapa].Enunciado;
                     CorrectSound();
                     

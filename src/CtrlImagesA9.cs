@@ -59,6 +59,7 @@ public class CtrlImagesA9 : MonoBehaviour
             {
                 if (Etapa + 1 == Questoes.Count)
                 {
+                    Ended = true;
                     CorrectSound();
                     // The finished flag is set 1 s after the last correct answer.
                     StartCoroutine(win(1));

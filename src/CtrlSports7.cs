@@ -69,6 +69,7 @@ public class CtrlSports7 : MonoBehaviour
             {
                 if (Etapa + 1 == Questoes.Count)
                 {
+                    Ended = true;
                     CorrectSound();
                     // On the last question, finishedGame is set two seconds after the sound.
                     StartCoroutine(win(2));

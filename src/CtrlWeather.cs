@@ -48,6 +48,7 @@ public class CtrlWeather : MonoBehaviour {
             {
                 if (Etapa + 1 == Questoes.Count)
                 {
+                    Ended = true;
                     CorrectSound();
                     // The last question finishes the game immediately, with no correct animation.
                     GameControl.instance.FinishGame(false);

@@ -41,7 +41,8 @@ public class GameClothe09 : MonoBehaviour
     public void ButtonReplay()
     {
         // Replay reads the stage from the Animator, so it always repeats the narration of the
-        // stage currently shown.
+        // stage currently shown, stopping the one still playing.
+        StopAllCoroutines();
         if (GetComponent<Animator>().GetInteger("etapa") == 0)
         {
             StartCoroutine(playAudioSequentially());
@@ -75,6 +76,7 @@ public class GameClothe09 : MonoBehaviour
                 // The game finishes once the two stage counters together reach 11.
                 if (acertosEtapa1 + acertosEtapa2 >= 11)
                 {
+                    Ended = true;
                     CorrectSound();
                     win();
                 }
@@ -105,11 +107,12 @@ public class GameClothe09 : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches between stage 0 and stage 1 and starts that stage's narration. Any stage value
-    /// other than 0 goes back to 0.
+    /// Switches between stage 0 and stage 1 and starts that stage's narration, stopping the one
+    /// still playing. Any stage value other than 0 goes back to 0.
     /// </summary>
     public void ChangeEtapa()
     {
+        StopAllCoroutines();
         if (GetComponent<Animator>().GetInteger("etapa") == 0)
         {
             GetComponent<Animator>().SetInteger("etapa", 1);

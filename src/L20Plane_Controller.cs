@@ -13,7 +13,8 @@ public class L20Plane_Controller : MonoBehaviour
     public Animator Anime1, Anime2, Anime3, Anime4, AnimeA1, AnimeA2, AnimeA3, AnimeA4; //Animação com os objetos da fase
     public CanvasGroup Win, Fail; //Referência da tela de fim
     /// <summary>
-    /// 0 while playing, 1 after losing, 2 after winning. Update reads it every frame.
+    /// 0 while playing, 1 after losing, 2 after winning. Update reads it every frame, fades the end
+    /// screen in and, once it is shown, tells the page and GameControl and sets it back to 0.
     /// </summary>
     int Encerrar; //Variavel para encerrar o jogo chamando as respectivas funções
     /// <summary>
@@ -45,15 +46,23 @@ public class L20Plane_Controller : MonoBehaviour
         if (Encerrar == 1)//Chamada de função quando perder o jogo
         {
             STARTENDING.Encerrar(Fail);
-            FailedGame();
-            GameObject.Find("GameControl").GetComponent<GameControl>().failedGame = true;
+            if (Fail.alpha >= 1)
+            {
+                Encerrar = 0;
+                FailedGame();
+                GameObject.Find("GameControl").GetComponent<GameControl>().failedGame = true;
+            }
         }
         if (Encerrar == 2)//Chamada de função quando ganhar o jogo
         {
             Ended = true;
             STARTENDING.Encerrar(Win);
-            FinishedGame();
-            GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
+            if (Win.alpha >= 1)
+            {
+                Encerrar = 0;
+                FinishedGame();
+                GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
+            }
         }
     }
     /// <summary>

@@ -135,7 +135,9 @@ namespace Program.Tests
             ChoiceKit.Pick("4", "Four");
             ChoiceKit.Pick("7", "Nine");
             Assert.Equal(2, ControllerCasino.stage);
-            ChoiceKit.Pick("7", "Seven");
+            ChoiceKit.Pick("7", "Seven", 2);
+            Assert.Equal(3, ControllerCasino.stage);
+            Assert.Null(GameObject.Find("Game/Stage2"));
             ChoiceKit.Pick("9", "Nine");
             ChoiceKit.Pick("13", "Thirteen");
             ChoiceKit.Pick("25", "Twenty-Five");
@@ -160,6 +162,9 @@ namespace Program.Tests
             Assert.Equal("right", GameObject.Find("Game/CheckButton").GetComponent<AudioSource>().clip.name);
             Assert.NotNull(GameObject.Find("Game/Stage2"));
             Assert.False(GameControl.instance.ended);
+            Casino();
+            Assert.Equal("13", ChoiceKit.Txt("Number"));
+            Assert.Equal("Seven", ChoiceKit.Txt("Extense"));
         }
 
         [Fact]
@@ -179,7 +184,9 @@ namespace Program.Tests
             {
                 ChoiceKit.Click("Game/Shadow" + i);
                 Assert.NotEqual(Color.black, ChoiceKit.Img("Shadow" + i).color);
-                Engine.Run(2.1f);
+                Engine.Run(1f);
+                ChoiceKit.Click("Game/Shadow" + i);
+                Engine.Run(1.1f);
                 if (i < 5) { Assert.Null(GameObject.Find("Game/Shadow" + i)); Assert.NotNull(GameObject.Find("Game/Shadow" + (i + 1))); }
             }
             AssertEnded(true);
@@ -313,12 +320,12 @@ namespace Program.Tests
             return Build.Prefab(path, s => { s.AddComponent<Aula5_RestaurantSpeach>(); Build.Text(s, "Text"); });
         }
 
-        /// <summary>Turns the two wheels to the number and the word, then presses the lever.</summary>
-        public static void Pick(string number, string word)
+        /// <summary>Turns the two wheels to the number and the word, then presses the lever (presses times).</summary>
+        public static void Pick(string number, string word, int presses = 1)
         {
             for (int i = 0; i < 8 && Txt("Number") != number; i++) { Click("Game/NumberUp"); Engine.Step(); }
             for (int i = 0; i < 8 && Txt("Extense") != word; i++) { Click("Game/WordUp"); Engine.Step(); }
-            Click("Game/CheckButton");
+            for (int i = 0; i < presses; i++) Click("Game/CheckButton");
             Engine.Run(1.1f);
         }
 

@@ -114,7 +114,8 @@ namespace Program.Tests
                 var c = g.AddComponent<GameClothe09>();
                 g.AddComponent<Animator>();
                 c.audioAcertos = g.AddComponent<AudioSource>();
-                c.audioEnun = g.AddComponent<AudioSource>();
+                c.audioEnun = Build.Add<AudioSource>(g, "Narration");
+                c.audiosDialogo = new[] { ChoiceKit.Clip(), ChoiceKit.Clip(), ChoiceKit.Clip() }; c.dialogo2 = new[] { ChoiceKit.Clip() };
                 Build.Text(g, "Acertos 1"); Build.Text(g, "Acertos 2");
                 Build.Button(g, "Next", c.ChangeEtapa);
                 foreach (var name in "A0 A1 A2 A3 A4 A5 A6 B1 B2 B3 B4 B5".Split(' '))
@@ -132,6 +133,8 @@ namespace Program.Tests
             foreach (var i in "23456") Tap("A" + i);
             Assert.Equal("6 / 6", Shown("Acertos 1"));
             Tap("Next");
+            Engine.Run(1.5f);
+            Assert.False(GameObject.Find("Narration").GetComponent<AudioSource>().isPlaying);
             foreach (var i in "1234") Tap("B" + i);
             Assert.Equal("4 / 5", Shown("Acertos 2"));
             Engine.Run(0.5f);
@@ -152,12 +155,12 @@ namespace Program.Tests
             Assert.Equal("Japan", Shown("TextOp1"));
             Tap("Op2");
             AssertEnded(true);
-            Assert.Contains("FinishedGame", Engine.PageCalls());
+            Assert.Single(Engine.PageCalls(), "FinishedGame");
             Assert.DoesNotContain("FailedGame", Engine.PageCalls());
             StartGame("L20Plane", Plane);
             for (int i = 0; i < 5; i++) Tap("Op2");
             AssertEnded(false);
-            Assert.Contains("FailedGame", Engine.PageCalls());
+            Assert.Single(Engine.PageCalls(), "FailedGame");
         }
 
         static void Plane(GameObject g)
