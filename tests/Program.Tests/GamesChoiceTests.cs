@@ -103,8 +103,9 @@ namespace Program.Tests
             StartGame("Balloons", g =>
             {
                 var c = g.AddComponent<Check>();
-                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { ChoiceKit.Clip() };
+                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { ChoiceKit.Clip("a"), ChoiceKit.Clip("b"), ChoiceKit.Clip("c") };
                 Build.Add<Animator>(g, "YouWinPanel");
+                Build.Button(g, "Replay", c.ButtonAction);
                 for (int i = 1; i <= 2; i++)
                 {
                     var b = Build.Button(g, "Balloon" + i);
@@ -115,6 +116,10 @@ namespace Program.Tests
                     bc.obj_go = Build.Button(b.gameObject, "Picture", bc.soundLiberate).gameObject;
                 }
             });
+            Engine.Run(1.5f);
+            ChoiceKit.Click("Game/Replay");
+            Engine.Run(1.6f);
+            Assert.Equal("b", GameObject.Find("Game").GetComponent<AudioSource>().clip.name);
             ChoiceKit.Click("Game/Balloon1");
             ChoiceKit.Click("Game/Balloon2");
             Assert.Null(GameObject.Find("Game/Balloon2/Picture"));
