@@ -103,8 +103,9 @@ namespace Program.Tests
             StartGame("Balloons", g =>
             {
                 var c = g.AddComponent<Check>();
-                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { ChoiceKit.Clip() };
+                c.audioSource = g.AddComponent<AudioSource>(); c.audioClips = new[] { ChoiceKit.Clip("a"), ChoiceKit.Clip("b"), ChoiceKit.Clip("c") };
                 Build.Add<Animator>(g, "YouWinPanel");
+                Build.Button(g, "Replay", c.ButtonAction);
                 for (int i = 1; i <= 2; i++)
                 {
                     var b = Build.Button(g, "Balloon" + i);
@@ -115,6 +116,10 @@ namespace Program.Tests
                     bc.obj_go = Build.Button(b.gameObject, "Picture", bc.soundLiberate).gameObject;
                 }
             });
+            Engine.Run(1.5f);
+            ChoiceKit.Click("Game/Replay");
+            Engine.Run(1.6f);
+            Assert.Equal("b", GameObject.Find("Game").GetComponent<AudioSource>().clip.name);
             ChoiceKit.Click("Game/Balloon1");
             ChoiceKit.Click("Game/Balloon2");
             Assert.Null(GameObject.Find("Game/Balloon2/Picture"));
@@ -135,7 +140,9 @@ namespace Program.Tests
             ChoiceKit.Pick("4", "Four");
             ChoiceKit.Pick("7", "Nine");
             Assert.Equal(2, ControllerCasino.stage);
-            ChoiceKit.Pick("7", "Seven");
+            ChoiceKit.Pick("7", "Seven", 2);
+            Assert.Equal(3, ControllerCasino.stage);
+            Assert.Null(GameObject.Find("Game/Stage2"));
             ChoiceKit.Pick("9", "Nine");
             ChoiceKit.Pick("13", "Thirteen");
             ChoiceKit.Pick("25", "Twenty-Five");
@@ -160,6 +167,9 @@ namespace Program.Tests
             Assert.Equal("right", GameObject.Find("Game/CheckButton").GetComponent<AudioSource>().clip.name);
             Assert.NotNull(GameObject.Find("Game/Stage2"));
             Assert.False(GameControl.instance.ended);
+            Casino();
+            Assert.Equal("13", ChoiceKit.Txt("Number"));
+            Assert.Equal("Seven", ChoiceKit.Txt("Extense"));
         }
 
         [Fact]
@@ -179,7 +189,9 @@ namespace Program.Tests
             {
                 ChoiceKit.Click("Game/Shadow" + i);
                 Assert.NotEqual(Color.black, ChoiceKit.Img("Shadow" + i).color);
-                Engine.Run(2.1f);
+                Engine.Run(1f);
+                ChoiceKit.Click("Game/Shadow" + i);
+                Engine.Run(1.1f);
                 if (i < 5) { Assert.Null(GameObject.Find("Game/Shadow" + i)); Assert.NotNull(GameObject.Find("Game/Shadow" + (i + 1))); }
             }
             AssertEnded(true);
@@ -313,12 +325,12 @@ namespace Program.Tests
             return Build.Prefab(path, s => { s.AddComponent<Aula5_RestaurantSpeach>(); Build.Text(s, "Text"); });
         }
 
-        /// <summary>Turns the two wheels to the number and the word, then presses the lever.</summary>
-        public static void Pick(string number, string word)
+        /// <summary>Turns the two wheels to the number and the word, then presses the lever (presses times).</summary>
+        public static void Pick(string number, string word, int presses = 1)
         {
             for (int i = 0; i < 8 && Txt("Number") != number; i++) { Click("Game/NumberUp"); Engine.Step(); }
             for (int i = 0; i < 8 && Txt("Extense") != word; i++) { Click("Game/WordUp"); Engine.Step(); }
-            Click("Game/CheckButton");
+            for (int i = 0; i < presses; i++) Click("Game/CheckButton");
             Engine.Run(1.1f);
         }
 
