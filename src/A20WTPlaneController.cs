@@ -10,10 +10,13 @@ public class A20WTPlaneController : MonoBehaviour
 
     Vector2 startingSize;
 
+    Vector2 startingPos;
+
     public void Awake()
     {
         // Taken as a Vector2, so the z scale is dropped.
         startingSize = transform.localScale;
+        startingPos = transform.position;
     }
 
     public void Update()
@@ -23,13 +26,12 @@ public class A20WTPlaneController : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds to the current position every frame, so the motion accumulates and depends on frame
-    /// rate.
+    /// Swings up to one unit either way along the plane's right axis around its starting position.
     /// </summary>
     public void MoveToPointSin()
     {
 
-        Vector2 worldPos = transform.position;
+        Vector2 worldPos = startingPos;
         
 
 

@@ -33,6 +33,7 @@ public class Controller_Game_Globe : MonoBehaviour
         {
             return;
         }
+        StopAllCoroutines();
         StartCoroutine(GoBackCor());
     }
     IEnumerator GoBackCor()
@@ -78,6 +79,7 @@ public class Controller_Game_Globe : MonoBehaviour
         {
             // Cleared before the camera moves so the globe stops rotating at once.
             canMove = false;
+            StopAllCoroutines();
             StartCoroutine(SelectCountryCoroutine());
         }
     }

@@ -177,7 +177,7 @@ public class CrosswordManager : MonoBehaviour
             {
                 // A start too near the bottom moves up one line, wrapping to 20, and uses up an
                 // attempt.
-                if(rng2 + phrases[spawnIndex].Length >= columns[rng2].Count)
+                if(rng2 + phrases[spawnIndex].Length > columns[rng1].Count)
                 {
                     if(rng2 > 0)
                     {
@@ -255,7 +255,7 @@ public class CrosswordManager : MonoBehaviour
             {
                 // A start too far right moves one column left; from column 0 it wraps to
                 // columns.Count - 5, which is 16.
-                if(rng1 + phrases[spawnIndex].Length >= columns.Count)
+                if(rng1 + phrases[spawnIndex].Length > columns.Count)
                 {
                     if(rng1 > 0)
                     {

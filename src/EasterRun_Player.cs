@@ -52,9 +52,9 @@ public class EasterRun_Player : MonoBehaviour
             rb.velocity = Vector2.zero;
         }
 
-        // Leaving the ground opens a coyote window of about 0.5 s in which Jump still works. Only
-        // one window runs at a time.
-        if(previousStateGround && !isGrounded() && running == null)
+        // Leaving the ground without a jump opens a coyote window of about 0.5 s in which Jump
+        // still works. Only one window runs at a time.
+        if(previousStateGround && !isGrounded() && canJump && running == null)
         {
             running = StartCoroutine(CoyoteTime());
         }
@@ -70,12 +70,14 @@ public class EasterRun_Player : MonoBehaviour
 
     public void Jump()
     {
-        // A jump needs ground or coyote time, and no jump within the last 0.3 s.
+        // A jump needs ground or coyote time, and no jump within the last 0.3 s. It uses up the
+        // coyote time.
         if (isGrounded() || coyote)
         {
             if (canJump)
             {
                 anim.SetTrigger("Jump");
+                coyote = false;
                 rb.AddForce(Vector2.up * 1250f);
                 StartCoroutine(JumpCooldown());
             }

@@ -31,6 +31,7 @@ public class FocusObject : MonoBehaviour
             controller.movie = thisTimePoint.movie;
             // watchedThis is passed so the panel text offers a revisit.
             controller.SetInfo(thisTimePoint.bandeira, thisTimePoint.nome, thisTimePoint.watchedThis);
+            StopAllCoroutines();
             StartCoroutine(enteredPoint(collision.transform, thisTimePoint.thisRot));
         }
     }
@@ -44,7 +45,8 @@ public class FocusObject : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.layer == LayerMask.NameToLayer("PointCountry"))
+        // Only the point in focus clears it; an overlapping neighbour may have entered first.
+        if (other.gameObject.layer == LayerMask.NameToLayer("PointCountry") && other.gameObject.GetComponentInChildren<PointLookAt>() == thisTimePoint)
         {
             inPoint = false;
             thisTimePoint = null;

@@ -39,7 +39,8 @@ public class GameHangManModel : MonoBehaviour
     public void CreateSeparator(int siblingIndex)
     {
         // A 75x75 empty spacer, the same size as the gap left for a space in the answer.
-        GameObject obj = Instantiate(new GameObject(),allignQuest);
+        GameObject obj = new GameObject();
+        obj.transform.SetParent(allignQuest, false);
         RectTransform rt = obj.AddComponent<RectTransform>();
         rt.sizeDelta = new Vector2(75,75);
         obj.transform.SetSiblingIndex(siblingIndex);
@@ -108,7 +109,8 @@ public class GameHangManModel : MonoBehaviour
             // listRight, so the win check ignores them.
             if(char.IsSeparator(c))
             {
-                GameObject go = Instantiate(new GameObject(),allignRight);
+                GameObject go = new GameObject();
+                go.transform.SetParent(allignRight, false);
                 RectTransform rt = go.AddComponent<RectTransform>();
                 rt.sizeDelta = new Vector2(75,75);
             }else

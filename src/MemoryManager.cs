@@ -77,7 +77,7 @@ public class MemoryManager : MonoBehaviour
             // index into the shrinking pool.
             int id = Random.Range(0, possibleImgId.Count);
             Sprite s = null;
-            if(memories[possibleImgId[id]].imgCaller != null || memories[possibleImgId[id]].imgCaller != "")
+            if(memories[possibleImgId[id]].imgCaller != null && memories[possibleImgId[id]].imgCaller != "")
             {
                 s = resourcesFinder.AskForImage(memories[possibleImgId[id]].imgCaller);
             }

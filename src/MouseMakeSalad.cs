@@ -45,9 +45,10 @@ public class MouseMakeSalad : MonoBehaviour
         Vector2 newPos = cam.ScreenToWorldPoint(Input.mousePosition);
             rig.position = newPos;
 
-        // lastPos is set only at press, so this is distance from the press point times frame time.
-        // For example, 2 units at 0.02 s gives 0.04.
+        // Distance moved since the last frame, times frame time. For example, 2 units at 0.02 s
+        // gives 0.04.
         float velocity = (newPos - lastPos).magnitude * Time.deltaTime;
+        lastPos = newPos;
 
         if (velocity > minspeedcut)
         {

@@ -61,7 +61,7 @@ public class RotateGlobo : MonoBehaviour
             {
                 // Ends the drag as soon as a country selection disables movement.
                 mouseOn = false;
-                yield break;
+                break;
             }
 
             Vector2 mouseposEnd = (Vector2)Input.mousePosition;

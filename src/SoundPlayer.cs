@@ -9,6 +9,8 @@ public class SoundPlayer : MonoBehaviour
     public AudioSource thisAS;
 
     public static SoundPlayer instance;
+
+    bool mudo;
     private void Awake()
     {
         // musics needs at least one clip. Playback starts at volume 0.5.
@@ -32,8 +34,9 @@ public class SoundPlayer : MonoBehaviour
 
     public void ToggleMute() /// Metodo chamado pelo botao de mute
     {
-        // Any nonzero volume, including a mid-fade value, goes to 0.
-        thisAS.volume = thisAS.volume == 0 ? 0.5f : 0; // desta maneira sempre alterna entre mudo e som normal
+        // Muted, the volume stays 0 through the fades of a song change.
+        mudo = !mudo;
+        thisAS.volume = mudo ? 0 : 0.5f; // desta maneira sempre alterna entre mudo e som normal
     }
 
     /// Musica com fade-in/fade-out:
@@ -43,17 +46,17 @@ public class SoundPlayer : MonoBehaviour
         // exactly 0.5, because float steps may not land on it.
         for(float i = 0; i < 0.5f; i += 0.05f)
         {
-            thisAS.volume = i;
+            thisAS.volume = mudo ? 0 : i;
             yield return new WaitForSecondsRealtime(0.1f);
         }
-        thisAS.volume = 0.5f;
+        thisAS.volume = mudo ? 0 : 0.5f;
     }
 
     IEnumerator FadeOut()
     {
         for (float i = 0.5f; i > 0; i -= 0.05f)
         {
-            thisAS.volume = i;
+            thisAS.volume = mudo ? 0 : i;
             yield return new WaitForSecondsRealtime(0.1f);
         }
         thisAS.volume = 0;

@@ -51,8 +51,8 @@ public class SubtitleSystem : MonoBehaviour
         {
             subManager.showText("I'm able to set subtitles"); //Chamando subManager e mostrando o texto na tela
             Debug.Log("I'm able to set subtitles");
+            GetText();
         }
-        GetText();
         // The status message is hidden in the same frame it was shown.
         subManager.hideText(); //Escondendo o texto pelo subManager.
 
@@ -92,14 +92,14 @@ public class SubtitleSystem : MonoBehaviour
 
   /// <summary>
   /// Reads "h:m:s" into seconds: "0:01:05.5" gives 65.5. Fields are read from the left, so "1:30"
-  /// means 5400. Fields past the third are ignored. float.Parse follows the current culture's
-  /// decimal separator.
+  /// means 5400. Fields past the third are ignored. The decimal separator is a point, whatever the
+  /// device's culture.
   /// </summary>
   float ParseTime(string time) { // Fazendo o texto sincronizar com o aúdio 
     float toRet = 0, helper;
     string[] numbs = time.Split(':');
     for(int i = 0; i < numbs.Length; i++){
-      helper = float.Parse(numbs[i]);
+      helper = float.Parse(numbs[i], System.Globalization.CultureInfo.InvariantCulture);
       if(i == 0){
         if(helper > 0){
           helper *= 3600f;
@@ -124,9 +124,8 @@ public class SubtitleSystem : MonoBehaviour
   }
 
   /// <summary>
-  /// Blocks are separated by exactly one blank line: an ignored first line, then "start/stop", then
-  /// the text. Extra lines in a block are ignored. A second blank line advances index without
-  /// adding an entry.
+  /// Blocks are separated by blank lines: an ignored first line, then "start/stop", then the text.
+  /// Extra lines in a block are ignored, and so are blank lines before a block.
   /// </summary>
   void GetText() {
     //Decodificação do documento de texto para um language reconhecivel para que o programa possa ser inicializado. 
@@ -148,7 +147,7 @@ public class SubtitleSystem : MonoBehaviour
           Debug.Log(subList[index].content);
           count++;
         }
-      }else{
+      }else if(count > 0){
         index++;
         count = 0;
       }

@@ -284,6 +284,8 @@ namespace Program.Tests
             Assert.True(Engine.Click(GameObject.Find("AnswersOrganizer").GetComponentsInChildren<Button>()[1].gameObject));
             Assert.Equal(Color.red, GameObject.Find("Q1").GetComponent<Image>().color);
             Assert.True(anim.WasTriggered("Ended"));
+            Engine.Run(2.5f);
+            Assert.Equal(0, SoundPlayer.instance.thisAS.volume);
             AssertEnded(true);
         }
 

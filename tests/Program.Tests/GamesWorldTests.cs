@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Host;
 using Pathfinding;
@@ -43,6 +44,8 @@ namespace Program.Tests
             var fruits = UnityEngine.Object.FindObjectsOfType<FrutasMakeSalad>();
             Assert.Equal(4, fruits.Length);
             foreach (var f in fruits) { Hit(f.gameObject, F("Mesa").transform); Hit(f.gameObject, blade, "OnTriggerExit2D"); Assert.Equal(1, f.cortadas); }
+            Engine.Step();
+            Assert.False(blade.GetComponent<CircleCollider2D>().enabled);
             Engine.Run(1.5f);
             Assert.Equal(8, F("Chops").GetComponent<Animator>().triggers.Count(t => t == "Chop"));
             Assert.True(Engine.Click(F("Serve")));
@@ -73,6 +76,7 @@ namespace Program.Tests
             bool wrong = false;
             Assert.True(Engine.RunUntil(() =>
             {
+                Input.SetMouse(new Vector3(4 - blade.position.x, 0, 0), 0, true);
                 string label = F(labels[ControllerSpwanStage.stage]).GetComponent<Text>().text;
                 var f = UnityEngine.Object.FindObjectsOfType<Fruit>().FirstOrDefault(x => x.txtScore != null && (x.name == label) != !wrong);
                 if (f == null) return false;
@@ -93,33 +97,7 @@ namespace Program.Tests
         [Fact]
         public void GlobeVisitsACountryWatchesItsVideoAndEnds()
         {
-            StartGame("Globe", g =>
-            {
-                var ctl = g.AddComponent<Controller_Game_Globe>();
-                A<Camera>(g, "Main Camera").transform.position = new Vector3(0, 1, -10);
-                A<Animator>(g, "Canvas - Questions");
-                A<Animator>(g, "CanvasGame");
-                B(g, "BtnGoBack", ctl.GoBackToWorld);
-                B(g, "Select", ctl.SelectCountry);
-                B(g, "Watch", ctl.WatchVideo);
-                A<Image>(g, "Bandeira");
-                T(g, "NomePais");
-                T(g, "VisitarTxt");
-                g.AddComponent<GamesResourcesFinder>().archives.Add(new GamesResourcesFinder.ArchiveDownload { resource = "brazil", isImg = true });
-                var point = C(C(g, "Sphere"), "Brazil");
-                point.layer = LayerMask.NameToLayer("PointCountry");
-                point.AddComponent<Collider>();
-                point.AddComponent<MeshRenderer>();
-                var pt = point.AddComponent<PointLookAt>();
-                (pt.nome, pt.bandeira, pt.movie, pt.thisRot) = ("Brazil", "brazil", "brazil", new Vector3(0, 90, 0));
-                A<RotateGlobo>(g, "Pivot");
-                A<FocusObject>(g, "Focus").blue = new Material { name = "blue" };
-                A<Video_Controller>(g, "Video").gameObject.AddComponent<VideoPlayer>();
-                var end = A<EndBtnControl>(g, "End");
-                end.points.Add(pt);
-                end.gameObject.AddComponent<Animator>();
-                B(g, "Finish", end.gameObject.AddComponent<FinishedAudio>().win);
-            });
+            StartGame("Globe", g => Globe(g, "Brazil"));
             var end = F("End").GetComponent<Animator>();
             Input.SetMouse(Vector3.zero, 0, true);
             Engine.Step();
@@ -149,6 +127,41 @@ namespace Program.Tests
             Assert.True(end.GetBool("show") && PointLookAt.doneAll);
             Assert.True(Engine.Click(F("Finish")));
             AssertEnded(true);
+        }
+
+        [Fact]
+        public void GlobeTurnsToTheNewestPointAndTheCameraToTheLastChoice()
+        {
+            StartGame("Globe", g => Globe(g, "Brazil", "Chile"));
+            var focus = F("Focus");
+            focus.SendMessage("OnTriggerEnter", F("Brazil").GetComponent<Collider>());
+            focus.SendMessage("OnTriggerEnter", F("Chile").GetComponent<Collider>());
+            focus.SendMessage("OnTriggerExit", F("Brazil").GetComponent<Collider>());
+            Engine.Run(1);
+            Assert.Equal(45, F("Sphere").transform.eulerAngles.y, 0);
+            Assert.True(F("CanvasGame").GetComponent<Animator>().GetBool("point"));
+            Assert.True(Engine.Click(F("Select")));
+            Engine.Run(2);
+            Assert.True(Engine.Click(F("Watch")));
+            Assert.True(Engine.RunUntil(() => !Video_Controller.playingVideo, 10));
+            Assert.Equal("blue", F("Chile").GetComponent<MeshRenderer>().material.name);
+            Assert.True(Engine.Click(F("BtnGoBack")));
+            Engine.Step();
+            Assert.True(Engine.Click(F("Select")));
+            Engine.Run(2);
+            Assert.Equal(new Vector3(-3.5f, 1, -10), F("Main Camera").transform.position);
+            Assert.True(F("BtnGoBack").GetComponent<Button>().interactable);
+        }
+
+        [Fact]
+        public void PlaneSwingsAroundWhereItStarts()
+        {
+            StartGame("Plane", g => A<A20WTPlaneController>(g, "Plane").transform.position = new Vector3(2, 3, 0));
+            for (int i = 0; i < 10; i++)
+            {
+                Engine.Run(0.5f);
+                Assert.True(Vector3.Distance(new Vector3(2, 3, 0), F("Plane").transform.position) <= 1.001f);
+            }
         }
 
         [Fact]
@@ -195,6 +208,10 @@ namespace Program.Tests
             Assert.True(Engine.Click(F("Jump")));
             Engine.Step();
             Assert.True(pl.GetComponent<Animator>().WasTriggered("Jump") && pl.GetRB2D().velocity.y > 0);
+            Engine.Run(0.45f);
+            Assert.True(Engine.Click(F("Jump")));
+            Engine.Step();
+            Assert.Equal(1, pl.GetComponent<Animator>().triggers.Count(t => t == "Jump"));
             var chunk = F("Chunk0");
             Hit(chunk.transform.Find("Egg").gameObject, pl);
             Assert.Equal("00001", man.eggTxt.text);
@@ -397,8 +414,10 @@ namespace Program.Tests
         [Fact]
         public void SharedPiecesIntroSubtitlesTypingMuteAndFinish()
         {
-            Resources.Register("subs", new TextAsset("1\n0:0:0.5/0:0:2\nHello there\n\n2\n0:0:2.5/0:0:3.5\nGoodbye\n") { name = "subs" });
-            StartGame("Listen", g =>
+            Resources.Register("subs", new TextAsset("\n1\n0:0:0.5/0:0:2\nHello there\n\n\n2\n0:0:2.5/0:0:3.5\nGoodbye\n") { name = "subs" });
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+            try { StartGame("Listen", g =>
             {
                 var s1 = A<STARTENDING>(g, "Intro");
                 (s1.texto, s1.Fundo) = (T(g, "Title", "Listen!"), s1.gameObject.AddComponent<CanvasGroup>());
@@ -419,7 +438,8 @@ namespace Program.Tests
                 sub.button = B(g, "Finish", g.AddComponent<FinishedAudio>().win).gameObject;
                 var tw = A<TypeWritterEffect>(g, "Typing");
                 tw.txt = T(g, "Typed", "Repeat");
-            });
+            }); }
+            finally { CultureInfo.CurrentCulture = culture; }
             Assert.Contains("StartedGame", Engine.PageCalls());
             Assert.Equal("", F("Typed").GetComponent<Text>().text);
             F("Typing").SendMessage("PlayWriting");
@@ -440,6 +460,41 @@ namespace Program.Tests
             foreach (var n in new[] { "Intro", "Intro2", "Intro3" }) Assert.True(F(n).GetComponent<CanvasGroup>().alpha <= 0);
             Assert.True(Engine.Click(F("Finish")));
             AssertEnded(true);
+        }
+
+        /// <summary>The globe with a point for each country (its flag and video named in lower case), each one the end button waits for.</summary>
+        static void Globe(GameObject g, params string[] countries)
+        {
+            var ctl = g.AddComponent<Controller_Game_Globe>();
+            A<Camera>(g, "Main Camera").transform.position = new Vector3(0, 1, -10);
+            A<Animator>(g, "Canvas - Questions");
+            A<Animator>(g, "CanvasGame");
+            B(g, "BtnGoBack", ctl.GoBackToWorld);
+            B(g, "Select", ctl.SelectCountry);
+            B(g, "Watch", ctl.WatchVideo);
+            A<Image>(g, "Bandeira");
+            T(g, "NomePais");
+            T(g, "VisitarTxt");
+            var finder = g.AddComponent<GamesResourcesFinder>();
+            var sphere = C(g, "Sphere");
+            A<RotateGlobo>(g, "Pivot");
+            A<FocusObject>(g, "Focus").blue = new Material { name = "blue" };
+            A<Video_Controller>(g, "Video").gameObject.AddComponent<VideoPlayer>();
+            var end = A<EndBtnControl>(g, "End");
+            end.gameObject.AddComponent<Animator>();
+            B(g, "Finish", end.gameObject.AddComponent<FinishedAudio>().win);
+            for (int i = 0; i < countries.Length; i++)
+            {
+                string c = countries[i], low = c.ToLower();
+                finder.archives.Add(new GamesResourcesFinder.ArchiveDownload { resource = low, isImg = true });
+                var point = C(sphere, c);
+                point.layer = LayerMask.NameToLayer("PointCountry");
+                point.AddComponent<Collider>();
+                point.AddComponent<MeshRenderer>();
+                var pt = point.AddComponent<PointLookAt>();
+                (pt.nome, pt.bandeira, pt.movie, pt.thisRot) = (c, low, low, new Vector3(0, 90 - 45 * i, 0));
+                end.points.Add(pt);
+            }
         }
 
         static void Runner(GameObject g)
@@ -594,7 +649,7 @@ namespace Program.Tests
             (m.minspeedcut, m.linePrefab) = (0.05f, P(l => { }));
         }
 
-        /// <summary>Presses and swipes fast, holding: the blade cuts from then on.</summary>
+        /// <summary>Presses and swipes fast, holding: the blade cuts until it stops moving.</summary>
         public static Transform Swipe()
         {
             Input.SetMouse(Vector3.zero, 0, true);
