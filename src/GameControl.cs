@@ -111,7 +111,8 @@ public class GameControl : MonoBehaviour
 
     void CreateWaitScene()
     {
-        GameObject back = Instantiate(new GameObject(), originalCanvas.transform);
+        GameObject back = new GameObject();
+        back.transform.SetParent(originalCanvas.transform, false);
         back.AddComponent<Image>().color = new Color(0, 0, 0, 0.75f);
         // Scaled 20x so the 75% black overlay covers the canvas. The name GameLoad is how
         // DestroyWaitScene finds it.

@@ -46,6 +46,7 @@ public class L9Ctrl : MonoBehaviour
 	private bool Ended;
 	public bool Game11;
 	public GameObject btnaudio;
+	Coroutine narracao;
 	
 	/// <summary>
 	/// Adding this raises alpha by 255, so the text shows opaque even when the inspector colour has
@@ -87,7 +88,7 @@ public class L9Ctrl : MonoBehaviour
 			Enunciado.text = Questoes[Etapa].Enunciado;
 			Enunciado.color = Questoes[Etapa].cenn;
 			Enunciado.color += defaultA;
-			StartCoroutine(playAudioSequentially());
+			narracao = StartCoroutine(playAudioSequentially());
 		}
 
 		GameControl gc = GameObject.Find("GameControl").GetComponent<GameControl>();
@@ -182,10 +183,11 @@ public class L9Ctrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Replays the dialogue from a button.
+	/// Replays the dialogue from a button, stopping the one still playing.
 	/// </summary>
 	public void Audio(){
-		StartCoroutine(playAudioSequentially());
+		if (narracao != null) StopCoroutine(narracao);
+		narracao = StartCoroutine(playAudioSequentially());
 	}
 
 	/// <summary>
