@@ -48,10 +48,11 @@ public class M2A2G4_Questionmanager : MonoBehaviour
     //Get all buttons
     public void CaptureButtons()
     {
-        for (int i = 0; i < answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>().Length; i ++)
+        M2A2G4_AnswerButton[] found = answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>();
+        for (int i = 0; i < found.Length; i ++)
         {
-            if(!buttons.Contains(answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>()[i]))
-            buttons.Add(answersContainer.GetComponentsInChildren<M2A2G4_AnswerButton>()[i]);
+            if(!buttons.Contains(found[i]))
+            buttons.Add(found[i]);
         }
     }
 
