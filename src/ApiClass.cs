@@ -862,10 +862,7 @@ public class ApiClass : MonoBehaviour
         string URI = "http://" + ReadingFile.iploc + "/zoeGamesResources/" + filepath;
         string savepath = Application.persistentDataPath + "/" + name;
 
-        if (File.Exists(savepath) & Replace == true)
-        {
-            File.Delete(savepath);
-        } else if (File.Exists(savepath) & Replace == false) {
+        if (File.Exists(savepath) & Replace == false) {
             gotToFile = false;
         }
         if (gotToFile == true)
@@ -874,6 +871,10 @@ public class ApiClass : MonoBehaviour
             yield return www;
             if (string.IsNullOrEmpty(www.error))
             {
+                if (File.Exists(savepath))
+                {
+                    File.Delete(savepath);
+                }
                 File.WriteAllBytes(savepath, www.bytes);
             }
             yield return new WaitForEndOfFrame();

@@ -189,12 +189,17 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ADialoguesBackgroundVideoIsSavedWhereItIsListed()
+        public void ADialoguesBackgroundVideoIsSavedWhereItIsListedAndAFailedDownloadKeepsIt()
         {
             Open(7);
             ApiClass.instance.StartCoroutine(ApiClass.instance.getBackgroundVideo(1, "fundo2"));
             Assert.True(Engine.RunUntil(() => ChConversations_Controller.instance.videos.Any(v => v.nameCaller == "fundo2"), 5));
-            Assert.True(System.IO.File.Exists(ChConversations_Controller.instance.videos.First(v => v.nameCaller == "fundo2").path));
+            string saved = ChConversations_Controller.instance.videos.First(v => v.nameCaller == "fundo2").path;
+            Assert.True(System.IO.File.Exists(saved));
+            ReadingFile.iploc += "/api"; // the server answers a 404 page there
+            ApiClass.instance.StartCoroutine(ApiClass.instance.getBackgroundVideo(1, "fundo2"));
+            Assert.True(Engine.RunUntil(() => ChConversations_Controller.instance.videos.Count(v => v.nameCaller == "fundo2") == 2, 5));
+            Assert.Equal(Placeholders.Mp4, System.IO.File.ReadAllBytes(saved));
         }
 
         [Fact]
