@@ -63,7 +63,7 @@ public class ClassControl : MonoBehaviour {
     public void SetInformation(GlobalClasses.ClassInfo classInfo, int index)
     {
         this.transform.SetSiblingIndex(index);
-        Text[] var = GetComponentsInChildren<Text>();
+        Text[] texts = GetComponentsInChildren<Text>();
 
         if (ReadingFile.instance.masterUser == "MASTER_USER_KEY")
         {
@@ -95,13 +95,13 @@ public class ClassControl : MonoBehaviour {
         thisIndex = index;
         try
         {
-            var[0].text = classInfo.infos[index].name;
-            var[1].text = classInfo.infos[index].description;
+            texts[0].text = classInfo.infos[index].name;
+            texts[1].text = classInfo.infos[index].description;
         }
         catch (Exception)
         {
-            var[0].text = "Lesson " + (index + 1);
-            var[1].text = "This lesson is not available yet";
+            texts[0].text = "Lesson " + (index + 1);
+            texts[1].text = "This lesson is not available yet";
         }
         SetColor();
 
