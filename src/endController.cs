@@ -74,9 +74,9 @@ public class endController : MonoBehaviour
                 optObj.text = txtquestao.Trim() + " - " + val;
                 if (!quest.answeredRight)
                 {
-                    Image lol = optObj.gameObject.GetComponentInChildren<Image>();
-                    lol.sprite = wrongOpt;
-                    lol.color = colorWrong;
+                    Image mark = optObj.gameObject.GetComponentInChildren<Image>();
+                    mark.sprite = wrongOpt;
+                    mark.color = colorWrong;
                 }
 
             }
