@@ -168,9 +168,9 @@ public class GeneralScript : MonoBehaviour
             case 1:
                 var objA = Instantiate(Resources.Load<GameObject>("Class/Question"));
                 GlobalchangeofNames(objA);
-                var x = objA.GetComponent<QuestionsController>();
+                var questionsController = objA.GetComponent<QuestionsController>();
                 var colorToUse = Random.Range(0, colorsGroups.Count);
-                x.create(colorsGroups[colorToUse], questions[actualExercise], actualExercise, false);
+                questionsController.create(colorsGroups[colorToUse], questions[actualExercise], actualExercise, false);
                 break;
             case 5:
                 var qmu = Instantiate(Resources.Load<GameObject>("Class/Question"));
@@ -225,9 +225,9 @@ public class GeneralScript : MonoBehaviour
 
     private void EndExerciseScreen()
     {
-        var cancelation = Instantiate(Resources.Load<GameObject>("Class/ConcluiuExercicio"));
-        GlobalchangeofNames(cancelation);
-        var end = cancelation.GetComponent<endController>();
+        var conclusion = Instantiate(Resources.Load<GameObject>("Class/ConcluiuExercicio"));
+        GlobalchangeofNames(conclusion);
+        var end = conclusion.GetComponent<endController>();
         if (actualType == 4)
         {
             end.pronuncia = true;
@@ -244,7 +244,7 @@ public class GeneralScript : MonoBehaviour
             var imageFade = GameObject.Find("ReiniciarBtn").GetComponent<Image>();
             var col = imageFade.color;
             imageFade.color = new Color(col.r, col.g, col.b, 0.5f);
-            cancelation.GetComponent<endController>().ListQuestions(questions);
+            conclusion.GetComponent<endController>().ListQuestions(questions);
         }
 
         StartCoroutine(waitNShow());
