@@ -790,9 +790,8 @@ public class Conversation : MonoBehaviour
     {
         Debug.Log("Reformated Audio");
         
-        var formatedAudio = urlAudio;
-        Debug.Log(formatedAudio); 
-        return formatedAudio;
+        Debug.Log(urlAudio); 
+        return urlAudio;
     }
 
     void ExitConersation()

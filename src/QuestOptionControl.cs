@@ -16,9 +16,8 @@ public class QuestOptionControl : MonoBehaviour
     {
         // Runs in Start, so the border exists only after the first frame. Answer relies on it for
         // students.
-        GameObject answborder = transform.GetChild(1).gameObject;
-        border = answborder;
-        answborder.SetActive(false);
+        border = transform.GetChild(1).gameObject;
+        border.SetActive(false);
     }
     /// <summary>
     /// For a teacher, the right option turns green and answers itself, so the controller records it
