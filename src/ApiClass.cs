@@ -426,7 +426,7 @@ public class ApiClass : MonoBehaviour
                 {
                     for (int i = 0; i < question.response.Length; i++)
                     {
-                        createquestion.Add(new global::TypesClass.Questions());
+                        createquestion.Add(new TypesClass.Questions());
                         createquestion[createquestion.Count - 1].enunciado = question.response[i].content;
                         yield return StartCoroutine(getAnswers(question.response[i].idexercisequestions, createquestion.Count - 1));   
                         createquestion[i].answeredRight = false;
