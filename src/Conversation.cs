@@ -900,7 +900,7 @@ public class Conversation : MonoBehaviour
         }
         Microphone.End(Microphone.devices[micToUse]);
 
-        int Totalsamples = 24000;
+        int Totalsamples = samplerate;
 
         // Frac is the number of samples recorded into the last clip. For example, 3.5 s gives 3.5
         // * 24000 = 84000.
