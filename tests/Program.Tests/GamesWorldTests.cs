@@ -11,7 +11,7 @@ using static Program.Tests.W;
 
 namespace Program.Tests
 {
-    /// <summary>Mini-games of movement and worlds (G25-G29, G37, G45, G46, G54) and the shared game pieces (G55).</summary>
+    /// <summary>Mini-games of movement and worlds and the shared game pieces.</summary>
     public class GamesWorldTests : GameTest
     {
         [Fact]
