@@ -31,13 +31,12 @@ public class A20WTPlaneController : MonoBehaviour
     public void MoveToPointSin()
     {
 
-        Vector2 worldPos = startingPos;
         
 
 
         var sin = Mathf.Sin(Time.time);
 
-        transform.position = worldPos + (Vector2)transform.right * -1 * sin;
+        transform.position = startingPos + (Vector2)transform.right * -1 * sin;
     }
 
     /// <summary>

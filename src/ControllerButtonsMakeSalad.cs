@@ -89,8 +89,7 @@ public class ControllerButtonsMakeSalad : MonoBehaviour
 
     void win()
     {
-        GameControl gameControl = GameObject.Find("GameControl").GetComponent<GameControl>();
-        gameControl.finishedGame = true;
+        GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
     }
 
     IEnumerator espera(float wait)

@@ -111,8 +111,7 @@ public class Controller_Game_Globe : MonoBehaviour
         {
             return;
         }
-        GamesResourcesFinder funcao = GamesResourcesFinder.instance;
-        GameObject.Find("Bandeira").GetComponent<Image>().sprite = funcao.AskForImage(image);
+        GameObject.Find("Bandeira").GetComponent<Image>().sprite = GamesResourcesFinder.instance.AskForImage(image);
         GameObject.Find("NomePais").GetComponent<Text>().text = name;
         if (visited)
         {

@@ -7,8 +7,7 @@ public class FinishedAudio : MonoBehaviour
     {
         // Clears GameControl's end flags on start. An object named "GameControl" must be in the
         // scene.
-        GameObject gameO = GameObject.Find("GameControl");
-        GameControl gC = gameO.GetComponent<GameControl>();
+        GameControl gC = GameObject.Find("GameControl").GetComponent<GameControl>();
 
         gC.ended = false;
         gC.finishedGame = false;
@@ -23,10 +22,7 @@ public class FinishedAudio : MonoBehaviour
 
     public void win()
     {
-        GameObject gameOBJ = GameObject.Find("GameControl");
-        GameControl gControl = gameOBJ.GetComponent<GameControl>();
-
         // Only finishedGame is set. The other flags are left as they are.
-        gControl.finishedGame = true;
+        GameObject.Find("GameControl").GetComponent<GameControl>().finishedGame = true;
     }
 }

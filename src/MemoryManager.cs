@@ -174,8 +174,7 @@ public class MemoryManager : MonoBehaviour
     public void WinGame()
     {
         finishAnim.SetTrigger("Success");
-        GameControl gameControl = GameControl.instance;
-        gameControl.finishedGame = true;
+        GameControl.instance.finishedGame = true;
     }
 
     /// <summary>
