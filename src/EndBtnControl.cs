@@ -52,7 +52,6 @@ public class EndBtnControl : MonoBehaviour
                 anime.SetBool("show", false);
                 shown = false;
                 change = false;
-                change = false;
             }
         }
     }
