@@ -93,9 +93,9 @@ public class CrosswordManager : MonoBehaviour
         int index = 0;
         for(int  line = 0; line < linesCount; line++)
         {
-            for(int rows = 0; rows < 21; rows++)
+            for(int column = 0; column < 21; column++)
             {
-                allChildren[index].name = alphabet[rows].ToString() + (line + 1).ToString("00");
+                allChildren[index].name = alphabet[column].ToString() + (line + 1).ToString("00");
                 index++;
 
             }
