@@ -46,7 +46,6 @@ public class Ctrl292 : MonoBehaviour
         op2.text = Questoes[Etapa].OP2;
         op3.text = Questoes[Etapa].OP3;
         Enunciado.text = Questoes[Etapa].enunciado;
-        var gc = GameControl.instance;
     }
 
     // Update is called once per frame
