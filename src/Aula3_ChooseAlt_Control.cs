@@ -47,10 +47,10 @@ public class Aula3_ChooseAlt_Control : MonoBehaviour
         // of imgsBtn[i], so an answer index means the same button in both lists.
         imgsBtn = new List<Image>
         {
-            GameObject.Find($"BtnOption").GetComponent<Image>(),
-            GameObject.Find($"BtnOption 2").GetComponent<Image>(),
-            GameObject.Find($"BtnOption 3").GetComponent<Image>(),
-            GameObject.Find($"BtnOption 4").GetComponent<Image>()
+            GameObject.Find("BtnOption").GetComponent<Image>(),
+            GameObject.Find("BtnOption 2").GetComponent<Image>(),
+            GameObject.Find("BtnOption 3").GetComponent<Image>(),
+            GameObject.Find("BtnOption 4").GetComponent<Image>()
         };
         txts = new List<Text>();
         for (int i = 0; i < 4; i++)
@@ -61,13 +61,13 @@ public class Aula3_ChooseAlt_Control : MonoBehaviour
         // Only one of the two image slots is kept; the other is destroyed so it never shows.
         if (fullscreen)
         {
-            imgShowing = GameObject.Find($"ImgShowing Full").GetComponent<Image>();
-            Destroy(GameObject.Find($"ImgShowing"));
+            imgShowing = GameObject.Find("ImgShowing Full").GetComponent<Image>();
+            Destroy(GameObject.Find("ImgShowing"));
         }
         else
         {
-            imgShowing = GameObject.Find($"ImgShowing").GetComponent<Image>();
-            Destroy(GameObject.Find($"ImgShowing Full"));
+            imgShowing = GameObject.Find("ImgShowing").GetComponent<Image>();
+            Destroy(GameObject.Find("ImgShowing Full"));
         }
         foreach (Image img in imgsBtn)
         {
