@@ -8,7 +8,7 @@ using static Program.Tests.Quiz;
 
 namespace Program.Tests
 {
-    /// <summary>Answer-button games G33-G35, G38, G43, G47, G50 from their game step, and the timed quiz running out of time.</summary>
+    /// <summary>Answer-button games (NewCtrlQuestions, L9Ctrl, ControllerQuestions, ImgA, M2A2G4, OD doors, the timed picture quiz) from their game step, and the timed quiz running out of time.</summary>
     public class GamesQuizTests : GameTest
     {
         [Fact]
@@ -139,7 +139,7 @@ namespace Program.Tests
             AssertEnded(true);
         }
 
-        /// <summary>The rule: a timed quiz that runs out of time is failed and tells the page (G35; G50 also when played again from its card).</summary>
+        /// <summary>The rule: a timed quiz that runs out of time is failed and tells the page (ControllerQuestions; the timed picture quiz also when played again from its card).</summary>
         [Fact]
         public void TimedQuizzesRunningOutOfTimeAreFailedEachPlay()
         {
@@ -301,7 +301,7 @@ namespace Program.Tests
             m.questions.Add(new OD_Question_Class { questionTxt = "Is a mouse big?", answers = { new OD_Answer_Class { answerTxt = "yes" }, new OD_Answer_Class { answerTxt = "no", isCorrect = true } } });
         }
 
-        /// <summary>G50: picture questions (cat, then sun) with three answer buttons, a Counter with the time limit, a TimerSpy for animation events.</summary>
+        /// <summary>The timed picture quiz: picture questions (cat, then sun) with three answer buttons, a Counter with the time limit, a TimerSpy for animation events.</summary>
         public static void Timed(GameObject g, float limit, int count)
         {
             var m = g.AddComponent<QuestionManager>();
