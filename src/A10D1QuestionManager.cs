@@ -101,8 +101,6 @@ public class A10D1QuestionManager : MonoBehaviour
 
     public int GetCorrectAnswer()
     {
-        int toReturn = 0;
-
         // Only the first answer marked correct is written into the bubble.
         for (int i = 0; i < currentQuestion.answers.Count; i++)
         {
@@ -113,15 +111,12 @@ public class A10D1QuestionManager : MonoBehaviour
             }
         }
 
-        return toReturn;
+        return 0;
     }
 
     public string AnsweredString(string answer)
     {
-        int ourIndex;
-        ourIndex = A10D1DialogManager.instance.currentIndex;
-
-        string dialogS = A10D1DialogManager.instance.dialogs[ourIndex].dialogSubtitle;
+        string dialogS = A10D1DialogManager.instance.dialogs[A10D1DialogManager.instance.currentIndex].dialogSubtitle;
         string txt = "";
         List<string> setup = new List<string>();
 
@@ -151,8 +146,7 @@ public class A10D1QuestionManager : MonoBehaviour
         }
 
         // Drops the space added after the last word.
-        txt = txt.TrimEnd();
-        return txt;
+        return txt.TrimEnd();
     }
     #endregion
 }
