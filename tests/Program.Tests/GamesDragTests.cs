@@ -9,7 +9,7 @@ using static Program.Tests.DragKit;
 
 namespace Program.Tests
 {
-    /// <summary>The mini-games played by dragging (G4, G5, G9, G10, G12, G17-G20), each from its game step.</summary>
+    /// <summary>The mini-games played by dragging, each from its game step.</summary>
     public class GamesDragTests : GameTest
     {
         [Fact]

@@ -11,11 +11,11 @@ using Object = UnityEngine.Object;
 
 namespace Program.Tests
 {
-    /// <summary>Mini-games played by dragging: G21, G41, G42, G44, G48, G51, G52, G53.</summary>
+    /// <summary>More mini-games played by dragging.</summary>
     public class GamesMatchTests : GameTest
     {
         [Fact]
-        public void DressingG21()
+        public void Dressing()
         {
             string[] names = { "Pants", "Shoes", "Hat", "Coat" };
             StartGame("CckW", g =>
@@ -63,7 +63,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void FillTheGapsG41PlaysTwice()
+        public void FillTheGapsPlaysTwice()
         {
             StartGame("LGB", g =>
             {
@@ -108,7 +108,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MatchByDraggingG42()
+        public void MatchByDragging()
         {
             StartGame("M2A1G3", g =>
             {
@@ -139,7 +139,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void WordOntoPictureG44()
+        public void WordOntoPicture()
         {
             Sprite cat = Spr(), dog = Spr();
             StartGame("M2A7", g =>
@@ -180,7 +180,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void PicturePickG48()
+        public void PicturePick()
         {
             Sprite[] o = { Spr(), Spr(), Spr(), Spr() };
             Sprite teacher = Spr(), doctor = Spr();
@@ -223,7 +223,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AnswersOntoQuestionsG51()
+        public void AnswersOntoQuestions()
         {
             Rqna(new[] { "France?", "Paris" }, new[] { "Japan?", "Tokyo" });
             var france = Owner("France?").transform.parent;
@@ -274,7 +274,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void FragmentsInOrderG52()
+        public void FragmentsInOrder()
         {
             StartGame("Untangle", Untangle("I%like%cats"));
             var sentence = GameObject.Find("Sentence");
@@ -291,7 +291,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LongLastFragmentStopsAtTheNextSentenceG52()
+        public void LongLastFragmentStopsAtTheNextSentence()
         {
             StartGame("Untangle", Untangle("We%play football after school", "I%run"));
             var sentence = GameObject.Find("Sentence");
@@ -321,7 +321,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TimetableG53()
+        public void Timetable()
         {
             string[] subjects = { "math", "art", "music", "english", "science" };
             StartGame("SchGame", g =>
