@@ -38,11 +38,11 @@ public class UntangleManager : MonoBehaviour
             // Example: "a%b%c" gives "a", "b", "c" with orders 0, 1 and 2. Leading, trailing or
             // doubled '%' yield empty fragments. Fragments are appended, so this must run once per
             // list.
-            string[] fail = questions[i].questionStr.Split('%');
+            string[] fragments = questions[i].questionStr.Split('%');
 
-            for (int o = 0; o < fail.Length; o ++)
+            for (int o = 0; o < fragments.Length; o ++)
             {
-                questions[i].answers.Add(new UntangleQuestion.UntangleAnswer(fail[o], o));
+                questions[i].answers.Add(new UntangleQuestion.UntangleAnswer(fragments[o], o));
             }
         }
     }
