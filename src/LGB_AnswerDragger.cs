@@ -11,7 +11,7 @@ public class LGB_AnswerDragger : MonoBehaviour, IDragHandler, IBeginDragHandler,
 
     public bool isAnswered;
 
-    Vector3 zeroV3 = Vector3.zero;
+    Vector3 speed = Vector3.zero;
 
     void Awake()
     {
@@ -30,8 +30,8 @@ public class LGB_AnswerDragger : MonoBehaviour, IDragHandler, IBeginDragHandler,
     {
         if (!this.isAnswered)
         {
-            // zeroV3 carries the damping velocity between calls, with 0.05 s smoothing.
-            ttTransform.position = Vector3.SmoothDamp(ttTransform.position, data.position, ref this.zeroV3, 0.05f);
+            // speed carries the damping velocity between calls, with 0.05 s smoothing.
+            ttTransform.position = Vector3.SmoothDamp(ttTransform.position, data.position, ref this.speed, 0.05f);
  
         }
     }
