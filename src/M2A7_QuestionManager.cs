@@ -16,7 +16,7 @@ public class M2A7_QuestionManager : MonoBehaviour
     public GameObject answerPrefab;
 
     private Animator anim;
-    private int currentIndex;
+    private int correctCount;
 
     public Animator finishAnim;
 
@@ -86,9 +86,9 @@ public class M2A7_QuestionManager : MonoBehaviour
     {
         // This counts correct drops, not a question position. The end triggers only when the count
         // equals questions.Count.
-        currentIndex += 1;
+        correctCount += 1;
         A10D1AudioSystem.instance.Correct();
-        if(currentIndex == questions.Count)
+        if(correctCount == questions.Count)
         {
             StartCoroutine(WaitToEnd());
         }
