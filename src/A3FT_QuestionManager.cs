@@ -29,14 +29,14 @@ public class A3FT_QuestionManager : MonoBehaviour
         canvasAnim = GameObject.Find("A3FTCanvas").GetComponent<Animator>();
 
         //Setup all the list
-        List<A3FT_Dropper> someList = new List<A3FT_Dropper>();
+        List<A3FT_Dropper> droppers = new List<A3FT_Dropper>();
         answerContainer = GameObject.Find("AnswerPanel").transform;
 
-        someList.AddRange(GameObject.Find("FamilyTree").GetComponentsInChildren<A3FT_Dropper>());
+        droppers.AddRange(GameObject.Find("FamilyTree").GetComponentsInChildren<A3FT_Dropper>());
 
         // This must be filled before PrepareAnswers, which draws from the list without
         // replacement.
-        for (int i = 0; i < someList.Count; i++)
+        for (int i = 0; i < droppers.Count; i++)
         {
             possibleAnswers.Add(i);
         }
@@ -44,7 +44,7 @@ public class A3FT_QuestionManager : MonoBehaviour
         GameControl gamec = GameObject.Find("GameControl").GetComponent<GameControl>();
         gamec.finishedGame = false;
         gamec.ended = false;
-        questions.AddRange(someList);
+        questions.AddRange(droppers);
 
         PrepareAnswers();
 
