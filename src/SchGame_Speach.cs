@@ -139,9 +139,7 @@ public class SchGame_Speach : MonoBehaviour
       // wait lasts at least a frame.
       for (int i = 0; i < writeSpeach.Length; i++)
       {
-          string auxSpeach = writeSpeach;
-          auxSpeach = auxSpeach.Remove(i);
-          txtSpeach.text = auxSpeach;
+          txtSpeach.text = writeSpeach.Remove(i);
           yield return new WaitForSecondsRealtime(0.005f);
       }
       txtSpeach.text = writeSpeach;
