@@ -124,8 +124,7 @@ public class M2A1G3_QuestionManager : MonoBehaviour
         {
             for (int i = currentDragger; i > questions.Count; i--)
             {
-                int j = i - 1;
-                Destroy(answerOrganizer.GetComponentsInChildren<M2A1G3_Dragger>()[j].gameObject);
+                Destroy(answerOrganizer.GetComponentsInChildren<M2A1G3_Dragger>()[i - 1].gameObject);
             }
         }
     }
