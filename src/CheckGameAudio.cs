@@ -44,7 +44,7 @@ public class CheckGameAudio : MonoBehaviour
     {
         // Points only ever go up. These checks run every frame, so stages switch in order, and Win
         // repeats every frame once 3 is reached.
-        if (currentPoints == 3)
+        if (currentPoints == pointstoWin)
         {
             ended = true;
             finishedGame = true;
